@@ -1,0 +1,48 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+public class AES
+{
+    public static string AESKey = "YOUR_AES_KEY_HERE";
+
+    public static string Encrypt(string toEncrypt)
+    {
+        if (toEncrypt == null)
+        {
+            return string.Empty;
+        }
+        byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(AESKey);
+        byte[] toEncryptArray = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
+
+        RijndaelManaged rDel = new RijndaelManaged();
+        rDel.Key = keyArray;
+        rDel.Mode = CipherMode.ECB;
+        rDel.Padding = PaddingMode.PKCS7;
+
+        ICryptoTransform cTransform = rDel.CreateEncryptor();
+        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+
+        return Convert.ToBase64String(resultArray, 0, resultArray.Length);
+    }
+
+    public static string Decrypt(string toDecrypt)
+    {
+        if (toDecrypt == null)
+        {
+            return string.Empty;
+        }
+
+        byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(AESKey);
+        byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+
+        RijndaelManaged rDel = new RijndaelManaged();
+        rDel.Key = keyArray;
+        rDel.Mode = CipherMode.ECB;
+        rDel.Padding = PaddingMode.PKCS7;
+
+        ICryptoTransform cTransform = rDel.CreateDecryptor();
+        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+
+        return System.Text.Encoding.UTF8.GetString(resultArray);
+    }
+}

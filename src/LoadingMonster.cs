@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum BossShowType{ none, text, animation, both}
+
+/// <summary>
+/// One timed spawn entry, showing its boss with the chosen type.
+/// </summary>
+[System.Serializable]
+public class TriggerMonster {
+	public float time;
+	public GameObject monster;
+	public BossShowType bossShowType;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PopupCloseButton : MonoBehaviour
+{
+    public GameObject parentObj;
+
+    void OnClick()
+    {
+        parentObj.SetActive(false);
+    }
+}
