@@ -1,0 +1,249 @@
+// Stand-in for Unity's static services: Time, PlayerPrefs (one file under persistentDataPath),
+// Resources (text files under the build output's Resources/ folder), Application, Debug, Screen,
+// SystemInfo, Input (nothing pressed) and Physics (no hits).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static int frameCount { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeScale { get; set; } = 1;
+		public static float timeSinceLevelLoad { get { return time; } }
+
+		internal static void Advance(float dt)
+		{
+			deltaTime = dt * timeScale;
+			time += deltaTime;
+			realtimeSinceStartup += dt;
+			frameCount++;
+		}
+
+		internal static void Reset()
+		{
+			time = deltaTime = realtimeSinceStartup = 0;
+			frameCount = 0;
+			timeScale = 1;
+		}
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+		static string loadedFrom;
+
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values == null || loadedFrom != FilePath)
+				{
+					loadedFrom = FilePath;
+					values = new Dictionary<string, string>();
+					if (File.Exists(loadedFrom))
+					{
+						foreach (string line in File.ReadAllLines(loadedFrom))
+						{
+							int tab = line.IndexOf('\t');
+							if (tab > 0) values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1));
+						}
+					}
+				}
+				return values;
+			}
+		}
+
+		/// <summary>Host side: forgets what is in memory, so the next read comes from the file.</summary>
+		public static void Reload() { values = null; }
+
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { Values.Remove(key); }
+		public static void DeleteAll() { Values.Clear(); }
+		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
+		public static string GetString(string key) { return GetString(key, ""); }
+		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
+		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
+		public static float GetFloat(string key) { return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : 0; }
+
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get { return true; } }
+	}
+
+	public static class Resources
+	{
+		static readonly string[] textEndings = { ".json", ".txt" };
+
+		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		public static Object Load(string path)
+		{
+			foreach (string ending in textEndings)
+			{
+				string file = Path.Combine(Root, path + ending);
+				if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+			}
+			return null;
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object o = Load(path);
+			return systemTypeInstance.IsInstanceOfType(o) ? o : null;
+		}
+
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+		public static Object[] LoadAll(string path) { return new Object[0]; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+	}
+
+	public static class Application
+	{
+		internal static string pendingLevel;
+		static string dataPath;
+
+		public static string loadedLevelName { get; internal set; } = "";
+		public static readonly List<string> openedURLs = new List<string>();
+		public static bool quitRequested { get; private set; }
+		public static bool isPlaying { get { return true; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
+		/// <summary>The save folder; the environment variable UNITY_PERSISTENT_DATA_PATH overrides it (tests use a temporary folder).</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				string env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+				if (!string.IsNullOrEmpty(env)) return env;
+				return dataPath ?? (dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityPlayer"));
+			}
+		}
+
+		public static void LoadLevel(string name)
+		{
+			Debug.Log("LoadLevel " + name);
+			pendingLevel = name;
+		}
+
+		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+
+		public static void OpenURL(string url)
+		{
+			openedURLs.Add(url);
+			Debug.Log("OpenURL " + url);
+		}
+
+		internal static void Reset()
+		{
+			pendingLevel = null;
+			loadedLevelName = "";
+			quitRequested = false;
+			openedURLs.Clear();
+		}
+	}
+
+	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer }
+
+	public static class Debug
+	{
+		public static bool quiet;
+		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 1280;
+		public static int height { get; set; } = 720;
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+	}
+
+	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public TouchPhase phase { get; set; }
+		public Vector2 position { get; set; }
+		public int fingerId { get; set; }
+	}
+
+	public static class Input
+	{
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetKey(string name) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch GetTouch(int index) { return touches[index]; }
+	}
+
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = default(RaycastHit);
+			return false;
+		}
+	}
+
+	public class UnityException : Exception
+	{
+		public UnityException(string message) : base(message) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	public sealed class GUILayoutOption { }
+
+	public static class GUILayout
+	{
+		public static void Box(string text, params GUILayoutOption[] options) { }
+	}
+}
