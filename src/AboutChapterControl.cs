@@ -42,7 +42,7 @@ public class AboutChapterControl : MonoBehaviour
 
             strChapterName = TextManager.GetText(200001);
         }
-        else if (Globe.gamemode == GameModeEnum.Level)
+        else if (Globe.gamemode == GameModeEnum.Chapter)
         {
             originalName = new Vector3(-1100, 140, 0);
             destName = new Vector3(-35, 140, 0);

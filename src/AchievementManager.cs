@@ -405,24 +405,24 @@ public class AchievementManager
 		
 		switch (model.RewardType)
 		{
-		case (int)AchievementRewardType.CHARGE_MONEY:
+		case RewardTypeEnum.Money:
 			UserManager.SaveMoney(model.RewardValue);
-			InformationManager.AddImediatly((int)InformationID.ACQUIRE_MONEY, new string[]{model.RewardValue.ToString()});
+			InformationManager.AddImediatly(InformationEnum.GetMoney, new string[]{model.RewardValue.ToString()});
 			break;
-		case (int)AchievementRewardType.REWARD_GENERAL:
+		case RewardTypeEnum.UnlockGeneral:
 			audioManager.PlayLayerSound((int)MusicType.Effect, (int)SoundEffectType.LEVEL_MIAO);
 			GeneralManager.DoUnlockGeneral(model.RewardValue);
-			InformationManager.AddImediatly((int)InformationID.NEW_GENERAl, new string[]{GeneralManager.GetGeneralModel(model.RewardValue).name});
+			InformationManager.AddImediatly(InformationEnum.UnlockGeneral, new string[]{GeneralManager.GetGeneralModel(model.RewardValue).name});
 			break;
-		case (int)AchievementRewardType.REWARD_MAGIC:
+		case RewardTypeEnum.Magic:
 			audioManager.PlayLayerSound((int)MusicType.Effect, (int)SoundEffectType.LEVEL_MIAO);
 			MagicManager.GetMagicReward(model.RewardValue);
-			InformationManager.AddImediatly((int)InformationID.NEW_MAGIC, new string[]{MagicManager.GetMagicModelByID(model.RewardValue).name});
+			InformationManager.AddImediatly(InformationEnum.GetMagicByAchievement, new string[]{MagicManager.GetMagicModelByID(model.RewardValue).name});
 			break;
-		case (int)AchievementRewardType.REWARD_SKILLAMOUNT:
+		case RewardTypeEnum.SkillAmount:
 			audioManager.PlayLayerSound((int)MusicType.Effect, (int)SoundEffectType.LEVEL_MIAO);
 			UserManager.SaveSkillAmount(model.RewardValue);
-			InformationManager.AddImediatly((int)InformationID.ACQUIRE_SKILL_POINT, new string[]{model.RewardValue.ToString()});
+			InformationManager.AddImediatly(InformationEnum.GetSkillByAchievement, new string[]{model.RewardValue.ToString()});
 			break;
 		}
 	}

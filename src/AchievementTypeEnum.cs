@@ -24,4 +24,8 @@ public class AchievementTypeEnum
 	public const int CompletedChapter60 = 17;
 	public const int MagicCount  = 18;
 	public const int DefendModeTime = 19;
+	/// <summary>
+	/// Completes only when the counted level equals the target exactly; no table row uses it yet.
+	/// </summary>
+	public const int ACHIEVEMENT_ITEM_STRONG_LE_GEN_LEVEL = 20;
 }

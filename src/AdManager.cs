@@ -51,12 +51,12 @@ public class AdManager
 		if (RandomGeneral < 0)
 		{
 			UserManager.SaveSkillAmount(30);
-			InformationManager.AddImediatly((int)InformationID.ACQUIRE_SKILL_POINT, new string[]{"30"});			
+			InformationManager.AddImediatly(InformationEnum.GetSkillByAchievement, new string[]{"30"});			
 		}
 		else
 		{
 			SkillManager.UpgradeSkillToMax(RandomGeneral);
-			InformationManager.AddImediatly((int)InformationID.UPGRADE_SKILL_SUCCESS, new string[]{"购买成功"});
+			InformationManager.AddImediatly(InformationEnum.Other, new string[]{"购买成功"});
 		}
 	}
 	

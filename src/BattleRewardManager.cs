@@ -38,7 +38,7 @@ public class BattleRewardManager
 		foreach (int key in UserData.dicResultGeneral.Keys)
 		{
 			int count = UserData.dicResultGeneral[key];
-			if (key == (int)SingleRewardType.SINGLE_REWARD_TYPE_EQUIP)
+			if (key == (int)ItemIDType.Weapon)
 			{
 				for (int i =0; i<count; i++)
 				{
@@ -54,7 +54,7 @@ public class BattleRewardManager
 		foreach (int key in UserData.dicResultViceGeneral.Keys)
 		{
 			int count = UserData.dicResultViceGeneral[key];
-			if (key == (int)SingleRewardType.SINGLE_REWARD_TYPE_EQUIP)
+			if (key == (int)ItemIDType.Weapon)
 			{
 				for (int i =0; i<count; i++)
 				{

@@ -46,7 +46,7 @@ public class Boss0Shoot : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (GameController.state == GameState.Fail)//game over
+        if (GameController.state == 0)//game over
         {
             return;
         }

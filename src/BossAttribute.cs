@@ -111,7 +111,7 @@ public class BossAttribute : Attribute
 			this.timeDB = this.control.bossDynModel.timeDB;
 			this.effectDB = this.control.bossDynModel.effectDB;
 		}
-		else if (Globe.gamemode == GameModeEnum.Challenge)
+		else if (Globe.gamemode == GameModeEnum.Chapter)
 		{
 			// Challenge stats are arrays indexed by the current chapter level, so each array needs
 			// an entry for every level that can be reached.
@@ -231,7 +231,7 @@ public class BossAttribute : Attribute
 		if (type == BattleEventType.NoWarningBoss)
 		{
 			this.needWarning = false;
-			if (this.showType == BossShowType.LeftToRight)
+			if (this.showType == BossShowType.RightToLeft)
 			{
 				this.moveType = 0;
 				// A destPos of 0 counts as unset, so a left-to-right slide can never stop at
@@ -294,7 +294,7 @@ public class BossAttribute : Attribute
 	private IEnumerator WaifForFight()
 	{
 		yield return new WaitForSeconds(4.5f);
-		if (Globe.gamemode == GameModeEnum.Challenge)
+		if (Globe.gamemode == GameModeEnum.Chapter)
 		{
 			if (this.dialogue && GameController.state != GameState.Teaching)
 			{
@@ -365,7 +365,7 @@ public class BossAttribute : Attribute
 	private IEnumerator AfterWarning()
 	{
 		yield return new WaitForSeconds(1f);
-		if (this.showType == BossShowType.LeftToRight)
+		if (this.showType == BossShowType.RightToLeft)
 		{
 			this.moveType = 0;
 			if (this.destPos == 0f)
@@ -931,7 +931,7 @@ public class BossAttribute : Attribute
 			}
 			// viceID is the partner who is not currently controlled.
 			int viceID = (this.control.curPlayerAttr.id != this.control.viceplayerAttr.id) ? this.control.viceplayerAttr.id : this.control.playerAttr.id;
-			if (Globe.gamemode == GameModeEnum.Challenge)
+			if (Globe.gamemode == GameModeEnum.Chapter)
 			{
 				UserData.KillOne(this.control.curPlayerAttr.strName, viceID, true);
 				this.control.UpdateKillShow();

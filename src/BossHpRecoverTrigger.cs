@@ -59,7 +59,7 @@ public class BossHpRecoverTrigger : BossHpTrigger {
 	    if(isTriggering)
         {
             // Regenerates 1% of max HP per second, so an empty bar takes about 100 s.
-            bossAttr.AddjustHP(bossAttr.maxHP * 0.01f * Time.deltaTime);
+            bossAttr.AddjustHP(bossAttr.maxHP * 0.01f * Time.deltaTime, 0f, null);
             if (bossAttr.hp >= bossAttr.maxHP)
             {
                 Finish();

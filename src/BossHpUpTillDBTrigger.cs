@@ -59,7 +59,7 @@ public class BossHpUpTillDBTrigger : BossHpTrigger
             {
                 // The check runs before regenerating, so HP can overshoot max by up to one frame's
                 // gain.
-                bossAttr.AddjustHP(bossAttr.maxHP * hpRecoverPS * Time.deltaTime);
+                bossAttr.AddjustHP(bossAttr.maxHP * hpRecoverPS * Time.deltaTime, 0f, null);
             }
         }
     }

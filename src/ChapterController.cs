@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UIEffect = Global.UIEffect;
 
 public class ChapterController : MonoBehaviour
 {
@@ -81,52 +80,52 @@ public class ChapterController : MonoBehaviour
             if (UserData.maxPassChapterID == 1)
             {
                 masterString = TextManager.GetText(100039);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 4)
             {
                 masterString = TextManager.GetText(100040);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 3)
             {
                 masterString = TextManager.GetText(100041);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 6)
             {
                 masterString = TextManager.GetText(100042);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 9)
             {
                 masterString = TextManager.GetText(100043);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 999)
             {
                 masterString = TextManager.GetText(100044);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 7)
             {
                 masterString = TextManager.GetText(100045);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 13)
             {
                 masterString = TextManager.GetText(100046);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 11)
             {
                 masterString = TextManager.GetText(110047);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
             else if (UserData.maxPassChapterID == 5)
             {
                 masterString = TextManager.GetText(110048);
-                gameMusic.PlayLayerSound(24);
+                gameMusic.PlayLayerSound(24, 1);
             }
 
             if (masterString != string.Empty)
@@ -295,7 +294,7 @@ public class ChapterController : MonoBehaviour
         //默认指向当前最后一个完成的章节
         int itemCount = itemBuffers.Count - 1;
         int defaultIndex = GetLastItemIndex();
-        if (Globe.chapterStatus == (int)ChapterStatusEnum.Over)
+        if (Globe.chapterStatus == 1)
         {
             defaultIndex++;
         }
@@ -359,7 +358,7 @@ public class ChapterController : MonoBehaviour
         GameController.GetMusic().PlayLayerSound(2, 1);
         // Every exit works the same way: the out effect plays, then the callback sets
         // Globe.loadName and loads the Loading scene.
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             Globe.loadName = "Character";
             Application.LoadLevel("Loading");
@@ -370,7 +369,7 @@ public class ChapterController : MonoBehaviour
     void OnAchieveClick(GameObject obj)
     {
         GameController.GetMusic().PlayLayerSound(2, 1);
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             Globe.lastScene = "Chapter";
             Globe.loadName = "Achievement";
@@ -389,7 +388,7 @@ public class ChapterController : MonoBehaviour
         }
         else
         {
-            Global.UIEffect.Callback callBack = delegate
+            UIEffect.Callback callBack = delegate
             {
                 Globe.lastScene = "Chapter";
                 Globe.loadName = "Magic";
@@ -429,13 +428,13 @@ public class ChapterController : MonoBehaviour
         // below.
         if (UserData.maxPassChapterID < 999 )
         {
-            GameController.GetMusic().PlayLayerSound(0);
+            GameController.GetMusic().PlayLayerSound(0, 0);
         }
         else
         {
             GameController.GetMusic().PlayLayerSound(2, 1);
         }
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             // At or above the threshold the game goes to BattlePrepare without setting
             // CurBattleID. Below it, the battle ID is resolved from the chapter and
@@ -464,7 +463,7 @@ public class ChapterController : MonoBehaviour
             return;
         }
         GameController.GetMusic().PlayLayerSound(1, 1);
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             // "Chapter_Banner" marks entry from these banners, as opposed to "Chapter".
             Globe.lastScene = "Chapter_Banner";
@@ -484,7 +483,7 @@ public class ChapterController : MonoBehaviour
             return;
         }
         GameController.GetMusic().PlayLayerSound(1, 1);
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             Globe.lastScene = "Chapter_Banner";
             Globe.loadName = "Rank";
@@ -503,7 +502,7 @@ public class ChapterController : MonoBehaviour
         // Without the web award flag, the guide panel shows instead of the lottery.
         if (chapterInfo.isWebAward)
         {
-            Global.UIEffect.Callback callBack = delegate
+            UIEffect.Callback callBack = delegate
             {
                 Globe.lastScene = "Chapter";
                 Globe.loadName = "LotteryDraw";
@@ -520,7 +519,7 @@ public class ChapterController : MonoBehaviour
 
     void OnWebClick(GameObject obj)
     {
-        Global.UIEffect.Callback callBack = delegate
+        UIEffect.Callback callBack = delegate
         {
             Globe.lastScene = "Chapter";
             Globe.loadName = "LotteryDraw";
@@ -559,7 +558,7 @@ public class ChapterController : MonoBehaviour
     {
         if (Input.GetKey(KeyCode.Escape))
         {
-            Global.UIEffect.Callback callBack = delegate
+            UIEffect.Callback callBack = delegate
             {
                 Globe.loadName = "Character";
                 Application.LoadLevel("Loading");

@@ -26,7 +26,7 @@ public class DropItemControl : MonoBehaviour
 
         // Magic bonuses apply only to non-Common events. Each UseTemporaryMagicValue call is made
         // only here, so Common kills never consume them.
-        if (type != BattleEventType.Common)
+        if (type != BattleEventType.MonsterWave)
         {
             if (UserData.UseTemporaryMagicValue(MagicTypeEnum.GetAttItem))
             {

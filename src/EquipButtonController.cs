@@ -72,7 +72,7 @@ public class EquipButtonController : MonoBehaviour {
 			// The old piece is sold before the new one is picked up, which frees the slot the new
 			// piece goes into.
 			int sellMoney = EquipManager.SellEquip(oldEquip);
-			InformationManager.Add(InformationType.SellEquip, new string[]{sellMoney.ToString()});
+			InformationManager.Add(InformationEnum.GetMoney, new string[]{sellMoney.ToString()});
 			oldEquip = null;
 			EquipManager.PickupEquip(showEquip);
 			resController.RefreshByNewEquip(showEquip.generalID);
@@ -93,7 +93,7 @@ public class EquipButtonController : MonoBehaviour {
 		// The new piece is sold straight away and never joins the general's list; the list refresh
 		// only moves the selection back to the default icon.
 		int sellMoney = EquipManager.SellEquip(showEquip);
-		InformationManager.Add(InformationType.SellEquip, new string[]{sellMoney.ToString()});
+		InformationManager.Add(InformationEnum.GetMoney, new string[]{sellMoney.ToString()});
 		resController.RefreshByNewEquip(showEquip.generalID);
 		showEquip = null;
 		enController.StartCompareEquip();

@@ -184,11 +184,11 @@ public class EquipWindow : MonoBehaviour {
         // Status 1 items are refused with a warning instead of being sold.
         if (selectIcon.equipData.status == 1)
         {
-            InformationManager.AddImediatly((int)MSGEvent.IMG_WARN, new string[] { TextManager.GetText(200120) });            
+            InformationManager.AddImediatly(InformationEnum.Other, new string[] { TextManager.GetText(200120) });            
             return;
         }
         int money = EquipManager.SellEquip(selectIcon.equipData);
-        InformationManager.AddImediatly((int)MSGEvent.GET_MONEY, new string[] { money.ToString() });
+        InformationManager.AddImediatly(InformationEnum.GetMoney, new string[] { money.ToString() });
         // Cleared so the refresh selects the first remaining item instead of the sold one.
         selectIcon = null;
         SetGeneral(general);

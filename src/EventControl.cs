@@ -140,7 +140,7 @@ public class EventControl : MonoBehaviour {
                         if (Globe.gamemode != GameModeEnum.Defend)      //无尽模式不检查BOSS出现的问题
                         {
                             //停顿怪物出现的流程，公告 发出boss的警报等
-                            if (isBossing && e.eventType != BattleEventType.Common)        //表示目前有boss刷出,并且不是一般的boss跳过
+                            if (isBossing && e.eventType != BattleEventType.MonsterWave)        //表示目前有boss刷出,并且不是一般的boss跳过
                             {
                                 isWaiting = true;
                                 i--;
@@ -186,7 +186,7 @@ public class EventControl : MonoBehaviour {
                         {
                             // A non-Common event with stopTimeLine set pauses the timeline after
                             // spawning until ContinueEvent is called.
-                            if (e.eventType != BattleEventType.Common && e.stopTimeLine == true)
+                            if (e.eventType != BattleEventType.MonsterWave && e.stopTimeLine == true)
                             {
                                 isWaiting = true;
                                 events.Remove(e);

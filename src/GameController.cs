@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour
 		if (isStart) {
 			//成就
 			if (Globe.curFinalBossID != -1) {
-				List<AchievementModel> listAchievement = AchievementManager.CheckAchivement (AchievementTypeEnum.PassBoss, Globe.curFinalBossID);
+				List<AchievementModel> listAchievement = AchievementManager.CheckAchivement (AchievementTypeEnum.DefeatBossIfHp, Globe.curFinalBossID);
 				if (listAchievement != null) {
 					int achLen = listAchievement.Count;
 					// One delayed popup is started per matched achievement, each for the same boss

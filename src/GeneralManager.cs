@@ -41,11 +41,11 @@ public class GeneralManager
                         // gold variant.
                         if (achModel.RewardType == -1)
                         {
-                            InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                            InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                         }
                         else
                         {
-                            InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                            InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                         }
                     }
                 }
@@ -142,11 +142,11 @@ public class GeneralManager
 
             if (achModel.RewardType == -1)
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
             }
             else
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
             }
         }
     }
@@ -184,11 +184,11 @@ public class GeneralManager
 
             if (achModel.RewardType == -1)
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
             }
             else
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
             }
         }
 
@@ -206,11 +206,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }
@@ -229,11 +229,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }
@@ -248,11 +248,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }
@@ -274,7 +274,7 @@ public class GeneralManager
             // deducts no money.
             data.BuyAttValue(attrWindowScript.currentType, 3000);
         }
-        InformationManager.AddImediatly(InformationType.Gold, new string[] { "购买成功" });
+        InformationManager.AddImediatly(InformationEnum.Other, new string[] { "购买成功" });
         //统计购买属性成就
         int achievementId = AchievementManager.Do((int)AchievementType.BuyGeneralAtt, 1, true, -1);
         if (achievementId != -1)
@@ -284,11 +284,11 @@ public class GeneralManager
 
             if (achModel.RewardType == -1)
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
             }
             else
             {
-                InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
             }
         }
 
@@ -306,11 +306,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }
@@ -327,11 +327,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }
@@ -346,11 +346,11 @@ public class GeneralManager
 
                 if (achModel.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievement, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, new string[] { achModel.name });
                 }
                 else
                 {
-                    InformationManager.AddImediatly(InformationType.BuyGeneralAchievementGold, new string[] { achModel.name });
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, new string[] { achModel.name });
                 }
             }
         }

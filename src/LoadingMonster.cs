@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum BossShowType{ none, text, animation, both}
-
 /// <summary>
 /// One timed spawn entry, showing its boss with the chosen type.
 /// </summary>

@@ -167,18 +167,18 @@ public class MagicManager
         
         int achievementID = AchievementManager.Do((int)DailyMissionTypeEnum.Shopping, 1, true, -1);
         // Do returns -1 when no achievement completes. A RewardType of -1 selects the
-        // AchievementGetTmp message instead of AchievementGet.
+        // GetAchievement message instead of GetAchievementReward.
         if (achievementID != -1)
         {
             AchievementModel am = GameConfig.dicAchievementID[achievementID];
-            InformationManager.SetSoundType((int)EventTypeEnum.Achievement, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             if (am.RewardType == -1)
             {
-                InformationManager.AddImediatly((int)InformationEnum.AchievementGetTmp, am.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, am.name);
             }
             else
             {
-                InformationManager.AddImediatly((int)InformationEnum.AchievementGet, am.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, am.name);
             }
         }
     }
@@ -307,7 +307,7 @@ public class MagicManager
         if (umd.status != (int)MagicUsed.Used)
             return false;
 
-        umd.status = (int)MagicUsed.UnUsed;
+        umd.status = 0;
 
         dicMagicData[magicType] = umd;
         SaveMagicData();
@@ -376,15 +376,15 @@ public class MagicManager
         // money changes.
         if (umd.amount < umd.model.amount)
         {
-            InformationManager.SetSoundType((int)EventTypeEnum.Notice, 1);
-            InformationManager.AddImediatly((int)InformationEnum.ItemNotEnough, TextManager.GetText(200121));
+            InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
+            InformationManager.AddImediatly(InformationEnum.Other, TextManager.GetText(200121));
             return false;
         }
 
         if (umd.model.cost > UserData.Money)
         {
-            InformationManager.SetSoundType((int)EventTypeEnum.Notice, 1);
-            InformationManager.AddImediatly((int)InformationEnum.NotEnoughMoney);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
+            InformationManager.AddImediatly(InformationEnum.NoMoney);
             return false;
         }
 
@@ -400,14 +400,14 @@ public class MagicManager
         if (achievementID != -1)
         {
             AchievementModel am = GameConfig.dicAchievementID[achievementID];
-            InformationManager.SetSoundType((int)EventTypeEnum.Achievement, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             if (am.RewardType == -1)
             {
-                InformationManager.AddImediatly((int)InformationEnum.AchievementGetTmp, am.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, am.name);
             }
             else
             {
-                InformationManager.AddImediatly((int)InformationEnum.AchievementGet, am.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, am.name);
             }
         }
 

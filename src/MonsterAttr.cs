@@ -143,7 +143,7 @@ public class MonsterAttr : Attribute {
 
                 } else if(name.IndexOf("qiangui")>=0){
                     control.defendControl.ScoreToDouble();
-                    InformationManager.Add(InformationConfig.ScoreToDouble,new string[]{});
+                    InformationManager.Add(InformationEnum.DefendScoreDouble,new string[]{});
                 } else {
                     int a = UnityEngine.Random.Range(0,100);
                     if (a<5) {
@@ -166,7 +166,7 @@ public class MonsterAttr : Attribute {
                 viceID = control.viceplayerAttr.id;
             }
             //合作模式数据计算
-            if (Globe.gamemode == GameModeEnum.Coop) {
+            if (Globe.gamemode == GameModeEnum.Chapter) {
                 UserData.KillOne(control.curPlayerAttr.strName, viceID, true);
                 control.UpdateKillShow();
             } else if (Globe.gamemode == GameModeEnum.Defend) {

@@ -56,7 +56,7 @@ public class MonsterEventControl :MonoBehaviour {
 			monster.monster.SetActive(false);
 		}
 		
-		if (Globe.gamemode == GameModeEnum.General || Globe.gamemode == GameModeEnum.Boss)
+		if (Globe.gamemode == GameModeEnum.Chapter || Globe.gamemode == GameModeEnum.Boss)
 		{
 			
 			if (monsters.Count > 0)
@@ -74,7 +74,7 @@ public class MonsterEventControl :MonoBehaviour {
 	// 处理事件
 	IEnumerator ProcessEvents()
 	{
-		if (Globe.gamemode == GameModeEnum.General || Globe.gamemode == GameModeEnum.Boss)
+		if (Globe.gamemode == GameModeEnum.Chapter || Globe.gamemode == GameModeEnum.Boss)
 		{
 			// While GameController.state is 0 (paused), oldTime counts whole seconds from the
 			// start time. On resume the start time becomes oldTime, so paused time does not count.
@@ -148,7 +148,7 @@ public class MonsterEventControl :MonoBehaviour {
 			}
 			// A boss event tells EventControl the boss is over and resumes the chapter if it was
 			// waiting on it.
-			if (eventType != BattleEventType.Normal)
+			if (eventType != BattleEventType.MonsterWave)
 			{
 				EventControl eC = GameObject.FindWithTag("Event").GetComponent<EventControl>();
 				if (eC == null)

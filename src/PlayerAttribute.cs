@@ -727,7 +727,7 @@ public class PlayerAttribute : Attribute {
 				if (control.playerAmount - 1 > 0) {
 					Hide();
 				}
-				GameController.state = GameStateEnum.GamePlayerDead;
+				GameController.state = 5;
 				isDead = true;
 				GameController.curPosition = myTransform.position;
 				AdjustRedHp();
@@ -787,7 +787,7 @@ public class PlayerAttribute : Attribute {
 			// back above 25%.
 			if (!hpWarningInformation && percent <= 0.2f) {
 				InformationManager.SetSoundType(GameSound.ResourceHPTooLow, 1);
-				InformationManager.Add(CommonEnum.HpTooLow, new string[]{strName});
+				InformationManager.Add(InformationEnum.HpWarning, new string[]{strName});
 				hpWarningInformation = true;
 			}
 			textureHP.color = Color.red;

@@ -225,7 +225,7 @@ public class ReadyToInstantiate :MonoBehaviour
             #endregion
         }
         //普通闯关初始化
-        else if (Globe.gamemode == GameModeEnum.General)
+        else if (Globe.gamemode == GameModeEnum.Chapter)
         {
         	c.init ();
        		string chapterID = Globe.CurChooseChapter.ToString();

@@ -91,17 +91,17 @@ public class RewardWinController : MonoBehaviour {
 			int result = AchievementManager.Do(item[0], item[1], false, item[2]);
 			if(result != -1) {
 				AchievementModel am = GameConfig.dicAchievementID[result];
-				InformationManager.SetSoundType(InformationType.Achievement);
+				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 				// 称号成就
 				if(am.RewardType == -1) {
-					InformationManager.Add(InformationType.Title, new string[]{am.name});
+					InformationManager.Add(InformationEnum.GetAchievement, new string[]{am.name});
 				} else {
-					InformationManager.Add(InformationType.Reward, new string[]{am.name});
+					InformationManager.Add(InformationEnum.GetAchievementReward, new string[]{am.name});
 				}
 			}
 		}
 		switch(Globe.gamemode) {
-		case GameModeEnum.Normal:
+		case GameModeEnum.Chapter:
 			// 关卡模式结算
 			chapterRewardObj.SetActive(true);
 			ChapterManager.SaveChapterPassData(Globe.CurrentGroup, Globe.CurChooseChapter, Globe.CurBattleID);
@@ -116,7 +116,7 @@ public class RewardWinController : MonoBehaviour {
 			ChapterModel chapterModel = ChapterManager.GetChapterModel(Globe.CurChooseChapter);
 			if(chapterModel.WEBaward) {
 				LotteryDrawManager.CreateKey();
-				InformationManager.Add(InformationType.Reward, new string[]{TextManager.GetText(200116)});
+				InformationManager.Add(InformationEnum.Other, new string[]{TextManager.GetText(200116)});
 			}
 			break;
 		case GameModeEnum.Boss:
@@ -148,12 +148,12 @@ public class RewardWinController : MonoBehaviour {
 		int achieveID = AchievementManager.Do(5, 1, false, Globe.CurChooseChapter);
 		if(achieveID != -1) {
 			AchievementModel am = GameConfig.dicAchievementID[achieveID];
-			InformationManager.SetSoundType(InformationType.Achievement);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 			// 称号成就
 			if(am.RewardType == -1) {
-				InformationManager.Add(InformationType.Title, new string[]{am.name});
+				InformationManager.Add(InformationEnum.GetAchievement, new string[]{am.name});
 			} else {
-				InformationManager.Add(InformationType.Reward, new string[]{am.name});
+				InformationManager.Add(InformationEnum.GetAchievementReward, new string[]{am.name});
 			}
 		}
 		ChapterModel cModel = ChapterManager.GetChapterModel(Globe.CurChooseChapter);
@@ -242,7 +242,7 @@ public class RewardWinController : MonoBehaviour {
 		}
 		// The chapter and battle rewards are paid in one call.
 		UserManager.SaveMoney(totalParam);
-		InformationManager.Add(InformationType.SellEquip, new string[]{totalParam.ToString()});
+		InformationManager.Add(InformationEnum.GetMoney, new string[]{totalParam.ToString()});
 	}
 
 	void SetMagicReward() {
@@ -328,7 +328,7 @@ public class RewardWinController : MonoBehaviour {
 			j --;
 		}
 		UserManager.SaveMoney(totalParam);
-		InformationManager.Add(InformationType.SellEquip, new string[]{totalParam.ToString()});
+		InformationManager.Add(InformationEnum.GetMoney, new string[]{totalParam.ToString()});
 		
 		DefenderManager.SaveReward(UserData.DefendScore, UserData.DefendTime, 
 		                           UserData.DefendCoefficient, totalParam, 
@@ -342,7 +342,7 @@ public class RewardWinController : MonoBehaviour {
 	void OnContinueClick(GameObject obj) {
 		GameController.GetMusic().PlayLayerSound(2, 1);
 		switch(Globe.gamemode) {
-			case GameModeEnum.Normal:
+			case GameModeEnum.Chapter:
 				// In normal mode the equip window is shown only when gear is waiting; otherwise
 				// the game goes straight back to the chapter scene.
 				if(BattleRewardManager.gettedEquips.Count > 0) {
@@ -393,7 +393,7 @@ public class RewardWinController : MonoBehaviour {
 		// Only reached while the sell button is shown, so at least one piece is queued.
 		UserMaigcData umd = BattleRewardManager.gettedMagics[0];
 		int sellMoney = MagicManager.SellMagicPiece(umd.type);
-		InformationManager.Add(InformationType.SellEquip, new string[]{sellMoney.ToString()});
+		InformationManager.Add(InformationEnum.GetMoney, new string[]{sellMoney.ToString()});
 		BattleRewardManager.gettedMagics.RemoveAt(0);
 		if(BattleRewardManager.gettedMagics.Count > 0) {
 			SetMagicReward();

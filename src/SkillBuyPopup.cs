@@ -44,14 +44,14 @@ public class SkillBuyPopup : MonoBehaviour {
             UserManager.SaveMoney(-Globe.Skill_Price);
             UserManager.SaveSkillAmount(1);
             RefreshCost();
-            InformationManager.AddImediatly((int)MSGEvent.IMG_WARN, new string[] { TextManager.GetText(100090) });
+            InformationManager.AddImediatly(InformationEnum.Other, new string[] { TextManager.GetText(100090) });
             // Reports the purchase to analytics as one "BuySkill" item at the coin price.
             TalkingGameSDK.getInstance().Purchase("BuySkill", 1, Globe.Skill_Price);
         }
         else
         {
-            InformationManager.SetSoundType((int)WarningSound.POP_POP, 1);
-            InformationManager.AddImediatly((int)MSGEvent.NOT_ENOUGH_MONEY, new string[] {});  
+            InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
+            InformationManager.AddImediatly(InformationEnum.NoMoney, new string[] {});  
         }
     }
 }

@@ -57,7 +57,7 @@ public class SkillLevelupPopup : MonoBehaviour {
             skillContent.SetGeneral(Globe.CurShowGeneralID);
         }
         InformationManager.SetSoundType((int)WarningSound.SKILL_LEVEL_UP, 0);
-        InformationManager.AddImediatly((int)MSGEvent.IMG_RESULT, new string[] { (GeneralManager.GetGeneralModel(Globe.CurShowGeneralID)).name, upgradeSkill.name, upgradeSkill.Level.ToString() });
+        InformationManager.AddImediatly(InformationEnum.UpgradeSkill, new string[] { (GeneralManager.GetGeneralModel(Globe.CurShowGeneralID)).name, upgradeSkill.name, upgradeSkill.Level.ToString() });
         // Cleared so a second confirm click cannot reuse stale data.
         upgradeSkill = null;
     }

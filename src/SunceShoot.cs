@@ -108,7 +108,7 @@ public class SunceShoot : PlayerShoot
             return;
         if(!show)
         {
-            if (GameController.state == GameState.PAUSE)
+            if (GameController.state == 0)
                 return;
             if (StoryControl.dialoguing)
                 return;

@@ -154,7 +154,7 @@ public class SunshangxiangShoot : PlayerShoot
             return;
         if (!show)
         {
-            if (GameController.state == GameState.PAUSE)
+            if (GameController.state == 0)
                 return;
             if (StoryControl.dialoguing)
                 return;

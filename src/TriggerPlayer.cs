@@ -83,7 +83,7 @@ public class TriggerPlayer : MonoBehaviour {
 		{
 			return;
 		}
-		GameController.GetMusic().PlayLayerSound((int)LayerSoundEnum.Critical, 0);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Critical, 0);
 
         float criticalAtkRe = UserData.GetMagicValue(MagicTypeEnum.CriticalAtkReduce);
         if (criticalAtkRe > 0)

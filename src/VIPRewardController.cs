@@ -27,7 +27,7 @@ public class VIPRewardController : MonoBehaviour {
         // clicks cannot grant the reward twice.
         if (hasClicked) return;
         hasClicked = true;
-        GameController.GetMusic().PlayLayerSound(ESoundLayer.Fx, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         if (UserData.RMB > 0)
         {
             if (VIPRewardManager.CheckHasGotReward())
@@ -62,7 +62,7 @@ public class VIPRewardController : MonoBehaviour {
 
 	void OnReturnClick(GameObject obj)
 	{
-        GameController.GetMusic().PlayLayerSound(ESoundLayer.Fx, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         DoReturnEvent();
 	}
 

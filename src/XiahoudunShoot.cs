@@ -84,7 +84,7 @@ public class XiahoudunShoot : PlayerShoot
             return;
         if(!show)
         {
-            if (GameController.state == GameState.PAUSE)
+            if (GameController.state == 0)
                 return;
             if (StoryControl.dialoguing)
                 return;

@@ -156,7 +156,7 @@ public class XiahouyuanShoot : PlayerShoot
             return;
         if (!show)
         {
-            if (GameController.state == GameState.PAUSE)
+            if (GameController.state == 0)
                 return;
             if (StoryControl.dialoguing)
                 return;

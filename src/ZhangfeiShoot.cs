@@ -104,7 +104,7 @@ public class ZhangfeiShoot : PlayerShoot
             return;
         if(!show)
         {
-            if (GameController.state == GameState.PAUSE)
+            if (GameController.state == 0)
                 return;
             if (StoryControl.dialoguing)
                 return;

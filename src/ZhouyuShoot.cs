@@ -131,7 +131,7 @@ public class ZhouyuShoot : PlayerShoot {
 		}
 		if (!show)
 		{
-			if (GameController.state == GameState.Init)
+			if (GameController.state == 0)
 			{
 				return;
 			}

@@ -118,7 +118,7 @@ public class ZhugeliangeShoot : PlayerShoot
 		}
 		if (!show)
 		{
-			if (GameController.state == GameState.Init)
+			if (GameController.state == 0)
 			{
 				return;
 			}

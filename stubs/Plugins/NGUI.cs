@@ -132,9 +132,10 @@ public class UIGrid : UIWidgetContainer
 	public float cellWidth = 200;
 	public float cellHeight = 200;
 
+	/// <summary>The children in hierarchy order, leaving out those that Destroy was called on.</summary>
 	public List<Transform> GetChildList()
 	{
-		return transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).OrderBy(t => t.name).ToList();
+		return transform.Cast<Transform>().Where(t => !Engine.IsPendingDestroy(t.gameObject)).ToList();
 	}
 
 	public Transform GetChild(int index)

@@ -93,6 +93,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>True from the Destroy call until the end of the frame, when the object goes.</summary>
+		public static bool IsPendingDestroy(Object o) { return toDestroy.Contains(o) || (o is GameObject g && g.transform.SelfAndAncestors().Any(t => toDestroy.Contains(t.gameObject))); }
+
 		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static IEnumerable<GameObject> Objects() { return objects.Where(g => !g.destroyed).ToList(); }
 		internal static IEnumerable<Component> AllComponents() { return Objects().SelectMany(g => g.components.Where(c => !c.destroyed).ToList()); }
@@ -303,6 +306,26 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToList()) Added(c);
 			}
 			return (Object)map[original];
+		}
+
+		/// <summary>
+		/// As Unity's serializer does for a new script: public (or [SerializeField]) arrays, lists,
+		/// strings and [Serializable] classes start empty instead of null.
+		/// </summary>
+		internal static void InitSerializedFields(object o)
+		{
+			for (Type t = o.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(o) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(o, Activator.CreateInstance(ft));
+				}
+			}
 		}
 
 		static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(GameObject), typeof(Transform) };

@@ -109,6 +109,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			Component c = (Component)Activator.CreateInstance(componentType);
+			Engine.InitSerializedFields(c);
 			c.go = this;
 			components.Add(c);
 			if (awoken) Engine.Added(c);

@@ -54,6 +54,11 @@ namespace UnityEngine
 			}
 		}
 
+		internal IEnumerable<Transform> SelfAndAncestors()
+		{
+			for (Transform t = this; t != null; t = t.parentT) yield return t;
+		}
+
 		public Transform Find(string name)
 		{
 			Transform t = this;

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AttriWindow : MonoBehaviour
+{
+	public int currentType;
+
+	public void BuyAllback()
+	{
+	}
+}

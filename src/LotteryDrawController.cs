@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LotteryDrawController : MonoBehaviour
+{
+	public delegate void OpenPopupWindowDelegate(string sign);
+}

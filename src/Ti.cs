@@ -1,0 +1,6 @@
+/// <summary>
+/// Imported by LotteryDrawItem, LotteryDrawPopWinControl, MagicIcon and UserData; holds no type.
+/// </summary>
+namespace Ti
+{
+}
