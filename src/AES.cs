@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 using System.Text;
 public class AES
 {
-    public static string AESKey = "YOUR_AES_KEY_HERE";
+    public static string AESKey = "5283047196403817";
 
     public static string Encrypt(string toEncrypt)
     {

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh: no objects, the clock at zero and an empty save folder of
+/// its own; Start runs the game's start class as the first scene does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	readonly string saveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveDir);
+		UnityEngine.Debug.quiet = true;
+		Engine.Reset();
+		PlayerPrefs.Reload();
+		DataManager.Is_Loaded = false;
+		Globe.loadName = null;
+		Globe.gamemode = GameModeEnum.Chapter;
+		BillingService.SetPaysForTest(false);
+	}
+
+	/// <summary>Runs the start class for one frame: the data is loaded and "Menu" (or Globe.loadName) is loaded.</summary>
+	protected static void StartGame()
+	{
+		new GameObject("Start").AddComponent<GameLoader>();
+		Engine.Step();
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>Advances the frames of the given number of seconds.</summary>
+	protected static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 1f / 30f) Engine.Step();
+	}
+
+	/// <summary>A GameObject with the component T, made while the object is inactive so that fields can be set before Awake.</summary>
+	protected static T Make<T>(string name = null) where T : Component
+	{
+		GameObject go = new GameObject(name ?? typeof(T).Name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>Clicks a button: calls the onClick delegate that the screen set on it.</summary>
+	protected static void Click(GameObject button)
+	{
+		UIEventListener.Get(button).onClick(button);
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
+	}
+}
