@@ -69,6 +69,7 @@ namespace UnityEngine
 		/// <summary>Removes every object and resets the clock, as a fresh start of the player.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects.ToList()) DestroyNow(go);
 			objects.Clear();
 			toDestroy.Clear();
 			Errors.Clear();

@@ -30,7 +30,7 @@ public class OptionsTests : GameTest
 		Assert.Equal(0.25f, music.musicVolume);
 		Assert.Equal(0.25f, music.MusicSource.volume);
 		AudioSource layer = music.GetLayerSource(1);
-		Assert.Equal(new[] { click }, layer.played);
+		Assert.Equal(new[] { "click" }, layer.played.ConvertAll(c => c.name));
 		Assert.Equal(0.5f, layer.volume);
 
 		UserData.userOptionData = new UserOptionModel();
