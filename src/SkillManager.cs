@@ -251,7 +251,6 @@ public class SkillManager
                 // Level 10 is already two digits, so the suffix needs no padding.
                 each.skillID = each.skillID.Substring(0, 3) + "10";
                 each.RefreshByLevel();
-                list.listSkill[index] = each;
             }
             index++;
         }

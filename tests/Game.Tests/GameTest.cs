@@ -47,10 +47,11 @@ public abstract class GameTest : IDisposable
 		return go.AddComponent<T>();
 	}
 
-	/// <summary>Clicks a button: calls the onClick delegate that the screen set on it.</summary>
+	/// <summary>Clicks a button: calls the onClick delegate that the screen set on it, unless its collider is off.</summary>
 	protected static void Click(GameObject button)
 	{
-		UIEventListener.Get(button).onClick(button);
+		Collider collider = button.GetComponent<Collider>();
+		if (collider == null || collider.enabled) UIEventListener.Get(button).onClick(button);
 	}
 
 	public void Dispose()
