@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
 		DataManager.Is_Loaded = false;
 		Globe.loadName = null;
 		Globe.gamemode = GameModeEnum.Chapter;
+		UserData.curGeneralsID = -1;
+		UserData.CurViceGeneralID = 0;
 		BillingService.SetPaysForTest(false);
 	}
 
@@ -44,6 +46,24 @@ public abstract class GameTest : IDisposable
 	{
 		GameObject go = new GameObject(name ?? typeof(T).Name);
 		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>A child object with the component T.</summary>
+	protected static T Child<T>(Component parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>A template object that is not in the scene, as a prefab is: it sits under an inactive holder.</summary>
+	protected static T Prefab<T>(string name) where T : Component
+	{
+		GameObject holder = new GameObject("prefabs");
+		holder.SetActive(false);
+		GameObject go = new GameObject(name);
+		go.transform.parent = holder.transform;
 		return go.AddComponent<T>();
 	}
 

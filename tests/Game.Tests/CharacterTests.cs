@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class CharacterTests : GameTest
+{
+	static GeneraController OpenCharacterScreen()
+	{
+		GeneraController screen = Make<GeneraController>();
+		GeneralIcon icon = Prefab<GeneralIcon>("icon");
+		icon.bg = Child<UISprite>(icon, "bg");
+		icon.head = Child<UISprite>(icon, "head");
+		icon.lockSprite = Child<UISprite>(icon, "lock");
+		icon.spriteChoosed = Child<UISprite>(icon, "choosed");
+		screen.iconPrefab = icon.gameObject;
+		screen.iconGrid = new GameObject("GenIconContent").AddComponent<UIGrid>();
+		screen.centerOnChild = screen.iconGrid.gameObject.AddComponent<UICenterOnChild>();
+		screen.bigHead = new GameObject("bighead").AddComponent<GenBigHead>();
+		screen.bigHead.bigHead = Child<UISprite>(screen.bigHead, "sprite");
+		screen.attContent = new GameObject("att").AddComponent<GeneralAttContent>();
+		screen.attContent.lblGenDesc = Child<UILabel>(screen.attContent, "desc");
+		screen.attContent.items = new List<GeneralAttItem>();
+		for (int i = 0; i < 5; i++)
+		{
+			GeneralAttItem item = Child<GeneralAttItem>(screen.attContent, "item");
+			item.progressBar = item.gameObject.AddComponent<UIProgressBar>();
+			item.txtAtt = item.txtValue = Child<UILabel>(item, "label");
+			screen.attContent.items.Add(item);
+		}
+		screen.attContent.btnAddAtt = new GameObject("add");
+		screen.attContent.spriteBG = Child<UISprite>(screen.attContent, "bg");
+		screen.btnChoose = new GameObject("choose");
+		screen.btnFight = new GameObject("fight");
+		screen.btnReturn = new GameObject("return");
+		screen.gameObject.SetActive(true);
+		Engine.Step();
+		return screen;
+	}
+
+	[Fact]
+	public void ChoosingAPairSetsBothGeneralsAndTheirEquippedItems()
+	{
+		StartGame();
+		UserEquipModel sword = EquipManager.GetEquipIDByOwnerAndLevel(5, 0, 1);
+		EquipManager.PickupEquip(sword);
+		EquipManager.EquipOn(5, sword);
+		GeneraController screen = OpenCharacterScreen();
+
+		Assert.Equal(GeneralManager.GetGeneralList().Count, screen.iconGrid.GetChildList().Count);
+		Assert.Equal(3, Globe.CurShowGeneralID);
+		screen.LoadNextCenterGen(1);
+		Assert.Equal(4, Globe.CurShowGeneralID);
+		Click(screen.btnChoose);
+		Assert.Equal(3, UserData.curGeneralsID);
+
+		screen.LoadNextCenterGen(1);
+		Click(screen.btnChoose);
+		Assert.Equal(5, UserData.curGeneralsID);
+		Assert.Equal(3, UserData.CurViceGeneralID);
+		Assert.Equal(sword.uniqID, UserData.userEquips[0].uniqID);
+		Assert.Null(UserData.userEquips[1]);
+
+		Click(screen.btnFight);
+		Engine.Step();
+		Assert.Equal("Chapter", Globe.loadName);
+		Assert.Equal("Loading", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void BuyingAnAttributeTakesItsPriceAndNeedsTheCoins()
+	{
+		StartGame();
+		Globe.CurShowGeneralID = 3;
+		AttriWindow window = Make<AttriWindow>();
+		window.attIcons = new List<GenAttIcon>();
+		for (int type = 1; type <= 5; type++)
+		{
+			GenAttIcon icon = Make<GenAttIcon>("att" + type);
+			icon.attType = type;
+			icon.haloSprite = icon.iconSprite = icon.gameObject.AddComponent<UISprite>();
+			icon.spriteNum = new GameObject("num");
+			icon.gameObject.SetActive(true);
+			window.attIcons.Add(icon);
+		}
+		window.attItems = new List<GeneralAttItem>();
+		window.lblPrice = new GameObject("price").AddComponent<UILabel>();
+		window.btnBuy = new GameObject("buy");
+		window.btnBuyAll = new GameObject("buyall");
+		window.gameObject.SetActive(true);
+		Engine.Step();
+		float attack = GeneralManager.GetGeneralModel(3).attack;
+
+		Click(window.attIcons[2].gameObject);
+		Click(window.btnBuy);
+		Assert.Equal(attack, GeneralManager.GetGeneralModel(3).attack);
+		Assert.Equal("3000", window.lblPrice.text);
+
+		UserManager.SaveMoney(5000);
+		Click(window.btnBuy);
+		Assert.Equal(attack + 100, GeneralManager.GetGeneralModel(3).attack);
+		Assert.Equal(2000, UserData.Money);
+	}
+}
