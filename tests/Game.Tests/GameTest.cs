@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -49,22 +52,92 @@ public abstract class GameTest : IDisposable
 		return go.AddComponent<T>();
 	}
 
+	/// <summary>
+	/// Builds a screen as its scene would hold it: the script T with every public object field that
+	/// setup leaves empty wired to a new object with a collider (lists and arrays get six), down three levels; a
+	/// field of a type already built points at that one. Then it is activated and run one frame.
+	/// </summary>
+	protected static T Screen<T>(Action<T> setup = null) where T : MonoBehaviour
+	{
+		GameObject holder = new GameObject(typeof(T).Name + "Scene");
+		holder.SetActive(false);
+		T root = Child<T>(holder.transform, typeof(T).Name);
+		if (setup != null) setup(root);
+		Wire(root, holder.transform, new Dictionary<Type, Component> { { typeof(T), root } }, 0);
+		holder.SetActive(true);
+		Engine.Step();
+		return root;
+	}
+
+	static void Wire(Component c, Transform holder, Dictionary<Type, Component> built, int depth)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			object value = f.GetValue(c);
+			Type t = f.FieldType;
+			if (t.IsArray && IsObject(t.GetElementType()) && ((Array)value == null || ((Array)value).Length == 0))
+			{
+				Array a = Array.CreateInstance(t.GetElementType(), 6);
+				for (int i = 0; i < 6; i++) a.SetValue(New(t.GetElementType(), f.Name + i, holder, built, depth, false), i);
+				f.SetValue(c, a);
+			}
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsObject(t.GetGenericArguments()[0]) && (value == null || ((IList)value).Count == 0))
+			{
+				IList list = (IList)Activator.CreateInstance(t);
+				for (int i = 0; i < 6; i++) list.Add(New(t.GetGenericArguments()[0], f.Name + i, holder, built, depth, false));
+				f.SetValue(c, list);
+			}
+			else if (IsObject(t) && (UnityEngine.Object)value == null)
+			{
+				f.SetValue(c, New(t, f.Name, holder, built, depth, true));
+			}
+		}
+	}
+
+	static bool IsObject(Type t)
+	{
+		return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+	}
+
+	static object New(Type t, string name, Transform holder, Dictionary<Type, Component> built, int depth, bool reuse)
+	{
+		if (reuse && built.TryGetValue(t, out Component existing)) return existing;
+		GameObject go = new GameObject(name);
+		go.transform.parent = holder;
+		// Objects a script holds are mostly NGUI buttons, which carry a collider.
+		go.AddComponent<BoxCollider>();
+		if (t == typeof(GameObject)) return go;
+		if (t == typeof(Transform)) return go.transform;
+		Component c = go.AddComponent(t.IsAbstract ? typeof(UIWidget) : t);
+		if (reuse && !built.ContainsKey(t)) built[t] = c;
+		if (depth < 3) Wire(c, holder, built, depth + 1);
+		return c;
+	}
+
 	/// <summary>A child object with the component T.</summary>
 	protected static T Child<T>(Component parent, string name) where T : Component
 	{
+		return Child<T>(parent.transform, name);
+	}
+
+	protected static T Child<T>(Transform parent, string name) where T : Component
+	{
 		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
+		go.transform.parent = parent;
 		return go.AddComponent<T>();
 	}
 
-	/// <summary>A template object that is not in the scene, as a prefab is: it sits under an inactive holder.</summary>
+	/// <summary>
+	/// A template object that is not in the scene, as a prefab is: it sits under an inactive holder,
+	/// with its empty object fields wired to children of its own, as Screen does.
+	/// </summary>
 	protected static T Prefab<T>(string name) where T : Component
 	{
 		GameObject holder = new GameObject("prefabs");
 		holder.SetActive(false);
-		GameObject go = new GameObject(name);
-		go.transform.parent = holder.transform;
-		return go.AddComponent<T>();
+		T prefab = Child<T>(holder.transform, name);
+		Wire(prefab, prefab.transform, new Dictionary<Type, Component> { { typeof(T), prefab } }, 0);
+		return prefab;
 	}
 
 	/// <summary>Clicks a button: calls the onClick delegate that the screen set on it, unless its collider is off.</summary>
