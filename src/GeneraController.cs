@@ -171,7 +171,8 @@ public class GeneraController : MonoBehaviour
 	private void OnFightClick(GameObject go)
 	{
 		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
-		Leave("Chapter");
+		// Chapter mode picks its chapter first; Boss and Defend battles start at once.
+		Leave(Globe.gamemode == GameModeEnum.Chapter ? "Chapter" : "RetrainChapter");
 	}
 
 	private void OnReturnClick(GameObject go)

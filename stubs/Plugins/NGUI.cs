@@ -207,6 +207,8 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 	public GameObject centeredObject { get; private set; }
 
+	void Start() { Recenter(); }
+
 	public void CenterOn(Transform target)
 	{
 		centeredObject = target == null ? null : target.gameObject;

@@ -100,4 +100,61 @@ public class CharacterTests : GameTest
 		Assert.Equal(attack + 100, GeneralManager.GetGeneralModel(3).attack);
 		Assert.Equal(2000, UserData.Money);
 	}
+
+	[Fact]
+	public void GeneralOneIsUnlockedForItsCoinsAndRefusedWithout()
+	{
+		StartGame();
+		GeneraController screen = OpenCharacterScreen();
+		UnlockZFPanel panel = Screen<UnlockZFPanel>(p => p.genController = screen);
+
+		Click(panel.btnConfirm);
+		Assert.False(GeneralManager.GetGenDataByGeneralID(1).canUse);
+		Assert.True(panel.gameObject.activeSelf);
+
+		UserManager.SaveMoney(100000);
+		Click(panel.btnConfirm);
+		Engine.Step();
+		Assert.True(GeneralManager.GetGenDataByGeneralID(1).canUse);
+		Assert.Equal(0, UserData.Money);
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(1, Globe.CurShowGeneralID);
+		Assert.True(screen.iconGrid.GetChildList().Find(t => t.name == "general1").GetComponent<GeneralIcon>().canUse);
+	}
+
+	[Fact]
+	public void ASkillIsUpgradedForItsCoinsAndSavedAndRefusedWithout()
+	{
+		StartGame();
+		Globe.CurShowGeneralID = 3;
+		SkillDescrption desc = Screen<SkillDescrption>();
+		desc.popWindow.skillContent = null;
+		UserSkillData skill = SkillManager.GetCurrentGeneralSkill(3)[0];
+		desc.RefreshSkillData(skill, 1);
+
+		Click(desc.btnLevelup);
+		Assert.Null(desc.popWindow.upgradeSkill);
+
+		UserManager.SaveMoney(5000);
+		desc.RefreshSkillData(skill, 1);
+		Click(desc.btnLevelup);
+		Click(desc.popWindow.btnConfirm);
+		Assert.Equal(2, SkillManager.GetCurrentGeneralSkill(3)[0].Level);
+		Assert.Equal(4000, UserData.Money);
+		Assert.Contains("13102|1", DataManager.GetString("User_Skill_Data"));
+	}
+
+	[Fact]
+	public void SkillUsesAreBoughtWithCoins()
+	{
+		StartGame();
+		SkillBuyPopup popup = Screen<SkillBuyPopup>();
+		Click(popup.btnBuy);
+		Assert.Equal(Globe.Default_SkillAmount, UserData.SkillAmount);
+
+		UserManager.SaveMoney(Globe.Skill_Price);
+		Click(popup.btnBuy);
+		Assert.Equal(Globe.Default_SkillAmount + 1, UserData.SkillAmount);
+		Assert.Equal(0, UserData.Money);
+	}
 }

@@ -54,7 +54,7 @@ public abstract class GameTest : IDisposable
 
 	/// <summary>
 	/// Builds a screen as its scene would hold it: the script T with every public object field that
-	/// setup leaves empty wired to a new object with a collider (lists and arrays get six), down three levels; a
+	/// setup leaves empty wired to a new object with a collider (lists and arrays get four), down five levels; a
 	/// field of a type already built points at that one. Then it is activated and run one frame.
 	/// </summary>
 	protected static T Screen<T>(Action<T> setup = null) where T : MonoBehaviour
@@ -77,14 +77,14 @@ public abstract class GameTest : IDisposable
 			Type t = f.FieldType;
 			if (t.IsArray && IsObject(t.GetElementType()) && ((Array)value == null || ((Array)value).Length == 0))
 			{
-				Array a = Array.CreateInstance(t.GetElementType(), 6);
-				for (int i = 0; i < 6; i++) a.SetValue(New(t.GetElementType(), f.Name + i, holder, built, depth, false), i);
+				Array a = Array.CreateInstance(t.GetElementType(), 4);
+				for (int i = 0; i < 4; i++) a.SetValue(New(t.GetElementType(), f.Name + i, holder, built, depth, false), i);
 				f.SetValue(c, a);
 			}
 			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsObject(t.GetGenericArguments()[0]) && (value == null || ((IList)value).Count == 0))
 			{
 				IList list = (IList)Activator.CreateInstance(t);
-				for (int i = 0; i < 6; i++) list.Add(New(t.GetGenericArguments()[0], f.Name + i, holder, built, depth, false));
+				for (int i = 0; i < 4; i++) list.Add(New(t.GetGenericArguments()[0], f.Name + i, holder, built, depth, false));
 				f.SetValue(c, list);
 			}
 			else if (IsObject(t) && (UnityEngine.Object)value == null)
@@ -110,7 +110,7 @@ public abstract class GameTest : IDisposable
 		if (t == typeof(Transform)) return go.transform;
 		Component c = go.AddComponent(t.IsAbstract ? typeof(UIWidget) : t);
 		if (reuse && !built.ContainsKey(t)) built[t] = c;
-		if (depth < 3) Wire(c, holder, built, depth + 1);
+		if (depth < 5) Wire(c, holder, built, depth + 1);
 		return c;
 	}
 
