@@ -69,6 +69,13 @@ public abstract class GameTest : IDisposable
 		return root;
 	}
 
+	/// <summary>Wires the empty object fields of c to new children of its own, as Screen does.</summary>
+	protected static T Wired<T>(T c) where T : Component
+	{
+		Wire(c, c.transform, new Dictionary<Type, Component> { { typeof(T), c } }, 0);
+		return c;
+	}
+
 	static void Wire(Component c, Transform holder, Dictionary<Type, Component> built, int depth)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))

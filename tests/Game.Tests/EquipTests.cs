@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class EquipTests : GameTest
+{
+	static UserEquipModel Won(int generalID)
+	{
+		return EquipManager.GetEquipIDByOwnerAndLevel(generalID, 0, 1);
+	}
+
+	// A sold item is cleaned in place, so tests keep its id and price from before.
+	static bool Holds(int generalID, string uniqID)
+	{
+		return EquipManager.GetGeneralEquips(generalID).listEquip.Exists(e => e.uniqID == uniqID);
+	}
+
+	[Fact]
+	public void AnItemIsEquippedUnequippedAndSoldButNotWhileEquipped()
+	{
+		StartGame();
+		UserEquipModel sword = Won(3);
+		string id = sword.uniqID;
+		int price = sword.model.price;
+		EquipManager.PickupEquip(sword);
+		EquipWindow window = Screen<EquipWindow>();
+		window.SetGeneral(3);
+
+		Click(window.btnEquipOn);
+		Assert.Equal(id, EquipManager.GetGeneralUseEquip(3).uniqID);
+		Click(window.btnSell);
+		Assert.True(Holds(3, id));
+		Assert.Equal(0, UserData.Money);
+
+		Click(window.btnEquipDown);
+		Assert.Null(EquipManager.GetGeneralUseEquip(3));
+		Click(window.btnSell);
+		Assert.False(Holds(3, id));
+		Assert.Equal(price, UserData.Money);
+	}
+
+	[Fact]
+	public void EquipmentWonInBattleIsKeptSoldOrReplaced()
+	{
+		StartGame();
+		Screen<MapControl>().tag = "MapManager";
+		UserEquipModel kept = Won(3), sold = Won(3), replacing = Won(3);
+		string keptID = kept.uniqID, soldID = sold.uniqID, replacingID = replacing.uniqID;
+		int keptPrice = kept.model.price, soldPrice = sold.model.price;
+		BattleRewardManager.gettedEquips = new List<UserEquipModel> { kept, sold, replacing };
+		EquipNewController window = Screen<EquipNewController>();
+		EquipButtonController buttons = window.btnController;
+
+		Click(buttons.btnSave);
+		Assert.True(Holds(3, keptID));
+		Assert.Equal(keptID, EquipManager.GetGeneralUseEquip(3).uniqID);
+
+		Click(buttons.btnSell);
+		Assert.False(Holds(3, soldID));
+		Assert.Equal(soldPrice, UserData.Money);
+
+		for (int i = 0; i < 3; i++) EquipManager.PickupEquip(Won(3));
+		window.equipScroll.RefreshByNewEquip(3);
+		Click(buttons.btnReplace);
+		Assert.True(Holds(3, replacingID));
+		Assert.False(Holds(3, keptID));
+		Assert.Equal(soldPrice + keptPrice, UserData.Money);
+		Engine.Step();
+		Assert.Equal("Chapter", Globe.loadName);
+		Assert.Equal("Loading", Application.loadedLevelName);
+	}
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class MagicTests : GameTest
+{
+	static UserMaigcData Magic(int id)
+	{
+		return MagicManager.dicMagicData[MagicManager.GetMagicModelByID(id).type];
+	}
+
+	[Fact]
+	public void PiecesAreFusedForCoinsAndAtMostFiveMagicsAreEquipped()
+	{
+		StartGame();
+		int[] ids = { 101, 102, 103, 104, 107, 115 };
+		Assert.False(MagicManager.FusionMagic(Magic(101)));
+		foreach (int id in ids) MagicManager.SaveMagicPiece(MagicManager.GetMagicPieceData(id, 3));
+		Assert.False(MagicManager.FusionMagic(Magic(101)));
+		Assert.False(MagicManager.DoMagicEquipOn(Magic(101).type));
+
+		UserManager.SaveMoney(60000);
+		foreach (int id in ids) Assert.True(MagicManager.FusionMagic(Magic(id)));
+		Assert.Equal(0, UserData.Money);
+		Assert.All(ids, id => Assert.Equal(0, Magic(id).status));
+
+		for (int i = 0; i < 5; i++) Assert.True(MagicManager.DoMagicEquipOn(Magic(ids[i]).type));
+		Assert.False(MagicManager.DoMagicEquipOn(Magic(115).type));
+		Assert.True(MagicManager.DoMagicEquipDown(Magic(101).type));
+		Assert.True(MagicManager.DoMagicEquipOn(Magic(115).type));
+		Assert.Equal(5, MagicManager.GetUserUsedMagicList().Count);
+
+		int open = MagicManager.GetMagicSlotCount();
+		MagicManager.UnLockMagicSlot(MagicManager.GetMagicSlotList().Find(s => s.status == -1).slot);
+		Assert.Equal(open + 1, MagicManager.GetMagicSlotCount());
+	}
+
+	[Fact]
+	public void AServiceIsBoughtBeforeTheBattleAndUsedWhenItStarts()
+	{
+		StartGame();
+		BattlePrepareController prepare = Screen<BattlePrepareController>(c =>
+		{
+			c.itemList = new List<ServiceItem>();
+			for (int i = 0; i < 6; i++) c.itemList.Add(Wired(Child<ServiceItem>(c.transform.parent, "service" + i)));
+		});
+		ServiceItem improveSkill = prepare.itemList.Find(item => item.model.id == 202);
+
+		Click(improveSkill.buttonSprite);
+		Assert.False(UserData.UseTemporaryMagicValue(MagicTypeEnum.ImproveSkill));
+
+		UserManager.SaveMoney(improveSkill.model.price);
+		Click(improveSkill.buttonSprite);
+		Assert.Equal(0, UserData.Money);
+		Assert.True(UserData.UseTemporaryMagicValue(MagicTypeEnum.ImproveSkill));
+		Assert.False(UserData.UseTemporaryMagicValue(MagicTypeEnum.GetMoney));
+		Engine.Step();
+		Assert.False(improveSkill.buttonSprite.activeSelf);
+		Assert.Null(improveSkill.buttonSprite.GetComponent<BoxCollider>());
+	}
+}
