@@ -26,4 +26,24 @@ public class ChapterTests : GameTest
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("Character", Globe.loadName);
 	}
+
+	[Fact]
+	public void AMilestoneChapterShowsItsGuideAndChapterSixtyTheBiography()
+	{
+		StartGame();
+		Globe.Pass60GeneralID = 3;
+		ChapterController screen = OpenChapterScreen();
+		Assert.True(screen.gameEndContent.gameObject.activeSelf);
+		Assert.Equal(TextManager.GetText(200312), screen.gameEndContent.txtTitle.text);
+		Assert.Equal(-1, Globe.Pass60GeneralID);
+
+		GuidePanel guide = screen.chapterInfo.guidePanel;
+		guide.gameObject.SetActive(false);
+		guide.ShowGuide(2);
+		Assert.False(guide.gameObject.activeSelf);
+		guide.ShowGuide(7);
+		Assert.True(guide.gameObject.activeSelf);
+		Assert.True(guide.btnLeft.activeSelf);
+		Assert.NotEqual("", guide.txtGuideName.text);
+	}
 }

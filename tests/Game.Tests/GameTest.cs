@@ -55,7 +55,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>
 	/// Builds a screen as its scene would hold it: the script T with every public object field that
 	/// setup leaves empty wired to a new object with a collider (lists and arrays get four), down five levels; a
-	/// field of a type already built points at that one. Then it is activated and run one frame.
+	/// field of a game script type already built points at that one. Then it is activated and run one frame.
 	/// </summary>
 	protected static T Screen<T>(Action<T> setup = null) where T : MonoBehaviour
 	{
@@ -108,6 +108,9 @@ public abstract class GameTest : IDisposable
 
 	static object New(Type t, string name, Transform holder, Dictionary<Type, Component> built, int depth, bool reuse)
 	{
+		// A field typed with one of the game's own scripts points at the one already built, as a
+		// scene holds one of each controller; widgets are made anew.
+		reuse = reuse && t.Assembly == typeof(DataManager).Assembly;
 		if (reuse && built.TryGetValue(t, out Component existing)) return existing;
 		GameObject go = new GameObject(name);
 		go.transform.parent = holder;

@@ -58,4 +58,48 @@ public class MagicTests : GameTest
 		Assert.False(improveSkill.buttonSprite.activeSelf);
 		Assert.Null(improveSkill.buttonSprite.GetComponent<BoxCollider>());
 	}
+
+	/// <summary>The BattleOver screen after a battle of the pair 3 and 6.</summary>
+	internal static RewardWinController OpenResult()
+	{
+		UserData.curGeneralsID = 3;
+		UserData.CurViceGeneralID = 6;
+		return Screen<RewardWinController>(win =>
+		{
+			Transform scene = win.transform.parent;
+			win.txtMainForceValue = Child<UILabel>(scene, "main").gameObject.AddComponent<ScrollLabelValue>();
+			win.txtViceForceValue = Child<UILabel>(scene, "vice").gameObject.AddComponent<ScrollLabelValue>();
+			win.txtTotalReward = Child<UILabel>(scene, "total").gameObject.AddComponent<ScrollLabelValue>();
+		});
+	}
+
+	[Fact]
+	public void ABossWinPaysCoinsAndPiece107AndAPieceBeyondFusionIsSold()
+	{
+		StartGame();
+		Screen<MapControl>().tag = "MapManager";
+		Globe.gamemode = GameModeEnum.Boss;
+		MagicManager.SaveMagicPiece(MagicManager.GetMagicPieceData(102, 3));
+		UserData.dicResultCommon[102] = 1;
+		RewardWinController win = OpenResult();
+		Assert.Empty(Engine.Errors);
+
+		Assert.Equal(1000, UserData.Money);
+		Assert.Equal(4, Magic(102).amount);
+		Assert.True(win.btnPieceSell.activeSelf);
+		Click(win.btnPieceSell);
+		Assert.Equal(1000 + Magic(102).model.price, UserData.Money);
+		Assert.Equal(3, Magic(102).amount);
+
+		Assert.Equal(1, Magic(107).amount);
+		Assert.False(win.btnPieceSell.activeSelf);
+		Click(win.btnContinue);
+		Engine.Step();
+		Assert.Equal("Magic", Globe.loadName);
+
+		UserData.dicResultCommon.Clear();
+		Magic(107).status = 0;
+		OpenResult();
+		Assert.Equal(1, Magic(107).amount);
+	}
 }
