@@ -75,6 +75,7 @@ namespace UnityEngine
 			Errors.Clear();
 			Time.Reset();
 			Application.Reset();
+			Resources.Reset();
 		}
 
 		internal static void EndOfFrame()

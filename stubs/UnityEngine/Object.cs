@@ -47,7 +47,12 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return Engine.AllComponents().OfType<T>().FirstOrDefault();
+			return FindObjectsOfType<T>().FirstOrDefault();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.AllComponents().OfType<T>().Where(c => !(c is Component k) || k.gameObject.activeInHierarchy).ToArray();
 		}
 	}
 

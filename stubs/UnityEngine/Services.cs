@@ -97,11 +97,20 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly string[] textEndings = { ".json", ".txt" };
+		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+		/// <summary>
+		/// Host side: puts an asset (a prefab built by the host, say) where Resources.Load finds it,
+		/// as the editor's asset folders would; Engine.Reset forgets them.
+		/// </summary>
+		public static void Add(string path, Object asset) { assets[path] = asset; }
+		internal static void Reset() { assets.Clear(); }
 
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path)
 		{
+			if (assets.TryGetValue(path, out Object asset) && asset) return asset;
 			foreach (string ending in textEndings)
 			{
 				string file = Path.Combine(Root, path + ending);

@@ -69,10 +69,12 @@ public abstract class GameTest : IDisposable
 		return root;
 	}
 
-	/// <summary>Wires the empty object fields of c to new children of its own, as Screen does.</summary>
-	protected static T Wired<T>(T c) where T : Component
+	/// <summary>Wires the empty object fields of c to new children of its own, as Screen does; fields of the types of known point at those.</summary>
+	protected static T Wired<T>(T c, params Component[] known) where T : Component
 	{
-		Wire(c, c.transform, new Dictionary<Type, Component> { { typeof(T), c } }, 0);
+		Dictionary<Type, Component> built = new Dictionary<Type, Component> { { typeof(T), c } };
+		foreach (Component k in known) built[k.GetType()] = k;
+		Wire(c, c.transform, built, 0);
 		return c;
 	}
 
@@ -80,6 +82,7 @@ public abstract class GameTest : IDisposable
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
+			if (f.IsNotSerialized) continue;
 			object value = f.GetValue(c);
 			Type t = f.FieldType;
 			if (t.IsArray && IsObject(t.GetElementType()) && ((Array)value == null || ((Array)value).Length == 0))
@@ -103,7 +106,7 @@ public abstract class GameTest : IDisposable
 
 	static bool IsObject(Type t)
 	{
-		return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+		return typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(UnityEngine.Object);
 	}
 
 	static object New(Type t, string name, Transform holder, Dictionary<Type, Component> built, int depth, bool reuse)
@@ -112,6 +115,7 @@ public abstract class GameTest : IDisposable
 		// scene holds one of each controller; widgets are made anew.
 		reuse = reuse && t.Assembly == typeof(DataManager).Assembly;
 		if (reuse && built.TryGetValue(t, out Component existing)) return existing;
+		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return Activator.CreateInstance(t);
 		GameObject go = new GameObject(name);
 		go.transform.parent = holder;
 		// Objects a script holds are mostly NGUI buttons, which carry a collider.
@@ -134,7 +138,7 @@ public abstract class GameTest : IDisposable
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
-		return go.AddComponent<T>();
+		return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
 	}
 
 	/// <summary>
@@ -146,6 +150,7 @@ public abstract class GameTest : IDisposable
 		GameObject holder = new GameObject("prefabs");
 		holder.SetActive(false);
 		T prefab = Child<T>(holder.transform, name);
+		if (prefab is Transform) return prefab;
 		Wire(prefab, prefab.transform, new Dictionary<Type, Component> { { typeof(T), prefab } }, 0);
 		return prefab;
 	}
