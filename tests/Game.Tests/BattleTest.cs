@@ -19,13 +19,22 @@ public abstract class BattleTest : GameTest
 		return c;
 	}
 
-	static void Bar(Transform scene, string name)
+	static GUITexture Bar(Transform scene, string name)
 	{
 		GUIAttribute size = Child<GUIAttribute>(scene, name);
 		size.width = 200;
 		size.height = 20;
-		size.gameObject.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 200, 20);
+		GUITexture texture = size.gameObject.AddComponent<GUITexture>();
+		texture.pixelInset = new Rect(0, 0, 200, 20);
 		size.gameObject.AddComponent<ColorToWhite>();
+		return texture;
+	}
+
+	static BgMoveManager Map(Transform scene, string name)
+	{
+		BgMoveManager map = Wired(Child<BgMoveManager>(scene, name));
+		foreach (BgMove bg in map.bgList) bg.gameObject.AddComponent<Renderer>();
+		return map;
 	}
 
 	static GameObject Hero(string name)
@@ -39,6 +48,7 @@ public abstract class BattleTest : GameTest
 		trigger.gameObject.AddComponent<SpriteRenderer>();
 		MovePlayer move = hero.gameObject.AddComponent<MovePlayer>();
 		move.triggerS = trigger;
+		move.skill = Wired(hero.gameObject.AddComponent<SkillOnce>(), hero);
 		Wired(move, hero);
 		Wired(Child<TriggerPlayerItem>(hero, "itemTrigger"), hero).gameObject.AddComponent<BoxCollider>();
 		return hero.gameObject;
@@ -67,12 +77,21 @@ public abstract class BattleTest : GameTest
 			for (int i = 0; i < 5; i++) c.gameOverControl.yuan[i] = Child<Transform>(scene, "yuan").gameObject;
 			Tagged<WakanControl>(c.transform, "wakan", "WakanUI");
 			Tagged<Transform>(scene, "Bundary", "Bundary");
-			Tagged<MapControl>(scene, "MapManager", "MapManager");
-			Tagged<BgMoveManager>(scene, "Map", "Map");
+			MapControl maps = Tagged<MapControl>(scene, "MapManager", "MapManager");
+			for (int i = 0; i < maps.maps.Length; i++) maps.maps[i] = Map(maps.transform, "map" + i).gameObject;
+			Map(scene, "Map").tag = "Map";
 			Tagged<PauseControl>(scene, "Pause", "Pause");
 			Tagged<BattleUIControl>(scene, "UIControl", "UIControl");
 			Wired(Child<Paypopconfirm>(scene, "PayConfirm"));
 			foreach (string bar in new[] { "characterHp", "characterRedHp", "characterHpVice", "characterRedHpVice", "characterMP" }) Bar(scene, bar);
+			// The ten HUD parts that shrink and grow when the heroes swap.
+			foreach (System.Reflection.FieldInfo f in typeof(GameController).GetFields())
+			{
+				if (f.FieldType != typeof(GuiScaleControl)) continue;
+				GuiScaleControl part = Child<GuiScaleControl>(scene, f.Name);
+				part.texture = Bar(part.transform, "texture");
+				f.SetValue(c, part);
+			}
 			foreach (string ui in new[] { "PlayerUI", "PlayerViceUI", "btnSkill", "btnCritical" }) Child<GUITexture>(scene, ui);
 			Wired(Child<GUITexture>(scene, "btnChange").gameObject.AddComponent<ChangeGeneralControl>());
 			// The boss bars, and the drops with the pool they are spawned from.
@@ -92,6 +111,8 @@ public abstract class BattleTest : GameTest
 			}
 		});
 		control.init();
+		// The chapter's EventControl reports the level ready when its timeline starts.
+		GameController.ready = true;
 		Run(1.5f);
 		Assert.Empty(Engine.Errors);
 		return control;
