@@ -107,6 +107,7 @@ public abstract class BattleTest : GameTest
 				BuffMove item = Prefab<BuffMove>("item" + i);
 				item.tag = "BuffItem";
 				item.gameObject.AddComponent<BoxCollider>();
+				item.gameObject.AddComponent<Rigidbody>();
 				drops.buffGo[i] = item.gameObject;
 			}
 		});

@@ -67,6 +67,7 @@ public class MagicTests : GameTest
 		return Screen<RewardWinController>(win =>
 		{
 			Transform scene = win.transform.parent;
+			win.numPrefab = Prefab<NumSprite>("num").gameObject;
 			win.txtMainForceValue = Child<UILabel>(scene, "main").gameObject.AddComponent<ScrollLabelValue>();
 			win.txtViceForceValue = Child<UILabel>(scene, "vice").gameObject.AddComponent<ScrollLabelValue>();
 			win.txtTotalReward = Child<UILabel>(scene, "total").gameObject.AddComponent<ScrollLabelValue>();
