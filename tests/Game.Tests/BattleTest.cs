@@ -56,6 +56,18 @@ public abstract class BattleTest : GameTest
 
 	protected GameController StartBattle(GameModeEnum mode = GameModeEnum.Chapter, int chapter = 1)
 	{
+		BuildBattleScene(mode, chapter);
+		control.init();
+		// The chapter's EventControl reports the level ready when its timeline starts.
+		GameController.ready = true;
+		Run(1.5f);
+		Assert.Empty(Engine.Errors);
+		return control;
+	}
+
+	/// <summary>The battle scene as it is before its loader runs.</summary>
+	protected void BuildBattleScene(GameModeEnum mode, int chapter)
+	{
 		StartGame();
 		// The Chapter screen loads the data again on the way to the battle.
 		DataManager.initData();
@@ -94,6 +106,8 @@ public abstract class BattleTest : GameTest
 			}
 			foreach (string ui in new[] { "PlayerUI", "PlayerViceUI", "btnSkill", "btnCritical" }) Child<GUITexture>(scene, ui);
 			Wired(Child<GUITexture>(scene, "btnChange").gameObject.AddComponent<ChangeGeneralControl>());
+			c.uiNGUI = Child<Transform>(scene, "uiNGUI").gameObject;
+			Child<Transform>(c.uiNGUI.transform, "Zhan");
 			// The boss bars, and the drops with the pool they are spawned from.
 			Child<Transform>(Child<Transform>(scene, "BossUI"), "podi");
 			Tagged<GUIText>(scene, "BossName", "BossNameUI");
@@ -111,12 +125,6 @@ public abstract class BattleTest : GameTest
 				drops.buffGo[i] = item.gameObject;
 			}
 		});
-		control.init();
-		// The chapter's EventControl reports the level ready when its timeline starts.
-		GameController.ready = true;
-		Run(1.5f);
-		Assert.Empty(Engine.Errors);
-		return control;
 	}
 
 	/// <summary>A bullet with these damage values, as its collider reaches a trigger.</summary>
