@@ -152,16 +152,7 @@ public class MusicManager : MonoBehaviour
 	/// </summary>
 	public void PlaySound(string tag, int clipIndex, int layerIndex)
 	{
-		AudioClip clip = GetLayerClip(tag, clipIndex);
-		if (clip == null)
-		{
-			return;
-		}
-		AudioSource source = GetLayerSource(layerIndex);
-		source.loop = false;
-		source.clip = clip;
-		source.volume = sound;
-		source.Play();
+		PlayOnLayer(tag, clipIndex, layerIndex, false);
 	}
 
 	/// <summary>
@@ -180,6 +171,11 @@ public class MusicManager : MonoBehaviour
 
 	public void PlaySoundLoop(string tag, int clipIndex, int layerIndex)
 	{
+		PlayOnLayer(tag, clipIndex, layerIndex, true);
+	}
+
+	private void PlayOnLayer(string tag, int clipIndex, int layerIndex, bool loop)
+	{
 		AudioClip clip = GetLayerClip(tag, clipIndex);
 		if (clip == null)
 		{
@@ -187,7 +183,7 @@ public class MusicManager : MonoBehaviour
 		}
 		AudioSource source = GetLayerSource(layerIndex);
 		source.clip = clip;
-		source.loop = true;
+		source.loop = loop;
 		source.volume = sound;
 		source.Play();
 	}

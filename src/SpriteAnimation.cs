@@ -9,6 +9,9 @@ public class SpriteAnimation : MonoBehaviour
 	public float framesPerSecond = 12f;
 	public int index;
 
+	// The frame each enable starts from.
+	protected int firstFrame;
+
 	private SpriteRenderer spriteRenderer;
 	private float timer;
 
@@ -19,7 +22,12 @@ public class SpriteAnimation : MonoBehaviour
 
 	void OnEnable()
 	{
-		index = 0;
+		Restart(firstFrame);
+	}
+
+	protected void Restart(int frame)
+	{
+		index = frame;
 		timer = 0;
 		ShowFrame();
 	}
