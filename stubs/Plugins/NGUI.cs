@@ -50,12 +50,12 @@ public class UIAtlas : MonoBehaviour { }
 
 public class UIDrawCall : MonoBehaviour
 {
-	public enum Clipping { None, SoftClip }
+	public enum Clipping { None }
 }
 
 public class UIWidget : UIWidgetContainer
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center }
 
 	public Color color = Color.white;
 	public int depth;
@@ -153,8 +153,8 @@ public class UIGrid : UIWidgetContainer
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
+	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum DragEffect { MomentumAndSpring }
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;
@@ -186,7 +186,7 @@ public class UIScrollView : MonoBehaviour
 
 	public void MoveAbsolute(Vector3 absolute)
 	{
-		transform.localPosition += transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero);
+		transform.localPosition += transform.InverseTransformDirection(absolute);
 		if (onMomentumMove != null) onMomentumMove();
 	}
 
@@ -249,7 +249,7 @@ public class UISlider : UIProgressBar { }
 public class UITweener : MonoBehaviour
 {
 	public enum Method { Linear, CircEaseIn, CircEaseOut, CubicEaseIn, CubicEaseOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
@@ -281,7 +281,6 @@ public class UITweener : MonoBehaviour
 			EventDelegate.Execute(onFinished);
 			return;
 		}
-		if (style == Style.Loop && factor > 1) factor -= 1;
 		if (style == Style.PingPong && (factor > 1 || factor < 0))
 		{
 			factor = Mathf.Clamp01(factor);

@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AccountType { ANONYMOUS = 0, REGISTERED = 1 }
+public enum AccountType { ANONYMOUS = 0 }
 
 public static class TalkingDataGA
 {

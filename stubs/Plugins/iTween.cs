@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInQuart, easeOutQuart }
+	public enum EaseType { linear, easeInQuart }
 
 	enum Kind { Move, Scale, Color }
 
@@ -90,8 +90,7 @@ public class iTween : MonoBehaviour
 	{
 		elapsed += Time.deltaTime;
 		float p = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
-		float e = ease == EaseType.easeInQuart ? p * p * p * p : ease == EaseType.easeOutQuart ? 1 - Mathf.Pow(1 - p, 4)
-			: ease == EaseType.easeInQuad ? p * p : ease == EaseType.easeOutQuad ? 1 - (1 - p) * (1 - p) : p;
+		float e = ease == EaseType.easeInQuart ? p * p * p * p : p;
 		if (kind == Kind.Color) SetAlpha(gameObject, fromAlpha + (toAlpha - fromAlpha) * e);
 		else
 		{

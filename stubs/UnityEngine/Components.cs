@@ -46,7 +46,6 @@ namespace UnityEngine
 		public float startWidth, endWidth;
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetVertexCount(int count) { }
 	}
 
 	public class Camera : Behaviour
@@ -54,7 +53,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float depth;
 
 		public static Camera main
 		{
@@ -80,8 +78,6 @@ namespace UnityEngine
 			Rect p = pixelRect;
 			return new Vector3(p.x + p.width / 2 + (position.x - c.x) / UnitsPerPixel, p.y + p.height / 2 + (position.y - c.y) / UnitsPerPixel, position.z - c.z);
 		}
-
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(position), Vector3.forward); }
 	}
 
 	public class GUIElement : Behaviour
@@ -113,9 +109,7 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
 		public void StopPlayback() { }
 	}
 
@@ -124,7 +118,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip this source was asked to play, in order (nothing is heard).</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
@@ -138,24 +131,20 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) played.Add(clip); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float drag, mass = 1;
-		public bool isKinematic, useGravity = true;
+		public float drag;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
+		public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
 		public void WakeUp() { }
-		public void Sleep() { }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public virtual Vector3 ClosestPointOnBounds(Vector3 position) { return transform.position; }
 	}
 
@@ -170,11 +159,5 @@ namespace UnityEngine
 			Vector3 min = b.min, max = b.max;
 			return new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
 		}
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
 	}
 }

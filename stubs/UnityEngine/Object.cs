@@ -24,7 +24,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
-		public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -43,11 +42,6 @@ namespace UnityEngine
 			Transform t = clone is GameObject g ? g.transform : (clone as Component)?.transform;
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return clone;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return FindObjectsOfType<T>().FirstOrDefault();
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -82,7 +76,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfValue; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy
 		{
 			get
@@ -107,7 +100,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -131,7 +123,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -142,25 +133,13 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
 			{
 				if (c is MonoBehaviour) Engine.Call(c, methodName, value);
 			}
 		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-		public void BroadcastMessage(string methodName, object value)
-		{
-			foreach (Transform t in transform.SelfAndDescendants().ToList())
-			{
-				if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, value);
-			}
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -179,8 +158,6 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Component : Object
 	{
 		internal GameObject go;
@@ -193,21 +170,14 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
-		public Collider collider { get { return go.collider; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-		public bool CompareTag(string t) { return go.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -225,8 +195,6 @@ namespace UnityEngine
 				Engine.EnabledChanged(this, wasLive);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return Engine.IsLive(this); } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -235,8 +203,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			Coroutine c = new Coroutine(this, routine, null);
@@ -244,8 +210,6 @@ namespace UnityEngine
 			c.MoveNext();
 			return c;
 		}
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -261,22 +225,11 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.root == routine).ToList()) c.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToList()) c.Stop();
 		}
 
-		public void Invoke(string methodName, float time) { invokes.Add(new Engine.Invocation(methodName, Time.time + time, -1)); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Engine.Invocation(methodName, Time.time + time, repeatRate)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1;
-		public static float timeSinceLevelLoad { get { return time; } }
 
 		internal static void Advance(float dt)
 		{
@@ -69,13 +68,9 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
+		public static string GetString(string key) { return Values.TryGetValue(key, out string v) ? v : ""; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key) { return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : 0; }
+		public static int GetInt(string key) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0; }
 
 		public static void Save()
 		{
@@ -89,10 +84,7 @@ namespace UnityEngine
 		public string text { get; internal set; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Resources
 	{
@@ -138,8 +130,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static readonly List<string> openedURLs = new List<string>();
 		public static bool quitRequested { get; private set; }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		/// <summary>The save folder; the environment variable UNITY_PERSISTENT_DATA_PATH overrides it (tests use a temporary folder).</summary>
 		public static string persistentDataPath
@@ -175,20 +165,16 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer }
-
 	public static class Debug
 	{
 		public static bool quiet;
 		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 	}
 
 	public static class SystemInfo
@@ -203,7 +189,6 @@ namespace UnityEngine
 	{
 		public TouchPhase phase { get; set; }
 		public Vector2 position { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	public static class Input
@@ -211,13 +196,8 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKey(string name) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static Touch GetTouch(int index) { return touches[index]; }
 	}
 
 	public static class Physics
@@ -245,9 +225,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 
 	public sealed class GUILayoutOption { }
 
