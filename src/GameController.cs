@@ -196,6 +196,8 @@ public class GameController : MonoBehaviour
 			UserData.curGeneralsID = 3;
 			UserData.CurViceGeneralID = 5;
 		}
+		UserData.userEquips [0] = EquipManager.GetGeneralUseEquip (UserData.curGeneralsID);
+		UserData.userEquips [1] = EquipManager.GetGeneralUseEquip (UserData.CurViceGeneralID);
 		UserData.dicResultCommon.Clear ();
 		UserData.dicResultGeneral.Clear ();
 		UserData.dicResultViceGeneral.Clear ();

@@ -85,14 +85,12 @@ public class GeneraController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the pair the battle uses and hands over the item each of them has equipped.
+	/// Sets the pair the battle uses.
 	/// </summary>
 	public void ChoosePair(int mainID, int viceID)
 	{
 		UserData.curGeneralsID = mainID;
 		UserData.CurViceGeneralID = viceID;
-		UserData.userEquips[0] = EquipManager.GetGeneralUseEquip(mainID);
-		UserData.userEquips[1] = EquipManager.GetGeneralUseEquip(viceID);
 		MarkPair();
 		if (headController != null)
 		{

@@ -38,12 +38,9 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
-	public void ChoosingAPairSetsBothGeneralsAndTheirEquippedItems()
+	public void ChoosingAPairSetsBothGenerals()
 	{
 		StartGame();
-		UserEquipModel sword = EquipManager.GetEquipIDByOwnerAndLevel(5, 0, 1);
-		EquipManager.PickupEquip(sword);
-		EquipManager.EquipOn(5, sword);
 		GeneraController screen = OpenCharacterScreen();
 
 		Assert.Equal(GeneralManager.GetGeneralList().Count, screen.iconGrid.GetChildList().Count);
@@ -57,8 +54,6 @@ public class CharacterTests : GameTest
 		Click(screen.btnChoose);
 		Assert.Equal(5, UserData.curGeneralsID);
 		Assert.Equal(3, UserData.CurViceGeneralID);
-		Assert.Equal(sword.uniqID, UserData.userEquips[0].uniqID);
-		Assert.Null(UserData.userEquips[1]);
 
 		Click(screen.btnFight);
 		Engine.Step();

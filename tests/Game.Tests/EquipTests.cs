@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class EquipTests : GameTest
+public class EquipTests : BattleTest
 {
 	static UserEquipModel Won(int generalID)
 	{
@@ -68,5 +68,30 @@ public class EquipTests : GameTest
 		Engine.Step();
 		Assert.Equal("Chapter", Globe.loadName);
 		Assert.Equal("Loading", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheBattleStartGivesTheHeroTheWeaponWornNow()
+	{
+		BuildBattleScene(GameModeEnum.Chapter, 1);
+		UserEquipModel first = Won(3), second = Won(3);
+		string secondID = second.uniqID;
+		EquipManager.PickupEquip(first);
+		EquipManager.PickupEquip(second);
+		EquipManager.EquipOn(3, first);
+		Make<GeneraController>().ChoosePair(3, 6);
+		EquipWindow window = Screen<EquipWindow>(w => w.txtForce = Child<UILabel>(w, "force").gameObject.AddComponent<ScrollLabelValue>());
+		window.SetGeneral(3);
+
+		window.ClickNotify(window.iconList.Find(i => i.equipData == second));
+		Click(window.btnEquipOn);
+		window.ClickNotify(window.iconList.Find(i => i.equipData == first));
+		Click(window.btnSell);
+		Assert.Null(first.model);
+
+		control.init();
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(secondID, UserData.userEquips[0].uniqID);
+		Assert.Null(UserData.userEquips[1]);
 	}
 }
