@@ -3,7 +3,7 @@ using Xunit;
 
 public class ChapterTests : GameTest
 {
-	static ChapterController OpenChapterScreen()
+	internal static ChapterController OpenChapterScreen()
 	{
 		return Screen<ChapterController>(screen =>
 		{

@@ -47,8 +47,10 @@ public class CharacterTests : GameTest
 		Assert.Equal(3, Globe.CurShowGeneralID);
 		screen.LoadNextCenterGen(1);
 		Assert.Equal(4, Globe.CurShowGeneralID);
+		InformationManager.ClearInfo();
 		Click(screen.btnChoose);
 		Assert.Equal(3, UserData.curGeneralsID);
+		Assert.Contains("[0071f1]" + GameConfig.dicAchievementID[20].name + "[-]", InformationManager.GetInfo());
 
 		screen.LoadNextCenterGen(1);
 		Click(screen.btnChoose);

@@ -44,8 +44,9 @@ public class DamageTests : BattleTest
 
 		monster.SendMessage("OnWillRenderObject");
 		Engine.Step();
-		Hit(monster, Shot("Bullet", 50, 5, 1, control.playerAttr));
-		Assert.Equal(hp - Mathf.Max(50 * monster.atkReduceByDef + 5, 1), monster.hp, 3);
+		Hit(monster, Shot("Bullet", 50, 0, 1, control.playerAttr));
+		Assert.Equal(hp - 50 * (1 - GameConfig.dicMonster[1001].defend[0]), monster.hp, 3);
+		Assert.True(hp - monster.hp > 1);
 	}
 
 	[Fact]
@@ -63,6 +64,7 @@ public class DamageTests : BattleTest
 
 		Hit(boss, Shot("Bullet", 100, 10, 1, control.playerAttr, boss.maxDB / 2));
 		float reduced = Mathf.Max(100 * boss.atkReduceByDef + 10, 1);
+		Assert.Equal(100 * (1 - GameConfig.dicBoss[100011].defend[0]) + 10, reduced, 3);
 		Assert.Equal(hp - reduced, boss.hp, 2);
 		Assert.False(boss.defendBreak);
 

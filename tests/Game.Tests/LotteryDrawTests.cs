@@ -8,8 +8,16 @@ public class LotteryDrawTests : GameTest
 	public void AWonChapterListsItsCodeForThePopupAndOneNotWonShowsThePlaceholder()
 	{
 		StartGame();
+		ChapterManager.SaveChapterPassData(0, 1, "chapter_01");
+		ChapterManager.SaveChapterPassData(0, 2, "chapter_02");
 		LotteryDrawManager.CreateKey();
 		string code = LotteryDrawManager.GetRecord()[0];
+		ChapterController chapters = ChapterTests.OpenChapterScreen();
+		chapters.DragSliderEvent(1);
+		Click(chapters.chapterInfoClickObj);
+		Run(0.6f);
+		Assert.Equal("LotteryDraw", Globe.loadName);
+		Assert.Equal("Loading", Application.loadedLevelName);
 
 		LotteryDrawController screen = Make<LotteryDrawController>();
 		LotteryDrawItem item = Prefab<LotteryDrawItem>("item");

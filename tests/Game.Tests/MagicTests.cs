@@ -80,10 +80,13 @@ public class MagicTests : GameTest
 		StartGame();
 		Screen<MapControl>().tag = "MapManager";
 		Globe.gamemode = GameModeEnum.Boss;
+		Globe.CurChooseChapter = 0;
 		MagicManager.SaveMagicPiece(MagicManager.GetMagicPieceData(102, 3));
 		UserData.dicResultCommon[102] = 1;
+		UserData.dicResultGeneral[1000] = 1;
 		RewardWinController win = OpenResult();
 		Assert.Empty(Engine.Errors);
+		Assert.Single(BattleRewardManager.gettedEquips);
 
 		Assert.Equal(1000, UserData.Money);
 		Assert.Equal(4, Magic(102).amount);

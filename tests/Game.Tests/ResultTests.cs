@@ -23,7 +23,7 @@ public class ResultTests : GameTest
 		Assert.Equal(1, UserData.maxPassChapterID);
 		Assert.True(ChapterManager.GetChapterDataById(1).isPass);
 		Assert.False(ChapterManager.GetChapterDataById(2).isLock);
-		Assert.Equal(int.Parse(GameConfig.listChapterConf[0].award1[0]) + 300, UserData.Money);
+		Assert.Equal(int.Parse(ChapterManager.GetChapterModel(1).award1[0]) + 300, UserData.Money);
 		Assert.Single(BattleRewardManager.gettedEquips);
 		Assert.Equal(3, BattleRewardManager.gettedEquips[0].generalID);
 		Assert.Equal(2, BattleRewardManager.gettedMagics.Count);
