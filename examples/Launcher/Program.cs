@@ -12,7 +12,7 @@ public static class Program
 		{
 			Engine.Step();
 		}
-		Console.WriteLine("Tables loaded: " + GameConfig.dicGeneralsConf.Count + " generals, " + GameConfig.listChapterConf.Count + " chapters, "
+		Console.WriteLine("Tables loaded: " + GameConfig.dicGeneralsConf.Count + " generals, " + ChapterManager.GetChapterModels(0).Count + " chapters, "
 			+ GameConfig.dicSkill.Count + " skills, " + GameConfig.dicMagic.Count + " talismans");
 		Console.WriteLine("Money: " + UserData.Money + ", skill uses: " + UserData.SkillAmount + ", chapters passed: " + UserData.maxPassChapterID);
 		Console.WriteLine("Level loaded: " + Application.loadedLevelName);

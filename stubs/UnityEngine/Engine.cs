@@ -76,6 +76,7 @@ namespace UnityEngine
 			Time.Reset();
 			Application.Reset();
 			Resources.Reset();
+			Input.Reset();
 		}
 
 		internal static void EndOfFrame()

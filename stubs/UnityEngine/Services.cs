@@ -1,6 +1,6 @@
 // Stand-in for Unity's static services: Time, PlayerPrefs (one file under persistentDataPath),
 // Resources (text files under the build output's Resources/ folder), Application, Debug, Screen,
-// SystemInfo, Input (nothing pressed) and Physics (no hits).
+// SystemInfo, Input (the keys a host holds, no touches) and Physics (no hits).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -193,9 +193,26 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKey(string name) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		// The keys the host holds down, with the frame in which each went down.
+		static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
+
+		/// <summary>Host side: holds a key down (true) or releases it (false); the next frame sees the change.</summary>
+		public static void Hold(KeyCode key, bool down)
+		{
+			if (!down) held.Remove(key);
+			else if (!held.ContainsKey(key)) held[key] = Time.frameCount + 1;
+		}
+
+		public static bool GetKey(KeyCode key) { return held.ContainsKey(key); }
+		public static bool GetKey(string name) { return GetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			int frame;
+			return held.TryGetValue(key, out frame) && frame == Time.frameCount;
+		}
+
+		internal static void Reset() { held.Clear(); }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 	}

@@ -58,4 +58,17 @@ public class MenuTests : GameTest
 		Click(menu.itemList[6].gameObject);
 		Assert.True(Application.quitRequested);
 	}
+
+	[Fact]
+	public void EscapeHeldOnTheMenuExitsTheGame()
+	{
+		StartGame();
+		OpenMenu();
+		Run(2f);
+		Assert.False(Application.quitRequested);
+
+		Input.Hold(KeyCode.Escape, true);
+		Run(0.5f);
+		Assert.True(Application.quitRequested);
+	}
 }
