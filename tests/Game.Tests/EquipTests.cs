@@ -75,7 +75,6 @@ public class EquipTests : BattleTest
 	{
 		BuildBattleScene(GameModeEnum.Chapter, 1);
 		UserEquipModel first = Won(3), second = Won(3);
-		string secondID = second.uniqID;
 		EquipManager.PickupEquip(first);
 		EquipManager.PickupEquip(second);
 		EquipManager.EquipOn(3, first);
@@ -91,7 +90,7 @@ public class EquipTests : BattleTest
 
 		control.init();
 		Assert.Empty(Engine.Errors);
-		Assert.Equal(secondID, UserData.userEquips[0].uniqID);
+		Assert.Equal(second.uniqID, UserData.userEquips[0].uniqID);
 		Assert.Null(UserData.userEquips[1]);
 	}
 }
