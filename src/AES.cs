@@ -21,6 +21,8 @@ public class AES
 
         ICryptoTransform cTransform = rDel.CreateEncryptor();
         byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        cTransform.Dispose();
+        rDel.Clear();
 
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
@@ -42,6 +44,8 @@ public class AES
 
         ICryptoTransform cTransform = rDel.CreateDecryptor();
         byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        cTransform.Dispose();
+        rDel.Clear();
 
         return System.Text.Encoding.UTF8.GetString(resultArray);
     }

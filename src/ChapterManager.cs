@@ -102,11 +102,11 @@ public class ChapterManager
 			data.model = GetChapterModel(chapterID);
 			data.passBattleIDs = new string[]{string.Empty,string.Empty,string.Empty,string.Empty};
 		}
-		// Only slot 0 is ever written; a battleID of "-1" stores the result without marking the
+		// The group's slot is written; a battleID of "-1" stores the result without marking the
 		// chapter passed.
-		data.passBattleIDs[0] = battleID;
+		data.passBattleIDs[group] = battleID;
 		
-		if (data.passBattleIDs[0] != "-1")
+		if (data.passBattleIDs[group] != "-1")
 		{
 			data.isPass = true;
 		}// 章节完成
@@ -237,7 +237,6 @@ public class ChapterManager
 		{
 			return null;
 		}
-		// Always returns slot 0 regardless of group.
-		return model.battleIDs[0];
+		return model.battleIDs[group];
 	}
 }

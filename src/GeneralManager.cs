@@ -468,7 +468,7 @@ public class GeneralManager
         }
         GeneralsAssetModel model = GetGeneralAssset(generalID);
         // Loads from Resources at "gen_head_big/" followed by the asset's bodyImg.
-        UIAtlas atlas = Resources.Load("gen_head_big/"+model.bodyImg, typeof(UIAtlas)) as UIAtlas;
+        UIAtlas atlas = model == null ? null : Resources.Load("gen_head_big/"+model.bodyImg, typeof(UIAtlas)) as UIAtlas;
         dicAtlas.Add(generalID, atlas);
         return atlas;
     }

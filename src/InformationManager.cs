@@ -180,7 +180,7 @@ public class InformationManager
     public static void AddAchivementInfoByDefeatChapter(int bossid)
     {
         // Achievement hints stay on screen for 5 seconds, longer than the 2-second default. Ids
-        // not listed still change this value, and it lasts until the next Add.
+        // not listed set the default back.
         infoHoldOnTime = 5.0f;
         switch (bossid)
         {
@@ -212,6 +212,7 @@ public class InformationManager
                 break;
             }
             default:
+            infoHoldOnTime = 2.0f;
             break;
         }
     }
@@ -300,6 +301,7 @@ public class InformationManager
                 break;
             }
             default:
+            infoHoldOnTime = 2.0f;
             break;
         }
     }

@@ -588,7 +588,7 @@ public class MagicManager
 
         list.Sort(delegate(UserMaigcData x, UserMaigcData y)
         {
-            return x.id > y.id ? 1 : -1;
+            return x.id.CompareTo(y.id);
         });
 
         return list;

@@ -87,7 +87,8 @@ public class SkillManager
                 }
                 // Money is taken before RefreshByLevel runs, so the cost is the value held at the
                 // current level.
-                UserManager.SaveMoney(-each.upgradeCost1);
+                int cost = each.upgradeCost1;
+                UserManager.SaveMoney(-cost);
                 // The ID keeps its first three characters and ends in a two-digit level: going
                 // from level 4 appends "05", and from level 9 appends "10".
                 if (each.Level + 1 >= 10)
@@ -101,7 +102,7 @@ public class SkillManager
                 each.RefreshByLevel();
                 list.listSkill[index] = each;
                 upSkill = each;
-                TalkingGameSDK.getInstance().Purchase("UpgradeSkill" + type, 1, each.upgradeCost1);
+                TalkingGameSDK.getInstance().Purchase("UpgradeSkill" + type, 1, cost);
 
 
                 break;

@@ -169,7 +169,7 @@ public class UserEquipModel
             switch (type)
             {
                 case 1:
-                    brk += randomAtt[i];
+                    atk += randomAtt[i];
                     break;
                 case 2:
                     def += randomAtt[i];

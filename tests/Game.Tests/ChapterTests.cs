@@ -46,4 +46,14 @@ public class ChapterTests : GameTest
 		Assert.True(guide.btnLeft.activeSelf);
 		Assert.NotEqual("", guide.txtGuideName.text);
 	}
+
+	[Fact]
+	public void AChapterGivesAndSavesTheBattleOfTheChosenGroup()
+	{
+		StartGame();
+		ChapterManager.GetChapterModel(1).battleIDs = new[] { "chapter_01", "chapter_01b", "-1", "-1" };
+		Assert.Equal("chapter_01b", ChapterManager.GetChapterBattleID(1, 1));
+		ChapterManager.SaveChapterPassData(1, 1, "chapter_01b");
+		Assert.Equal(new[] { "", "chapter_01b", "", "" }, ChapterManager.GetChapterDataById(1).passBattleIDs);
+	}
 }

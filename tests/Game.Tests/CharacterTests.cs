@@ -45,6 +45,7 @@ public class CharacterTests : GameTest
 
 		Assert.Equal(GeneralManager.GetGeneralList().Count, screen.iconGrid.GetChildList().Count);
 		Assert.Equal(3, Globe.CurShowGeneralID);
+		Assert.Null(GeneralManager.GetAtlas(99));
 		screen.LoadNextCenterGen(1);
 		Assert.Equal(4, Globe.CurShowGeneralID);
 		InformationManager.ClearInfo();

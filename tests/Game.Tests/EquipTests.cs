@@ -71,6 +71,16 @@ public class EquipTests : BattleTest
 	}
 
 	[Fact]
+	public void ARandomAttackRollAddsToAttackAndNotToArmourBreak()
+	{
+		StartGame();
+		UserEquipModel item = new UserEquipModel();
+		item.ParseString("3|" + Won(3).equipID + "|-1|0|u|1|7|5|2||||");
+		Assert.Equal(7, item.atk);
+		Assert.Equal(2, item.brk);
+	}
+
+	[Fact]
 	public void TheBattleStartGivesTheHeroTheWeaponWornNow()
 	{
 		BuildBattleScene(GameModeEnum.Chapter, 1);
