@@ -18,6 +18,7 @@ public class BossAnimTimeControl : MonoBehaviour {
     public int soundIndex;
 	// Use this for initialization
 	void Start () {
+        StopAllCoroutines();
         StartCoroutine(Do());
 	}
 

@@ -518,6 +518,7 @@ public class BossAttribute : Attribute
 			this.goPoDi.SetActive(false);
 			this.BossUI.transform.localPosition = new Vector3(1.06f, 0.9f, 0f);
 			this.control.defendControl.bossing = false;
+			this.control.listEnemy.Remove(this);
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
 		if (!this.defendBreak)
@@ -1048,7 +1049,7 @@ public class BossAttribute : Attribute
 		{
 			this.dropControl.CreateItem(3, 1, hurtPos);
 		}
-		this.goPoDi.SetActive(true);
+		this.goPoDi.SetActive(false);
 		// Returns the boss UI to the same resting position used when the boss escapes in Defend
 		// mode.
 		this.BossUI.transform.localPosition = new Vector3(1.06f, 0.9f, 0f);

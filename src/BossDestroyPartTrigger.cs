@@ -49,8 +49,8 @@ public class BossDestroyPartTrigger : BossHpTrigger {
         {
             //random choose one
             int rand = Random.Range(0, listDestroyIndex.Count);
-            curIndex = listDestroyIndex[rand];
-            listDestroyIndex.RemoveAt(rand);
+            curIndex = rand < listDestroyIndex.Count ? listDestroyIndex[rand] : destroyPart.Length;
+            if (curIndex < destroyPart.Length) listDestroyIndex.RemoveAt(rand);
         }
         if (curIndex < destroyPart.Length)
         {

@@ -109,8 +109,8 @@ public class BossMultiPositionBullets : BossSkill
             {
                 Vector3 dir = new Vector3();
                 // Evenly spaced fan: with 5 positions from 0 to 90 degrees the angles are 0, 22.5,
-                // 45, 67.5, 90. A single position divides zero by zero, giving a NaN angle.
-                rad = (endRad - startRad) * j / (i - 1) + startRad;
+                // 45, 67.5, 90. A single position takes the start angle.
+                rad = (i > 1 ? (endRad - startRad) * j / (i - 1) : 0) + startRad;
                 dir.x = Mathf.Cos(rad);
                 dir.y = Mathf.Sin(rad);
                 dirs.Add(dir);
@@ -168,6 +168,8 @@ public class BossMultiPositionBullets : BossSkill
 
                 index++;
                 yield return new WaitForSeconds(duration);
+                if (manager.pause)
+                    break;
                 if (attr.defendBreak)
                 {
                     DefendBreak();

@@ -269,11 +269,11 @@ public class BossSkillManager : MonoBehaviour
         {
             blackS.Hide(false);
             wait = true;
+            // Stopping every coroutine here also cancels a pending WaitForSecond or Ready, so
+            // the cycle restarts only through AfterDefendbreak.
+            StopAllCoroutines();
             if (anim != null)
             {
-                // Stopping every coroutine here also cancels a pending WaitForSecond or Ready, so
-                // the cycle restarts only through AfterDefendbreak.
-                StopAllCoroutines();
                 StartCoroutine(AnimToDefendBreak());
             }
             if (anim2d != null)

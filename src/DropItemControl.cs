@@ -57,10 +57,10 @@ public class DropItemControl : MonoBehaviour
         foreach (DropRateModel model in listRate)
         {
             //如果有属性掉落要加的buff，先配置
-            if (curAttItemList != null || curBonusItemList != null)
+            if ((curAttItemList != null || curBonusItemList != null) && model.store[Globe.CurChapterLevel] != -1)
             {
                 // Each rate entry picks its store by the current difficulty, so store must have an
-                // entry for every level from 0 to 3.
+                // entry for every level from 0 to 3; a store of -1 adds nothing.
                 int storekey = model.store[Globe.CurChapterLevel];
                 StoreModel tmpStore = GameConfig.dicStore[storekey];
                 foreach (StoreItemModel storeItem in tmpStore.listItem)

@@ -34,6 +34,7 @@ public class EnemyHurtEffect : MonoBehaviour
             if (index >= textures.Length)
             {
                 PoolManager.Pools["Container"].Despawn(transform);
+                index = 0;
             }
             else
             {

@@ -71,6 +71,7 @@ public class EnemyShoot : MonoBehaviour {
 
         if (duration > 0)
         {
+            StopAllCoroutines();
             StartCoroutine(shootDuration());
         }
 	}

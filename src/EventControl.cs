@@ -209,7 +209,7 @@ public class EventControl : MonoBehaviour {
         }
         //等到最后的小怪物全部死亡后 在通知过关
 
-        while (transform.childCount > 0) 
+        while (transform.childCount > 0 || GameController.state == 0) 
         {
             yield return new WaitForSeconds(1f);
         }

@@ -120,9 +120,8 @@ public class LaserBossToTargetBullet : Bullet
 			//击打效果
 			hurtPoint = Mathf.Max(atkValue * control.curPlayerAttr.atkReduceByDef + coefficient3, atkMin);
 			
-			// Damage is applied every Update, not on contact, yet scaled by the fixed step, so the
-			// per-second amount changes with frame rate.
-			control.curPlayerAttr.AddjustHP (-hurtPoint*Time.fixedDeltaTime);
+			// Damage is applied every Update, not on contact, scaled by the frame time.
+			control.curPlayerAttr.AddjustHP (-hurtPoint*Time.deltaTime);
 		}
 		else
 		{

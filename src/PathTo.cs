@@ -22,7 +22,7 @@ public class PathTo : MonoBehaviour {
 		}
 		
 		//如果要暂停
-		if(waitTime > 0){
+		if(waitTime > 0 && path != null){
 			// len is only set when waitTime > 0, and only the second leg after the pause reads it.
 			len = iTweenPath.GetPath(pathName).Length;
 		}

@@ -76,8 +76,8 @@ public class WarningControl : MonoBehaviour {
 		
 		yield return new WaitForSeconds(3);
 		
-		// The zero scale is applied by Hide, which iTween calls when the fade finishes, so the
-		// rings start from nothing on the next show.
+		// Hide, which iTween calls when the fade finishes or OnDisable calls, sets the rings to
+		// zero scale, so they start from nothing on the next show.
 		yuanScale.x = 0f;
 		yuanScale.y = 0f;
 		yuanScale.z = 0f;
@@ -99,7 +99,7 @@ public class WarningControl : MonoBehaviour {
 	void Hide() {
 		for (int i = 0; i < 5; ++i)
 		{
-			yuan[i].transform.localScale = yuanScale;
+			yuan[i].transform.localScale = Vector3.zero;
 			yuan[i].SetActive(false);
 		}
 		iTween.ColorTo(gameObject, iTween.Hash("a", 1, "time", 0.1f));	

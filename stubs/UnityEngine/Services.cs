@@ -118,7 +118,7 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object[] LoadAll(string path) { return new Object[0]; }
+		public static Object[] LoadAll(string path) { return assets.Where(a => a.Key.StartsWith(path + "/")).OrderBy(a => a.Key).Select(a => a.Value).ToArray(); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 

@@ -24,5 +24,10 @@ public class DropTests : BattleTest
 		Assert.Equal(coins * 500, UserData.dicResultCommon.ContainsKey(1) ? UserData.dicResultCommon[1] : 0);
 		Assert.Equal(items.Count(i => i.itemID == 1000), UserData.dicResultGeneral.ContainsKey(1000) ? UserData.dicResultGeneral[1000] : 0);
 		Assert.Equal(items.Count(i => i.itemID == 107), UserData.dicResultCommon.ContainsKey(107) ? UserData.dicResultCommon[107] : 0);
+
+		// A store of -1 drops nothing at this difficulty, also while a bonus drop is active.
+		UserData.dicUseMagicByType[(int)MagicTypeEnum.GetAttItem] = 1;
+		foreach (DropRateModel rate in GameConfig.dicDrop["100011_1"].listRate) rate.store = new[] { -1, -1, -1, -1 };
+		drops.GetItem("100011_1", Vector3.zero, BattleEventType.Boss);
 	}
 }
