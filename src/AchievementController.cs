@@ -130,6 +130,7 @@ public class AchievementController : MonoBehaviour {
             });
 
             uieffect.PlayOut(callback);
+            enabled = false;
         }
     }
 }

@@ -564,6 +564,7 @@ public class ChapterController : MonoBehaviour
                 Application.LoadLevel("Loading");
             };
             StartCoroutine(chapterEffect.PlayOutEffect(callBack));
+            enabled = false;
         }
     }
 }

@@ -112,6 +112,7 @@ using Object = UnityEngine.Object;
             else if (data.model.WEBaward)
             {
                 this.WebAwardObj.SetActive(true);
+                this.chapterInfoClickObj.GetComponent<BoxCollider>().enabled = true;
                 isWebAward = true;
             }
             else
@@ -140,8 +141,8 @@ using Object = UnityEngine.Object;
         private void SetRewardContent(ChapterModel data)
         {
             rewardContent.SetActive(true);
-            // Only the unlock-function block enables the info click area; every other block
-            // disables it.
+            // Only the unlock-function and web award blocks enable the info click area; every other
+            // block disables it.
             this.chapterInfoClickObj.GetComponent<BoxCollider>().enabled = false;
             // award1 is indexed by the current group, so it needs an entry for every group value.
             this.lblReward.text = data.award1[Globe.CurrentGroup];

@@ -28,7 +28,7 @@ using UnityEngine;
             CurIndex = index;
             // Stores CurIndex before moving the slider, so Update does not echo this change back
             // to the controller as a drag.
-            slider.value = index / (MaxNum * 1f);
+            slider.value = MaxNum > 0 ? index / (MaxNum * 1f) : 0;
         }
 
         private void Update()

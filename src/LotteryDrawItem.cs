@@ -55,9 +55,9 @@ public class LotteryDrawItem : MonoBehaviour
         sign = key;
         // The index is appended to the localised label text as given.
         lblNo.text = TextManager.GetText(100096) + index + " ：";
-        // The key must have at least 10 characters, or Substring throws. This includes the
-        // placeholder text that RefreshStatus compares against.
-        lblJHM.text = key.Substring(0, 10) + "...";
+        // At most the first 10 characters are shown, also of the placeholder text that
+        // RefreshStatus compares against.
+        lblJHM.text = key.Substring(0, Mathf.Min(10, key.Length)) + "...";
         lblDesc.text = TextManager.GetText(100097, chapter.ID.ToString(), chapter.name);
 
         RefreshStatus(key);
@@ -105,7 +105,7 @@ public class LotteryDrawItem : MonoBehaviour
 	/// <param name="clickObj"></param>
 	private void OnBtnGetRewardClick(GameObject clickObj)
 	{
-        // The sign is appended to the query string without URL escaping.
-        Application.OpenURL("http://lottery.example/cj/?sign=" + sign);
+        // The sign is URL-escaped, as Base64 may hold '+', '/' and '='.
+        Application.OpenURL("http://lottery.example/cj/?sign=" + System.Uri.EscapeDataString(sign));
     }
 }

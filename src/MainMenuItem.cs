@@ -101,7 +101,7 @@ public class MainMenuItem : MonoBehaviour
         {
             sprite.spriteName = o_spriteName;
             TweenAlpha.Begin(sprite.gameObject, 0.05f, 0.55f);
-            TweenScale.Begin(sprite.gameObject, 0.05f, new Vector3(0.4f, 0.45f, 1f));
+            TweenScale.Begin(sprite.gameObject, 0.05f, new Vector3(0.4f, 0.4f, 1f));
             if (!isTween)
             {
                 TweenPosition.Begin(sprite.gameObject, 0.05f, new Vector3(start_x + circle_x + circle_x + circle_x, 0, 0));

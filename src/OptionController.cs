@@ -165,5 +165,6 @@ public class OptionController : MonoBehaviour
 			Application.LoadLevel("Loading");
 		};	
 		uieffect.PlayOut(callback);
+		enabled = false;
 	}
 }

@@ -183,18 +183,17 @@ public class RewardWinController : MonoBehaviour {
 		while(ctxChapterReward.GetChildList().Count > 0) {
 			Destroy(ctxChapterReward.GetChild(0).gameObject);
 		}
-		int j = 0;
+		int j = chapterPassReward.ToString().ToCharArray().Length - 1;
 		foreach(char c in chapterPassReward.ToString().ToCharArray()) {
 			GameObject sprNumObj =  (GameObject)Instantiate(numPrefab);
 			sprNumObj.transform.parent = ctxChapterReward.transform;
 			sprNumObj.transform.localScale = Vector3.one;
-			// Digits are laid out leftward from the first one at -25 per step, so 123 puts 1 at 0,
-			// 2 at -25 and 3 at -50, which reverses how it reads unless the grid arranges them
-			// again.
+			// Counting down from the last index puts the first digit furthest left, so 123 puts 1
+			// at -50, 2 at -25 and 3 at 0.
 			sprNumObj.transform.localPosition = new Vector3((j - 0) * -25, 0, 0);
 			NumSprite ns = sprNumObj.GetComponent<NumSprite>();
 			ns.Num = int.Parse(c.ToString());
-			j ++;
+			j --;
 		}
 		txtChapterReward.text = chapterPassReward.ToString();
 	}
@@ -360,8 +359,8 @@ public class RewardWinController : MonoBehaviour {
 				break;
 			case GameModeEnum.Boss:
 				// The first piece is removed only now, because SetMagicData and OnPieceSellClick
-				// still read index 0.
-				BattleRewardManager.gettedMagics.RemoveAt(0);
+				// still read index 0. A win with no piece queued has none to remove.
+				if(BattleRewardManager.gettedMagics.Count > 0) BattleRewardManager.gettedMagics.RemoveAt(0);
 				if(BattleRewardManager.gettedMagics.Count > 0) {
 					SetMagicReward();
 				} else {

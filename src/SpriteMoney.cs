@@ -22,6 +22,7 @@ public class SpriteMoney : MonoBehaviour
     {
         if (UserData.Money == money)
             return;
+        money = UserData.Money;
         lblMoney.text = UserData.Money.ToString();
     }
 

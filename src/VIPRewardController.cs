@@ -70,6 +70,7 @@ public class VIPRewardController : MonoBehaviour {
     {
         if (!Input.GetKey(KeyCode.Escape)) return;
         DoReturnEvent();
+        enabled = false;
     }
 
     void DoReturnEvent(int type = 0)

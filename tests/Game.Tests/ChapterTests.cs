@@ -48,6 +48,26 @@ public class ChapterTests : GameTest
 	}
 
 	[Fact]
+	public void TheRebateChapterOpensTheLotteryAfterAChapterWithRewardsWasShown()
+	{
+		StartGame();
+		for (int id = 1; id <= 10; id++) ChapterManager.SaveChapterPassData(0, id, "chapter");
+		ChapterController screen = OpenChapterScreen();
+		screen.chapterInfo.chapterInfoClickObj = screen.chapterInfoClickObj;
+		screen.DragSliderEvent(9);
+		screen.DragSliderEvent(1);
+		Click(screen.chapterInfoClickObj);
+		Run(0.6f);
+		Assert.Equal("LotteryDraw", Globe.loadName);
+
+		ChapterSlider bar = Make<ChapterSlider>();
+		bar.slider = Make<UISlider>();
+		bar.SetChapterCount(1);
+		bar.SetValue(0);
+		Assert.Equal(0f, bar.slider.value);
+	}
+
+	[Fact]
 	public void AChapterGivesAndSavesTheBattleOfTheChosenGroup()
 	{
 		StartGame();

@@ -46,6 +46,12 @@ public class LotteryDrawTests : GameTest
 		Click(won.lblJHM.gameObject);
 		Assert.True(screen.popWin.gameObject.activeSelf);
 		Assert.Equal(code, screen.popWin.sign);
+		won.SetData(ChapterManager.GetChapterModel(2), 1, "", null);
+		Assert.Equal("...", won.lblJHM.text);
+		won.SetData(ChapterManager.GetChapterModel(2), 1, "ab+c/d=efgh", null);
+		Engine.Step();
+		Click(won.btnGetReward);
+		Assert.Equal("http://lottery.example/cj/?sign=ab%2Bc%2Fd%3Defgh", Application.openedURLs[Application.openedURLs.Count - 1]);
 
 		LotteryDrawItem notWon = items[1].GetComponent<LotteryDrawItem>();
 		Assert.True(notWon.btnUnDone.activeSelf);

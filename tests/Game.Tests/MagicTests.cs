@@ -103,7 +103,10 @@ public class MagicTests : GameTest
 
 		UserData.dicResultCommon.Clear();
 		Magic(107).status = 0;
-		OpenResult();
+		Globe.loadName = null;
+		win = OpenResult();
 		Assert.Equal(1, Magic(107).amount);
+		Click(win.btnContinue);
+		Assert.Equal("Magic", Globe.loadName);
 	}
 }

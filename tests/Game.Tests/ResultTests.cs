@@ -28,6 +28,9 @@ public class ResultTests : GameTest
 		Assert.Equal(3, BattleRewardManager.gettedEquips[0].generalID);
 		Assert.Equal(2, BattleRewardManager.gettedMagics.Count);
 		Assert.Equal(hp + 10, GeneralManager.GetGeneralModel(3).hp);
+		List<Transform> digits = win.ctxChapterReward.GetChildList();
+		digits.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
+		Assert.Equal(ChapterManager.GetChapterModel(1).award1[0], string.Concat(digits.ConvertAll(d => d.GetComponent<NumSprite>().Num)));
 
 		Click(win.btnContinue);
 		Assert.True(win.equipWinObj.activeSelf);
