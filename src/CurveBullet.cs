@@ -62,6 +62,7 @@ public class CurveBullet : Bullet
             force = new Vector3(speed * Coefficient * Mathf.Cos(forceAngle), speed * Coefficient * Mathf.Sin(forceAngle), 0);
 
             times++;
+            changeTime = Time.time;
         }
 
     }

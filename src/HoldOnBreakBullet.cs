@@ -54,9 +54,8 @@ public class HoldOnBreakBullet : Bullet {
 		{
 			yield return new WaitForSeconds(interval);
 			
-			// eulerAngles.z is in degrees but is added to radian steps and fed to Cos and Sin, so
-			// the ring turns with the parent in mixed units.
-			float baseAngle = myTransform.eulerAngles.z;
+			// eulerAngles.z is turned into radians, so the ring turns with the parent.
+			float baseAngle = myTransform.eulerAngles.z * Mathf.Deg2Rad;
 			float useAngle = baseAngle;
 			for(int n = 0; n < amountOnce; n++)
 			{

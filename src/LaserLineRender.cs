@@ -124,8 +124,8 @@ public class LaserLineRender : Bullet
 					float hurto=Mathf.Max(atkValue * monsterAttr.atkReduceByDef + coefficient3 ,atkMin);
 					
 					// The last argument is passed as false on this path; the beam drains HP
-					// continuously by the fixed step each frame.
-					monsterAttr.AddjustHP (-hurto*Time.fixedDeltaTime,playerAttr,false);
+					// continuously by the frame time each frame.
+					monsterAttr.AddjustHP (-hurto*Time.deltaTime,playerAttr,false);
 				}
 				else if(bossAttr!=null)
 				{
@@ -142,14 +142,14 @@ public class LaserLineRender : Bullet
 						hurt=Mathf.Max(atkValue * bossAttr.atkReduceByDef + coefficient3, atkMin);
 					}
 					
-					bossAttr.AddjustHP (-hurt*Time.fixedDeltaTime,defendbreak,playerAttr,false);
+					bossAttr.AddjustHP (-hurt*Time.deltaTime,defendbreak,playerAttr,false);
 				}
 			}
 			else
 			{
 				//击打效果
 				float hurt=Mathf.Max(atkValue * control.curPlayerAttr.atkReduceByDef + coefficient3, atkMin);
-				control.curPlayerAttr.AddjustHP (-hurt*Time.fixedDeltaTime);
+				control.curPlayerAttr.AddjustHP (-hurt*Time.deltaTime);
 			}
 		}
 		else

@@ -169,15 +169,14 @@ public class LaserToTargetBullet : Bullet
 					{
 						hurtPoint = Mathf.Max(atkValue*bossAttr.atkReduceByDef+coefficient3,atkMin);
 					}
-					// Damage is hurtPoint per second scaled by the fixed step even though this
-					// runs in Update, so the total depends on frame rate.
-					bossAttr.AddjustHP(-hurtPoint*Time.fixedDeltaTime,defendbreak,playerAttr,false);
+					// Damage is hurtPoint per second, scaled by the frame time.
+					bossAttr.AddjustHP(-hurtPoint*Time.deltaTime,defendbreak,playerAttr,false);
 				}
 				else if(attr is MonsterAttr)
 				{
 					monsterAttr = (MonsterAttr)attr;
 					hurtPoint = Mathf.Max(atkValue*monsterAttr.atkReduceByDef+coefficient3,atkMin);
-					monsterAttr.AddjustHP(-hurtPoint*Time.fixedDeltaTime,playerAttr,false);
+					monsterAttr.AddjustHP(-hurtPoint*Time.deltaTime,playerAttr,false);
 				}
 			}
 		}
@@ -195,9 +194,9 @@ public class LaserToTargetBullet : Bullet
 			{
 				tail.gameObject.SetActive(false);
 			}
-			// Also reaches the shooter when the target is lost, so Attach must have set
-			// shootScript even for a show beam.
-			shootScript.Callback();
+			// Also reaches the shooter when the target is lost; a show beam set up through
+			// AttachShow has no shooter.
+			if(shootScript != null) shootScript.Callback();
 		}
 	}
 	

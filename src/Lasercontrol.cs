@@ -96,6 +96,8 @@ public class Lasercontrol : Bullet {
 				curColliderX = other.transform.position.x-offset;
 			}
 			
+			// Only the locked target's own contact deals damage, once per contact step.
+			if(target != other) return;
 			if(target.tag == "Enemy")//如果是普通怪
 			{
 				// Monsters take damage scaled by the fixed step, bosses by the frame delta, which

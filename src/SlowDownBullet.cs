@@ -28,9 +28,8 @@ public class SlowDownBullet : Bullet
 	{
 		if(!finished)
 		{
-			// Both axes must stay above the floor, so a purely horizontal or vertical shot snaps
-			// to minSpeed on the first step.
-			if(Mathf.Abs(rigidbody.velocity.x)>Mathf.Abs(tmpVec.x) && Mathf.Abs(rigidbody.velocity.y)>Mathf.Abs(tmpVec.y))
+			// Slows while the speed stays above the floor, in any direction.
+			if(rigidbody.velocity.sqrMagnitude > tmpVec.sqrMagnitude)
 			{
 				rigidbody.AddForce(-initDir*slowDownCoefficient);
 			}

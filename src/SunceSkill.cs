@@ -42,9 +42,10 @@ public class SunceSkill : PlayerSkill{
 				state = 1;
 			}else if(Time.time - oldTime >= 2.8f && state==1){
 				bCollider.enabled = false;
-				// Clearing the boss stops further boss damage; listed enemies keep being damaged
-				// because the list is not cleared.
+				// Clearing the boss and the listed enemies ends the damage with the window.
 				bossAttr = null;
+				monsterList.Clear();
+				attrList.Clear();
 				state = 2;
 			}
 			//计算攻击目标的剩余HP，若将要死亡，将其从列表中移除

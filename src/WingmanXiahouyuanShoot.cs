@@ -135,7 +135,7 @@ public class WingmanXiahouyuanShoot : PlayerShoot
 
 		if (wingmanIndex == 0)
 		{
-			destTransform = control.listEnemy[0].transform;
+			destTransform = control.listEnemy[0] == null ? null : control.listEnemy[0].transform;
 			// An entry whose transform is gone is removed from the list, and the next volley
 			// retries.
 			if (destTransform == null)
@@ -148,7 +148,7 @@ public class WingmanXiahouyuanShoot : PlayerShoot
 				tmpIndex = 1;
 			else
 				tmpIndex = 0;
-			destTransform = control.listEnemy[tmpIndex].transform;
+			destTransform = control.listEnemy[tmpIndex] == null ? null : control.listEnemy[tmpIndex].transform;
 			if (destTransform == null)
 				control.listEnemy.RemoveAt (tmpIndex);
 		}

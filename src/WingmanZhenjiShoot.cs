@@ -179,6 +179,7 @@ public class WingmanZhenjiShoot : PlayerShoot
 	{
 		// Resetting times puts the ring back at its starting angle.
 		times = 0;
+		this.RotateAngle();
 		
 		lastTime = Time.time;
 	}
@@ -239,12 +240,12 @@ public class WingmanZhenjiShoot : PlayerShoot
 					++i;
 				}
 				
-				// The rotation cycles through times 0..18, which is 0° to 360° in 20° steps, then
+				// The rotation cycles through times 0..17, which is 0° to 340° in 20° steps, then
 				// restarts.
 				++times;
 				
 				//超过18次下一轮
-				if (times > 18)
+				if (times >= 18)
 				{
 					times = 0;
 				}

@@ -66,8 +66,8 @@ public class WingmanZhugeliangShoot : PlayerShoot
 		}
 		else
 		{
-			// This wingman takes its level from skill 1's ID, not skill 2.
-			int id = int.Parse(attr.skillID1);
+			// The last two digits of skillID2 give the wingman skill level.
+			int id = int.Parse(attr.skillID2);
 			level = id % 100;
 			control = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 

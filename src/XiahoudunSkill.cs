@@ -27,11 +27,10 @@ public class XiahoudunSkill : PlayerSkill{
 				// Full damage at once with no division by time, since this runs on entry and not
 				// over a duration.
 				damage = Mathf.Max(attr.atkValue3*ma.atkReduceByDef+attr.coefficient3_3,attr.atkMin3);
-				bool isAlive = ma.AddjustHP(-damage,attr,true);
-				if(!isAlive){
-					monsterList.RemoveAt(i);
-					attrList.RemoveAt(i);
-				}
+				ma.AddjustHP(-damage,attr,true);
+				// One hit per entry, so the target leaves the list whether it survives or not.
+				monsterList.RemoveAt(i);
+				attrList.RemoveAt(i);
 			}else{
 				monsterList.RemoveAt(i);
 				attrList.RemoveAt(i);

@@ -130,7 +130,7 @@ public class XiahouyuanShoot : PlayerShoot
                     return;
                 if (i >= length)
                 {
-                    destTransform[i] = control.listEnemy[length - 1].transform;
+                    destTransform[i] = control.listEnemy[length - 1] == null ? null : control.listEnemy[length - 1].transform;
                     if (destTransform[i] == null)
                     {
                         control.listEnemy.RemoveAt(length - 1);
@@ -139,7 +139,7 @@ public class XiahouyuanShoot : PlayerShoot
                 }
                 else
                 {
-                    destTransform[i] = control.listEnemy[i].transform;
+                    destTransform[i] = control.listEnemy[i] == null ? null : control.listEnemy[i].transform;
                     if (destTransform[i] == null)
                     {
                         control.listEnemy.RemoveAt(i);

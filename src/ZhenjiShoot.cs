@@ -174,16 +174,14 @@ public class ZhenjiShoot : PlayerShoot
                     {
                         go = PoolManager.Pools["Container"].Spawn(bullet1.transform, this.position, this.bullet1.transform.rotation);
                         this.tmpAngle = go.eulerAngles;
-                        // The sprite angle here adds i * 20 degrees, e.g. i = 2 gives 45 + 40 = 85
-                        // degrees. Movement still follows offsetSpeed, and the preview below
-                        // leaves this term out.
-                        this.tmpAngle.z = this.angle[i / 2] + i * 20;
+                        // The sprite angle follows the flight direction, as in the preview below.
+                        this.tmpAngle.z = this.angle[i / 2];
                     }
                     else
                     {
                         go = PoolManager.Pools["Container"].Spawn(bullet2.transform, this.position, this.bullet2.transform.rotation);
                         this.tmpAngle = go.eulerAngles;
-                        this.tmpAngle.z = -this.angle[i / 2] + i * 20;
+                        this.tmpAngle.z = -this.angle[i / 2];
                     }
                     go.eulerAngles = this.tmpAngle;
                     if (this.criticalMaxLevel)

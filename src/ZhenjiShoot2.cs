@@ -114,7 +114,7 @@ public class ZhenjiShoot2 : PlayerShoot
                     break;
                 }
                 int k = Random.Range(0, len);
-                this.destTransform[i] = control.listEnemy[k].transform;
+                this.destTransform[i] = control.listEnemy[k] == null ? null : control.listEnemy[k].transform;
                 if (this.destTransform[i] == null)
                 {
                     control.listEnemy.RemoveAt(k);

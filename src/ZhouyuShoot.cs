@@ -162,7 +162,7 @@ public class ZhouyuShoot : PlayerShoot {
 					obj = PoolManager.Pools["Container"].Spawn(bullet1.transform, position, bullet1.transform.rotation);
 					if(criticalMaxLevel)
 					{
-						criticalVec3Scale = obj.localScale;
+						criticalVec3Scale = bullet1.transform.localScale;
 						criticalVec3Scale.x *= criticalScale;
 						criticalVec3Scale.y *= criticalScale;
 						obj.localScale = criticalVec3Scale;
@@ -174,9 +174,9 @@ public class ZhouyuShoot : PlayerShoot {
 				}
 				if (rotateDown)
 				{
-					// The sweep step uses this frame's deltaTime rather than the time between
-					// volleys, so its size depends on frame rate.
-					curOffsetAngle -= anglePerS * Time.deltaTime;
+					// The sweep step uses the time since the last volley, so it turns 180 degrees
+					// a second whatever the frame rate.
+					curOffsetAngle -= anglePerS * (Time.time - lastTime);
 					if (curOffsetAngle <= totalOffsetAngle)
 					{
 						curOffsetAngle = totalOffsetAngle;
@@ -185,7 +185,7 @@ public class ZhouyuShoot : PlayerShoot {
 				}
 				else
 				{
-					curOffsetAngle += anglePerS * Time.deltaTime;
+					curOffsetAngle += anglePerS * (Time.time - lastTime);
 					if (curOffsetAngle >= 0)
 					{
 						curOffsetAngle = 0;
@@ -221,7 +221,7 @@ public class ZhouyuShoot : PlayerShoot {
 			    }
 			    if (rotateDown)
 				{
-					curOffsetAngle -= anglePerS * Time.deltaTime;
+					curOffsetAngle -= anglePerS * (Time.time - lastTime);
 					if (curOffsetAngle <= totalOffsetAngle)
 					{
 						curOffsetAngle = totalOffsetAngle;
@@ -230,7 +230,7 @@ public class ZhouyuShoot : PlayerShoot {
 				}
 				else
 				{
-					curOffsetAngle += anglePerS * Time.deltaTime;
+					curOffsetAngle += anglePerS * (Time.time - lastTime);
 					if (curOffsetAngle >= 0)
 					{
 						curOffsetAngle = 0;
