@@ -75,6 +75,10 @@ public class EquipButtonController : MonoBehaviour {
 			InformationManager.Add(InformationEnum.GetMoney, new string[]{sellMoney.ToString()});
 			oldEquip = null;
 			EquipManager.PickupEquip(showEquip);
+			// As with keep, the new piece is put on when the sold one was the piece in use.
+			if(EquipManager.GetGeneralUseEquip(showEquip.generalID) == null) {
+				EquipManager.EquipOn(showEquip.generalID, showEquip);
+			}
 			resController.RefreshByNewEquip(showEquip.generalID);
 			showEquip = null;
 			enController.StartCompareEquip();

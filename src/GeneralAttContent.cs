@@ -38,6 +38,7 @@ public class GeneralAttContent : MonoBehaviour
         // The upgrade button shows only once chapter 6 has been passed; before that it is hidden.
         if (UserData.maxPassChapterID >= 6)
         {
+            this.btnAddAtt.SetActive(true);
             this.spriteBG.spriteName = "xrjm-tongyongkuang";
         }
         else
@@ -48,9 +49,9 @@ public class GeneralAttContent : MonoBehaviour
 
     void OnBtnClick(GameObject clickObj)
     {
-        // Plays a sound and does not open the shop when the shown general is neither usable nor
-        // unlocked by achievement.
-        if (!ugd.canUse && !GeneralManager.IsGeneralUnlockAchiev(Globe.CurShowGeneralID))
+        // Plays a sound and does not open the shop when no general is shown, or the shown general
+        // is neither usable nor unlocked by achievement.
+        if (ugd == null || (!ugd.canUse && !GeneralManager.IsGeneralUnlockAchiev(Globe.CurShowGeneralID)))
         {
             InformationManager.SetSoundType(23, 1);
             return;

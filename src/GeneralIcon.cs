@@ -29,8 +29,9 @@ public class GeneralIcon : MonoBehaviour
     /// </summary>
     void Update()
     {
-        // Throws if nothing is centred yet, since centeredObject is used without a check.
+        // Nothing is scaled until an icon has been centred.
         GameObject center = centerOnChild.centeredObject;
+        if (center == null) return;
         float distance = Vector3.Distance(center.transform.position, this.transform.position);
         if (distance <= 0.2f)
         {

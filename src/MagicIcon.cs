@@ -15,9 +15,10 @@ public class MagicIcon : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Everything starts hidden and the icon is tinted black. Start runs after Awake, so if
-        // SetData is called before Start, this reset overwrites it.
+        // Everything starts hidden and the icon is tinted black, unless SetData has already run
+        // before Start.
         haloObj.SetActive(false);
+        if (mData != null) return;
         stausObj.gameObject.SetActive(false);
         nameObj.SetActive(false);
         labelProgress.gameObject.SetActive(false);

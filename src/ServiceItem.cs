@@ -28,8 +28,11 @@ public class ServiceItem : MonoBehaviour {
 	private bool canBuy = true;
 	
 	void Start() {
-		spriteAlreadyBuy.enabled = false;
-		buttonAlreadyBuy.SetActive(false);
+		// A row that SetData has already marked as bought keeps that state.
+		if (canBuy) {
+			spriteAlreadyBuy.enabled = false;
+			buttonAlreadyBuy.SetActive(false);
+		}
 		
 		UIEventListener.Get(buttonSprite.gameObject).onClick = OnBuyClick;
 	}
@@ -79,7 +82,8 @@ public class ServiceItem : MonoBehaviour {
 		if (lblSkillAmount != null)
 		    lblSkillAmount.text = UserData.SkillAmount.ToString();
 		
-		if (!isAdd) {
+		// Only type 100 can be bought again on a row set up with add; a boost is bought once.
+		if (!isAdd || model.type != 100) {
 		    SetAlreadyBuy();
 		}
 	}

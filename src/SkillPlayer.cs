@@ -37,6 +37,8 @@ public class SkillPlayer : MonoBehaviour {
         {
             asset = GeneralManager.GetGeneralModel(GeneralID).asset;
             mainBullet = (GameObject)Resources.Load("ShowGeneral/" + asset + "/" + asset + "MainBullet");
+            Wingman = null;
+            skillObj = null;
             // Only the main bullet loads at once. Wingman and skill load over the next 0.4 s, and
             // playing them earlier does nothing.
             StartCoroutine(DelayLoadSkill());            
@@ -131,5 +133,6 @@ public class SkillPlayer : MonoBehaviour {
         {
             if (lastSkill != null) lastSkill.SetActive(false);
         }
+        lastSkill = null;
     }
 }

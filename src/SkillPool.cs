@@ -22,7 +22,7 @@ public class SkillPool : MonoBehaviour {
         }
         GeneralID = general;
         if (lastSkill != null){
-            Destroy(lastSkill.gameObject);
+            spawnPool.Despawn(lastSkill);
         }
         LoadSkill(1);
     }
@@ -37,16 +37,17 @@ public class SkillPool : MonoBehaviour {
             return;
         }
         if (lastSkill != null){
-            Destroy(lastSkill.gameObject);
+            spawnPool.Despawn(lastSkill);
         }
         initBullet(type);
+        // A preview still waiting to spawn is dropped for this one.
+        StopAllCoroutines();
         StartCoroutine(DelayInstan(type));
     }
 
     IEnumerator DelayInstan(int type)
     {
-        // The spawn is delayed by half a second, so calls made quickly one after another can each
-        // spawn a preview.
+        // The spawn is delayed by half a second; a later call stops an earlier one still waiting.
         yield return new WaitForSeconds(0.5f);
         Transform sourceTrans = refabPool.prefab;
         Vector3 tmp = sourceTrans.position;
@@ -61,7 +62,7 @@ public class SkillPool : MonoBehaviour {
     {
         if (lastSkill != null)
         {
-            Destroy(lastSkill.gameObject);
+            spawnPool.Despawn(lastSkill);
         }
     }
 
@@ -70,9 +71,9 @@ public class SkillPool : MonoBehaviour {
         string asset = GeneralManager.GetGeneralModel(GeneralID).asset;
         string pName = "ShowGeneral/" + asset + "/" + GetPrefabName(type);
         refabPool = new PrefabPool(Resources.Load<Transform>(pName));
-        // Skips pool setup if the options already hold this prefab pool. Otherwise it is recreated
-        // with limits: 5 instances, and despawned instances above 10 culled.
-        if (spawnPool._perPrefabPoolOptions.Contains(refabPool))
+        // Skips pool setup if the options already hold a pool of this prefab. Otherwise it is
+        // recreated with limits: 5 instances, and despawned instances above 10 culled.
+        if (spawnPool._perPrefabPoolOptions.Exists(p => p.prefab == refabPool.prefab))
         {
             return;
         }
@@ -86,9 +87,7 @@ public class SkillPool : MonoBehaviour {
         refabPool.cullDelay = 5;
         refabPool.cullMaxPerPass = 5;
         spawnPool._perPrefabPoolOptions.Add(refabPool);
-        // Uses the option at the index equal to the pool count. This assumes options and created
-        // pools stay in step.
-        spawnPool.CreatePrefabPool(spawnPool._perPrefabPoolOptions[spawnPool.Count]);
+        spawnPool.CreatePrefabPool(refabPool);
     }
 
     private string GetPrefabName(int type) { 

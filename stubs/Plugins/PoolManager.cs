@@ -75,6 +75,8 @@ namespace PathologicalGames
 				CreatePrefabPool(pool);
 			}
 			Transform t;
+			// A limited pool with every instance in use gives nothing (limitFIFO is not modelled).
+			if (pool.despawned.Count == 0 && pool.limitInstances && pool.spawned.Count >= pool.limitAmount) return null;
 			if (pool.despawned.Count > 0)
 			{
 				t = pool.despawned[0];

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,65 @@ public class CharacterTests : GameTest
 		Engine.Step();
 		Assert.Equal("Chapter", Globe.loadName);
 		Assert.Equal("Loading", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheAttributeButtonShowsFromChapterSixAndDoesNothingWithoutAGeneral()
+	{
+		StartGame();
+		GeneralAttContent content = OpenCharacterScreen().attContent;
+		Assert.False(content.btnAddAtt.activeSelf);
+		UserData.maxPassChapterID = 6;
+		content.SetGeneral(3);
+		Assert.True(content.btnAddAtt.activeSelf);
+		content.SetGeneral(99);
+		Click(content.btnAddAtt);
+	}
+
+	[Fact]
+	public void PreviewsShowOneAttackAtATimeFromThePoolOrTheScene()
+	{
+		StartGame();
+		SpawnPool pool = Make<SpawnPool>("SkillPool");
+		pool.poolName = "SkillPool";
+		pool.gameObject.SetActive(true);
+		string asset = GeneralManager.GetGeneralModel(3).asset;
+		foreach (string kind in new[] { "MainBullet", "Wingman" })
+		{
+			GameObject prefab = new GameObject(asset + kind);
+			prefab.SetActive(false);
+			Resources.Add("ShowGeneral/" + asset + "/" + asset + kind, prefab.transform);
+		}
+		SkillPool previews = Make<SkillPool>("previews");
+		previews.gameObject.SetActive(true);
+		previews.SetGeneral(3);
+		previews.LoadSkill(2);
+		Run(0.6f);
+		List<Transform> shown = new List<Transform>();
+		foreach (Transform t in previews.transform) if (t.gameObject.activeSelf) shown.Add(t);
+		Assert.Single(shown);
+		Assert.Equal(asset + "Wingman", shown[0].name.Replace("(Clone)", ""));
+		for (int i = 0; i < 10; i++)
+		{
+			previews.LoadSkill(1 + i % 2);
+			Run(0.6f);
+		}
+		Assert.Empty(Engine.Errors);
+
+		SkillPlayer player = Make<SkillPlayer>("player");
+		GameObject scenePreview = new GameObject(asset + "MainBullet");
+		player.skillList = new List<GameObject> { scenePreview };
+		player.gameObject.SetActive(true);
+		Engine.Step();
+		player.SetGeneral(3);
+		Assert.True(scenePreview.activeSelf);
+		string other = GeneralManager.GetGeneralModel(4).asset;
+		GameObject loaded = new GameObject(other + "MainBullet");
+		loaded.SetActive(false);
+		Resources.Add("ShowGeneral/" + other + "/" + other + "MainBullet", loaded);
+		player.SetGeneral(4, true);
+		Engine.Step();
+		Assert.True(scenePreview != null);
 	}
 
 	[Fact]

@@ -64,6 +64,7 @@ public class EquipTests : BattleTest
 		Click(buttons.btnReplace);
 		Assert.True(Holds(3, replacingID));
 		Assert.False(Holds(3, keptID));
+		Assert.Equal(replacingID, EquipManager.GetGeneralUseEquip(3).uniqID);
 		Assert.Equal(soldPrice + keptPrice, UserData.Money);
 		Engine.Step();
 		Assert.Equal("Chapter", Globe.loadName);

@@ -57,6 +57,30 @@ public class MagicTests : GameTest
 		Engine.Step();
 		Assert.False(improveSkill.buttonSprite.activeSelf);
 		Assert.Null(improveSkill.buttonSprite.GetComponent<BoxCollider>());
+
+		// Opened again, the bought boost's row shows as bought.
+		prepare = Screen<BattlePrepareController>(c =>
+		{
+			c.itemList = new List<ServiceItem>();
+			for (int i = 0; i < 6; i++) c.itemList.Add(Wired(Child<ServiceItem>(c.transform.parent, "service" + i)));
+		});
+		Assert.True(prepare.itemList.Find(item => item.model.id == 202).buttonAlreadyBuy.activeSelf);
+
+		// A row set up to add again still sells a boost once.
+		ServiceItem again = prepare.itemList.Find(item => item.model.id != 202 && item.model.type != 100);
+		again.SetData(again.model.id, true);
+		UserManager.SaveMoney(2 * again.model.price);
+		Click(again.buttonSprite);
+		Click(again.buttonSprite);
+		Assert.Equal(again.model.price, UserData.Money);
+
+		MagicIcon icon = Wired(Make<MagicIcon>());
+		icon.gameObject.SetActive(true);
+		UserMaigcData owned = MagicManager.GetMagicList()[0];
+		owned.status = 1;
+		icon.SetData(owned);
+		Engine.Step();
+		Assert.True(icon.nameObj.activeSelf);
 	}
 
 	/// <summary>The BattleOver screen after a battle of the pair 3 and 6.</summary>
