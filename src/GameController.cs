@@ -161,12 +161,12 @@ public class GameController : MonoBehaviour
 		curPlayerAttr = playerAttr;
 		curPlayerTransform = playerAttr.gameObject.transform;
 		curPlayerTriggerTransform = playerAttr.triggerScript.transform;
-		curViceTransform = viceplayer.transform;
+		curViceTransform = viceplayer == null ? null : viceplayer.transform;
 		paths = new List<Vector3> ();
 		paths.Add (curPlayerTransform.position);
 		// dist is the starting gap between the main hero and the partner, measured from the first
-		// point in paths.
-		dist = (paths [0] - curViceTransform.position).magnitude;
+		// point in paths; without a partner nothing follows.
+		dist = curViceTransform == null ? 0 : (paths [0] - curViceTransform.position).magnitude;
 	}
 
 	private void reset ()
@@ -302,7 +302,7 @@ public class GameController : MonoBehaviour
 		}
 
 		specialEffect.init (this);
-		// resetPlayer, ProcessPassive and ToReborn all read viceplayer or viceplayerAttr directly.
+		// resetPlayer, ProcessPassive and ToReborn leave out the partner when none was chosen.
 		resetPlayer ();
 		listEnemy = new List<Attribute> ();
 		wakanControl = GetComponentInChildren<WakanControl> ();
@@ -313,7 +313,7 @@ public class GameController : MonoBehaviour
 		state = 1;
 		if (testNoPlayer) {
 			player.SetActive (false);
-			viceplayer.SetActive (false);
+			if (viceplayer != null) viceplayer.SetActive (false);
 		}
 		UpdateKillShow ();
 		camera1.SetActive (true);
@@ -473,7 +473,7 @@ public class GameController : MonoBehaviour
 	{
 		specialEffect.TriggerPassive (null, TriggerEnum.BeforeBattle);
 		// The pairing passive for groups 0, 1 or 2 fires only when both heroes share a group.
-		if (playerAttr.group == viceplayerAttr.group) {
+		if (viceplayerAttr != null && playerAttr.group == viceplayerAttr.group) {
 			switch (playerAttr.group) {
 			case 0:
 				specialEffect.TriggerPassive (null, TriggerEnum.WithWei);
@@ -723,22 +723,22 @@ public class GameController : MonoBehaviour
 		} else {
 			playerAmount = 1;
 		}
-		// Both heroes return with full HP and become active again, even if no partner was chosen.
-		// The main hero is made current before positions and paths are rebuilt.
+		// Both heroes, or the main hero alone when no partner was chosen, return with full HP and
+		// become active again. The main hero is made current before positions and paths are rebuilt.
 		playerAttr.isDead = false;
-		viceplayerAttr.isDead = false;
+		if (viceplayerAttr != null) viceplayerAttr.isDead = false;
 		playerAttr.hp = playerAttr.maxHP;
-		viceplayerAttr.hp = viceplayerAttr.maxHP;
+		if (viceplayerAttr != null) viceplayerAttr.hp = viceplayerAttr.maxHP;
 		player.SetActive (true);
-		viceplayer.SetActive (true);
+		if (viceplayer != null) viceplayer.SetActive (true);
 		if (curPlayerAttr != playerAttr) {
 			ChangePlayer ();
 		} else {
 			playerAttr.Show ();
-			viceplayerAttr.Hide ();
+			if (viceplayerAttr != null) viceplayerAttr.Hide ();
 		}
 		player.transform.position = new Vector3 (-12f, 0f, 0.1f);
-		viceplayer.transform.position = new Vector3 (-13.5f, 0f, 0.1f);
+		if (viceplayer != null) viceplayer.transform.position = new Vector3 (-13.5f, 0f, 0.1f);
 		resetPlayer ();
 		reset ();
 
@@ -834,7 +834,7 @@ public class GameController : MonoBehaviour
 				if (playerAmount > 1) {
 					// Records the lower HP share of the two heroes as a whole percent: 0.456
 					// becomes 45.
-					int minHpRate = Mathf.FloorToInt (Mathf.Min (curPlayerAttr.hp / curPlayerAttr.maxHP, viceplayerAttr.hp / viceplayerAttr.maxHP) * 100f);
+					int minHpRate = Mathf.FloorToInt (Mathf.Min (playerAttr.hp / playerAttr.maxHP, viceplayerAttr.hp / viceplayerAttr.maxHP) * 100f);
 					Globe.curBattleCompletedAchievement.Add (new int[]{ 
 						12,
 						minHpRate,

@@ -75,6 +75,7 @@ public class MovePlayer: MonoBehaviour {
         {
             // Drops the drag so it does not carry on after the dialogue ends.
             isMouseDown = false;
+            GameController.isMouseDown = isMouseDown;
             return;
         }
 
@@ -169,7 +170,8 @@ public class MovePlayer: MonoBehaviour {
                 // Dragging may start or stop during a skill only if the skill allows movement.
                 if (!attr.isCastingSkill || (attr.isCastingSkill && attr.canMove))
                 {
-                    if (!isMouseDown)
+                    // A new touch always starts a drag afresh, also after one whose end was missed.
+                    if (!isMouseDown || Input.touches[0].phase == TouchPhase.Began)
                     {
                         if (Input.touches[0].phase == TouchPhase.Began)
                         {
@@ -181,7 +183,7 @@ public class MovePlayer: MonoBehaviour {
                             GameController.isMouseDown = isMouseDown;
                         }
                     }
-                    else if (isMouseDown && Input.touches[0].phase == TouchPhase.Ended)
+                    else if (isMouseDown && (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled))
                     {
                         isMouseDown = false;
                         GameController.isMouseDown = isMouseDown;

@@ -705,8 +705,8 @@ public class PlayerAttribute : Attribute {
 		}
 		if (this.hp <= 0) {
 			// With a death-dodge chance, fatal damage is undone by spending one wakan point. It
-			// only rolls while more than 1 point remains. If the roll fails, hp stays at 0 or
-			// below and no death handling runs here.
+			// only rolls while more than 1 point remains. If it does not save the hero, the death
+			// handling below runs.
 			if (InvincibleRandom > 0) { // 无敌
 				if (wakanControl != null && wakanControl.curWakanCount > 1) {
 					float r = Random.Range(0f, 1f);
@@ -715,7 +715,8 @@ public class PlayerAttribute : Attribute {
 						wakanControl.AddjustWakanCount(-1);
 					}
 				}
-			} else {
+			}
+			if (this.hp <= 0) {
 				this.hp = 0;
 				GameController.GetMusic().PlayGeneralAudio(id, 3);
 				triggerScript.renderer.material.SetColor(strMatColorName, originalColor);
@@ -758,7 +759,8 @@ public class PlayerAttribute : Attribute {
 			} else {
 				if (HalfHpReduceDam != 0f) {
 					passiveReduce -= HalfHpReduceDam;
-					atkReduceByDef = Formula.CalAtkReduceByDefend(defend, passiveReduce);
+					// Scaled by the change, so a defence buff running now keeps its share.
+					atkReduceByDef *= Formula.CalAtkReduceByDefend(defend, passiveReduce) / Formula.CalAtkReduceByDefend(defend, passiveReduce + HalfHpReduceDam);
 					HalfHpReduceDam = 0;
 				}
 			}

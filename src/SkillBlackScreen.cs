@@ -86,9 +86,10 @@ public class SkillBlackScreen : MonoBehaviour {
 				blackBGPlayer.color=colorPlayer;
 			}
 			// Uses real time so the window holds even if the time scale changes; after
-			// skillReadyTime the effect is hidden and the sprite reset while alpha stays at 1.
+			// skillReadyTime the effect is hidden and the sprite reset at full alpha.
 			if(Time.realtimeSinceStartup-timeSkillReady>=Globe.skillReadyTime){
 				colorPlayer.a=1;
+				blackBGPlayer.color=colorPlayer;
 				playerSkillEffect.SetActive(false);
 				alphaStatePlayer=0;
 				blackBGPlayer.sprite=blackSprites[0];

@@ -74,8 +74,9 @@ public class SkillControl : MonoBehaviour {
     }
     void OnDisable()
     {
-        // Disabling stops the cooldown coroutine before it can clear the flag, so it is cleared
-        // here.
+        // Disabling stops the cooldown coroutine before it can clear the flag and give the button
+        // back, so both are done here.
+        if (isPublicCD) uicontrol.EnableSkillButton();
         isPublicCD = false;
     }
     /// <summary>

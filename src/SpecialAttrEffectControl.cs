@@ -23,7 +23,8 @@ public class SpecialAttrEffectControl : MonoBehaviour {
 				}
 			}
 			attr=control.viceplayerAttr;
-			if(GameConfig.dicPassive.ContainsKey(attr.skillID4)){
+			// A battle without a partner has no vice hero to check.
+			if(attr!=null && GameConfig.dicPassive.ContainsKey(attr.skillID4)){
 				PassiveSkillModel pm2=GameConfig.dicPassive[attr.skillID4];
 				if(pm2.limit==trigger){
 					Do(attr,pm2,values);

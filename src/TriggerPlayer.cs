@@ -38,6 +38,8 @@ public class TriggerPlayer : MonoBehaviour {
 
 	void Update()
 	{
+		// Frames before init are skipped, as hits are.
+		if (control == null) return;
 		if (control.criticalBuff)
 		{
 			// Critical lasts criticalTime seconds from criticalBuffTime.

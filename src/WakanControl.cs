@@ -95,8 +95,8 @@ public class WakanControl : MonoBehaviour {
 		wakanAPS1 *= passiveCoefficient1;
 		curWakanAPS = wakanAPS1;
 
-		// 获得武将当前妙语效率修正值
-		mainGeneralsModel = GameConfig.dicGeneralsConf[UserData.CurViceGeneralID];
+		// 获得武将当前妙语效率修正值; without a partner the main hero's rate stands in
+		mainGeneralsModel = GameConfig.dicGeneralsConf[UserData.CurViceGeneralID != -1 ? UserData.CurViceGeneralID : UserData.curGeneralsID];
         mainEquipModel = UserData.userEquips[1];
         mainGeneralsWakan = 0.0f;
         if (mainEquipModel != null) {
@@ -196,6 +196,9 @@ public class WakanControl : MonoBehaviour {
                     AddjustWakan(0);
 				}
 			}
+		} else if (textureWakan != null) {
+			// Disabled within the five seconds after init, the wait starts again.
+			StartCoroutine(ReadyTime());
 		}
 	}
 	

@@ -212,9 +212,15 @@ namespace UnityEngine
 			return held.TryGetValue(key, out frame) && frame == Time.frameCount;
 		}
 
-		internal static void Reset() { held.Clear(); }
-		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		// The touches the host puts on the screen; none unless it sets some.
+		static Touch[] hostTouches = new Touch[0];
+
+		/// <summary>Host side: the touches every following frame sees, until it sets others.</summary>
+		public static void Touches(params Touch[] touches) { hostTouches = touches; }
+
+		internal static void Reset() { held.Clear(); hostTouches = new Touch[0]; }
+		public static int touchCount { get { return hostTouches.Length; } }
+		public static Touch[] touches { get { return hostTouches; } }
 	}
 
 	public static class Physics

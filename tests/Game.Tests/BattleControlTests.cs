@@ -87,6 +87,60 @@ public class BattleControlTests : BattleTest
 	}
 
 	[Fact]
+	public void ABattleWithoutAPartnerStartsAndItsHeroRevives()
+	{
+		BuildBattleScene(GameModeEnum.Chapter, 1);
+		UserData.CurViceGeneralID = -1;
+		control.init();
+		GameController.ready = true;
+		Run(1.5f);
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(1, control.playerAmount);
+		Hit(control.playerAttr.triggerScript, Shot("EnemyBullet", 1e7f, 0, 0));
+		Engine.Step();
+		control.ToReborn();
+		Assert.False(control.playerAttr.isDead);
+		Run(3f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABossWinWhileThePartnerLeadsRecordsTheLowerHPShareOfBoth()
+	{
+		StartBattle();
+		Globe.curFinalBossID = 401;
+		control.playerAttr.hp = control.playerAttr.maxHP / 2;
+		control.ChangePlayer();
+		Assert.Same(control.viceplayerAttr, control.curPlayerAttr);
+		GameController.state = 4;
+		Run(2f);
+		int[] record = Globe.curBattleCompletedAchievement.Find(a => a[0] == 12);
+		Assert.Equal(50, record[1]);
+	}
+
+	[Fact]
+	public void TheEnergyGaugeHiddenBeforeItIsReadyStillFillsAndACancelledTouchEndsTheDrag()
+	{
+		StartBattle();
+		WakanControl gauge = control.wakanControl;
+		gauge.gameObject.SetActive(false);
+		gauge.gameObject.SetActive(true);
+		float wakan = gauge.wakan;
+		Run(6f);
+		Assert.True(gauge.wakan > wakan || gauge.curWakanCount > 0);
+
+		new GameObject("camera").AddComponent<Camera>().tag = "MainCamera";
+		MovePlayer move = control.playerAttr.GetComponent<MovePlayer>();
+		Input.Touches(new Touch { phase = TouchPhase.Began, position = new Vector2(100, 100) });
+		Engine.Step();
+		Assert.True(move.isMouseDown);
+		Input.Touches(new Touch { phase = TouchPhase.Canceled, position = new Vector2(100, 100) });
+		Engine.Step();
+		Assert.False(move.isMouseDown);
+		Assert.False(GameController.isMouseDown);
+	}
+
+	[Fact]
 	public void GivingUpGoesBackToTheScreenOfTheMode()
 	{
 		StartBattle();

@@ -18,6 +18,8 @@ public class DamageTests : BattleTest
 		Assert.Empty(Engine.Errors);
 		Assert.True(shot == null);
 
+		// A death-dodge chance that cannot roll (no spare wakan point) still lets the hero die.
+		hero.InvincibleRandom = 0.5f;
 		Hit(hero.triggerScript, Shot("EnemyBullet", 1e7f, 0, 0));
 		Assert.True(hero.isDead);
 		Assert.Equal(5, GameController.state);
