@@ -127,6 +127,20 @@ public abstract class BattleTest : GameTest
 		});
 	}
 
+	/// <summary>Boss 100011 on the field, tagged as the battle's boss and started as an event shows it.</summary>
+	protected static BossAttribute Boss()
+	{
+		BossAttribute boss = Make<BossAttribute>("boss");
+		boss.ID = 100011;
+		boss.tag = "Boss";
+		Wired(boss);
+		boss.gameObject.AddComponent<BossTrigger>().attr = boss;
+		boss.gameObject.SetActive(true);
+		Engine.Step();
+		boss.init(BattleEventType.NoWarningBoss, BossShowType.NoMove);
+		return boss;
+	}
+
 	/// <summary>A bullet with these damage values, as its collider reaches a trigger.</summary>
 	protected static Collider Shot(string tag, float atkValue, float coefficient3, float atkMin, PlayerAttribute from = null, float defendbreak = 0)
 	{

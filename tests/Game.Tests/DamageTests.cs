@@ -55,13 +55,7 @@ public class DamageTests : BattleTest
 	public void ABossTakesReducedDamageUntilItsDefenceBreaksThenMore()
 	{
 		StartBattle();
-		BossAttribute boss = Make<BossAttribute>("boss");
-		boss.ID = 100011;
-		Wired(boss);
-		boss.gameObject.AddComponent<BossTrigger>().attr = boss;
-		boss.gameObject.SetActive(true);
-		Engine.Step();
-		boss.init(BattleEventType.NoWarningBoss, BossShowType.NoMove);
+		BossAttribute boss = Boss();
 		float hp = boss.hp;
 
 		Hit(boss, Shot("Bullet", 100, 10, 1, control.playerAttr, boss.maxDB / 2));

@@ -35,15 +35,20 @@ public class MagicTests : GameTest
 		Assert.Equal(open + 1, MagicManager.GetMagicSlotCount());
 	}
 
-	[Fact]
-	public void AServiceIsBoughtBeforeTheBattleAndUsedWhenItStarts()
+	static BattlePrepareController OpenServices()
 	{
-		StartGame();
-		BattlePrepareController prepare = Screen<BattlePrepareController>(c =>
+		return Screen<BattlePrepareController>(c =>
 		{
 			c.itemList = new List<ServiceItem>();
 			for (int i = 0; i < 6; i++) c.itemList.Add(Wired(Child<ServiceItem>(c.transform.parent, "service" + i)));
 		});
+	}
+
+	[Fact]
+	public void AServiceIsBoughtBeforeTheBattleAndUsedWhenItStarts()
+	{
+		StartGame();
+		BattlePrepareController prepare = OpenServices();
 		ServiceItem improveSkill = prepare.itemList.Find(item => item.model.id == 202);
 
 		Click(improveSkill.buttonSprite);
@@ -59,11 +64,7 @@ public class MagicTests : GameTest
 		Assert.Null(improveSkill.buttonSprite.GetComponent<BoxCollider>());
 
 		// Opened again, the bought boost's row shows as bought.
-		prepare = Screen<BattlePrepareController>(c =>
-		{
-			c.itemList = new List<ServiceItem>();
-			for (int i = 0; i < 6; i++) c.itemList.Add(Wired(Child<ServiceItem>(c.transform.parent, "service" + i)));
-		});
+		prepare = OpenServices();
 		Assert.True(prepare.itemList.Find(item => item.model.id == 202).buttonAlreadyBuy.activeSelf);
 
 		// A row set up to add again still sells a boost once.

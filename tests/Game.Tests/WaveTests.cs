@@ -17,19 +17,6 @@ public class WaveTests : BattleTest
 		}
 	}
 
-	BossAttribute Boss()
-	{
-		BossAttribute boss = Make<BossAttribute>("boss");
-		boss.ID = 100011;
-		boss.tag = "Boss";
-		Wired(boss);
-		boss.gameObject.AddComponent<BossTrigger>().attr = boss;
-		boss.gameObject.SetActive(true);
-		Engine.Step();
-		boss.init(BattleEventType.NoWarningBoss, BossShowType.NoMove);
-		return boss;
-	}
-
 	[Fact]
 	public void ABossAttacksOnceAnIntervalAndAGuardBreakHoldsItsSkillCycle()
 	{
