@@ -11,18 +11,18 @@ public class AES
         {
             return string.Empty;
         }
-        byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(AESKey);
-        byte[] toEncryptArray = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
+        byte[] keyArray = Encoding.UTF8.GetBytes(AESKey);
+        byte[] toEncryptArray = Encoding.UTF8.GetBytes(toEncrypt);
 
-        RijndaelManaged rDel = new RijndaelManaged();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
-        rDel.Padding = PaddingMode.PKCS7;
+        RijndaelManaged rijndael = new RijndaelManaged();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
+        rijndael.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform cTransform = rDel.CreateEncryptor();
+        ICryptoTransform cTransform = rijndael.CreateEncryptor();
         byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
         cTransform.Dispose();
-        rDel.Clear();
+        rijndael.Clear();
 
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
@@ -34,19 +34,19 @@ public class AES
             return string.Empty;
         }
 
-        byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(AESKey);
-        byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+        byte[] keyArray = Encoding.UTF8.GetBytes(AESKey);
+        byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
 
-        RijndaelManaged rDel = new RijndaelManaged();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
-        rDel.Padding = PaddingMode.PKCS7;
+        RijndaelManaged rijndael = new RijndaelManaged();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
+        rijndael.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform cTransform = rDel.CreateDecryptor();
-        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        ICryptoTransform cTransform = rijndael.CreateDecryptor();
+        byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
         cTransform.Dispose();
-        rDel.Clear();
+        rijndael.Clear();
 
-        return System.Text.Encoding.UTF8.GetString(resultArray);
+        return Encoding.UTF8.GetString(resultArray);
     }
 }

@@ -7,7 +7,7 @@ public class ButtonAtlas : MonoBehaviour
 {
     public UISprite sprite;
 
-    UIAtlas enabeleAtlas;
+    UIAtlas enableAtlas;
     UIAtlas disableAtlas;
     string spriteName;
 
@@ -34,11 +34,11 @@ public class ButtonAtlas : MonoBehaviour
     {
         if (enable)
         {
-            if (enabeleAtlas == null)
+            if (enableAtlas == null)
             {
-                enabeleAtlas = Resources.Load("common_button", typeof(UIAtlas)) as UIAtlas;
+                enableAtlas = Resources.Load("common_button", typeof(UIAtlas)) as UIAtlas;
             }
-            return enabeleAtlas;
+            return enableAtlas;
         }
         else
         {

@@ -56,7 +56,7 @@ public class GameConfig
     {
         // All tables are read from this one folder. Changing the suffix switches the whole data
         // set, not a single table.
-        string leFolder = "Data" + 1;
+        string dataFolder = "Data" + 1;
         // The key adjustment runs before the first table is read, so every getJsonData call below
         // sees the adjusted key.
         rchange();
@@ -65,12 +65,12 @@ public class GameConfig
         listShu = new List<GeneralsAssetModel>();
         listWu = new List<GeneralsAssetModel>();
         listOther = new List<GeneralsAssetModel>();
-        JsonData jsonData = JsonTools.getJsonData(leFolder + "/character");
-        int b = 0;
-        JsonData ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        JsonData jsonData = JsonTools.getJsonData(dataFolder + "/character");
+        int row = 0;
+        JsonData rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             GeneralsModel model = new GeneralsModel();
             model.ID = (int)data["id"];
             model.name = (string)data["name"];
@@ -115,29 +115,29 @@ public class GameConfig
             // then stay unassigned.
             dicGeneralsConf.Add(model.ID, model);
 
-            GeneralsAssetModel icm = new GeneralsAssetModel();
-            icm.ID = model.ID;
+            GeneralsAssetModel assetModel = new GeneralsAssetModel();
+            assetModel.ID = model.ID;
             // Art names come from the id. For id 1001 this gives icon "1001-2", body "1001-1",
             // head "1001-3" and name "wjname-1001".
-            icm.iconImg = model.ID + "-2";
-            icm.bodyImg = model.ID + "-1";
-            icm.headImg = model.ID + "-3";
-            icm.nameImg = "wjname-" + model.ID;
+            assetModel.iconImg = model.ID + "-2";
+            assetModel.bodyImg = model.ID + "-1";
+            assetModel.headImg = model.ID + "-3";
+            assetModel.nameImg = "wjname-" + model.ID;
             // Only nations 0 to 3 get an art entry. A hero with any other nation stays in
             // dicGeneralsConf but appears in no art list.
             switch (model.group)
             {
                 case 0:
-                    listWei.Add(icm);
+                    listWei.Add(assetModel);
                     break;
                 case 1:
-                    listShu.Add(icm);
+                    listShu.Add(assetModel);
                     break;
                 case 2:
-                    listWu.Add(icm);
+                    listWu.Add(assetModel);
                     break;
                 case 3:
-                    listOther.Add(icm);
+                    listOther.Add(assetModel);
                     break;
             }
 
@@ -147,11 +147,11 @@ public class GameConfig
         dicChapter = new Dictionary<int, int>();
         listChapterConf = new List<ChapterModel>();
         listChapterLotteryDraw = new List<ChapterModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/mission");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/mission");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             ChapterModel model = new ChapterModel();
             model.ID = (int)data["id"];
             model.name = (string)data["name"];
@@ -166,93 +166,93 @@ public class GameConfig
             // A value with no comma is copied into all four slots, so "7" becomes
             // {"7","7","7","7"}. With a comma the list needs at least four entries or indexing
             // throws, and entries after the fourth are ignored.
-            string _b = data["chapter"].ToString();
-            if (_b.IndexOf(",") < 0)
+            string battles = data["chapter"].ToString();
+            if (battles.IndexOf(",") < 0)
             {
-                model.battleIDs = new string[4] { _b, _b, _b, _b };
+                model.battleIDs = new string[4] { battles, battles, battles, battles };
             }
             else
             {
-                string[] _bs = _b.Split(',');
-                model.battleIDs = new string[4] { _bs[0], _bs[1], _bs[2], _bs[3] };
+                string[] battleParts = battles.Split(',');
+                model.battleIDs = new string[4] { battleParts[0], battleParts[1], battleParts[2], battleParts[3] };
             }
-            _b = data["chapter1"].ToString();
-            if (_b.IndexOf(",") < 0)
+            battles = data["chapter1"].ToString();
+            if (battles.IndexOf(",") < 0)
             {
-                model.battleIDs1 = new string[4] { _b, _b, _b, _b };
+                model.battleIDs1 = new string[4] { battles, battles, battles, battles };
             }
             else
             {
-                string[] _bs = _b.Split(',');
-                model.battleIDs1 = new string[4] { _bs[0], _bs[1], _bs[2], _bs[3] };
+                string[] battleParts = battles.Split(',');
+                model.battleIDs1 = new string[4] { battleParts[0], battleParts[1], battleParts[2], battleParts[3] };
             }
 
-            _b = data["chapter2"].ToString();
-            if (_b.IndexOf(",") < 0)
+            battles = data["chapter2"].ToString();
+            if (battles.IndexOf(",") < 0)
             {
-                model.battleIDs2 = new string[4] { _b, _b, _b, _b };
+                model.battleIDs2 = new string[4] { battles, battles, battles, battles };
             }
             else
             {
-                string[] _bs = _b.Split(',');
-                model.battleIDs2 = new string[4] { _bs[0], _bs[1], _bs[2], _bs[3] };
+                string[] battleParts = battles.Split(',');
+                model.battleIDs2 = new string[4] { battleParts[0], battleParts[1], battleParts[2], battleParts[3] };
             }
 
-            _b = data["chapter3"].ToString();
-            if (_b.IndexOf(",") < 0)
+            battles = data["chapter3"].ToString();
+            if (battles.IndexOf(",") < 0)
             {
-                model.battleIDs3 = new string[4] { _b, _b, _b, _b };
+                model.battleIDs3 = new string[4] { battles, battles, battles, battles };
             }
             else
             {
-                string[] _bs = _b.Split(',');
-                model.battleIDs3 = new string[4] { _bs[0], _bs[1], _bs[2], _bs[3] };
+                string[] battleParts = battles.Split(',');
+                model.battleIDs3 = new string[4] { battleParts[0], battleParts[1], battleParts[2], battleParts[3] };
             }
 
             // Awards follow the same four-slot rule as the chapter columns. "a,b,c,d" maps one
             // entry per slot, and a single value fills every slot.
-            string _c = data["award1"].ToString();
-            if (_c.IndexOf(",") < 0)
+            string awards = data["award1"].ToString();
+            if (awards.IndexOf(",") < 0)
             {
-                model.award1 = new string[4] { _c, _c, _c, _c };
+                model.award1 = new string[4] { awards, awards, awards, awards };
             }
             else
             {
-                string[] _cs = _c.Split(',');
-                model.award1 = new string[4] { _cs[0], _cs[1], _cs[2], _cs[3] };
+                string[] awardParts = awards.Split(',');
+                model.award1 = new string[4] { awardParts[0], awardParts[1], awardParts[2], awardParts[3] };
             }
 
-            _c = data["award2"].ToString();
-            if (_c.IndexOf(",") < 0)
+            awards = data["award2"].ToString();
+            if (awards.IndexOf(",") < 0)
             {
-                model.award2 = new string[4] { _c, _c, _c, _c };
+                model.award2 = new string[4] { awards, awards, awards, awards };
             }
             else
             {
-                string[] _cs = _c.Split(',');
-                model.award2 = new string[4] { _cs[0], _cs[1], _cs[2], _cs[3] };
+                string[] awardParts = awards.Split(',');
+                model.award2 = new string[4] { awardParts[0], awardParts[1], awardParts[2], awardParts[3] };
             }
 
-            _c = data["award3"].ToString();
-            if (_c.IndexOf(",") < 0)
+            awards = data["award3"].ToString();
+            if (awards.IndexOf(",") < 0)
             {
-                model.award3 = new string[4] { _c, _c, _c, _c };
+                model.award3 = new string[4] { awards, awards, awards, awards };
             }
             else
             {
-                string[] _cs = _c.Split(',');
-                model.award3 = new string[4] { _cs[0], _cs[1], _cs[2], _cs[3] };
+                string[] awardParts = awards.Split(',');
+                model.award3 = new string[4] { awardParts[0], awardParts[1], awardParts[2], awardParts[3] };
             }
 
-            _c = data["award4"].ToString();
-            if (_c.IndexOf(",") < 0)
+            awards = data["award4"].ToString();
+            if (awards.IndexOf(",") < 0)
             {
-                model.award4 = new string[4] { _c, _c, _c, _c };
+                model.award4 = new string[4] { awards, awards, awards, awards };
             }
             else
             {
-                string[] _cs = _c.Split(',');
-                model.award4 = new string[4] { _cs[0], _cs[1], _cs[2], _cs[3] };
+                string[] awardParts = awards.Split(',');
+                model.award4 = new string[4] { awardParts[0], awardParts[1], awardParts[2], awardParts[3] };
             }
 
             model.bossID = (int)data["BossID"];
@@ -279,11 +279,11 @@ public class GameConfig
         }
 
         dicMonster = new Dictionary<int, MonsterModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/monster");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/monster");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             MonsterModel model = new MonsterModel();
             model.ID = (int)data["id"];
             model.name = (string)data["name"];
@@ -307,11 +307,11 @@ public class GameConfig
         }
 
         dicBoss = new Dictionary<int, BossModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/boss");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/boss");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             BossModel model = new BossModel();
             model.ID = (int)data["id"];
             model.name = (string)data["name"];
@@ -346,11 +346,11 @@ public class GameConfig
         }
 
         dicSkill = new Dictionary<string, SkillModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/skill");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/skill");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             SkillModel model = new SkillModel();
             model.id = (string)data["id"];
             model.name = (string)data["name"];
@@ -379,11 +379,11 @@ public class GameConfig
             dicSkill.Add(model.id, model);
         }
         dicPassive = new Dictionary<string, PassiveSkillModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/pskill");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/pskill");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             PassiveSkillModel model = new PassiveSkillModel();
             model.id = data["id"].ToString();
             model.name = (string)data["name"];
@@ -405,11 +405,11 @@ public class GameConfig
         }
 
         dicBuff = new Dictionary<int, BuffModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/buff");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/buff");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             BuffModel model = new BuffModel();
             //buff1=6：加攻击速度；buff1=7：减伤比 |  value1:百分比;目标生命值损失百分比(最大生命值)
             model.id = (int)data["id"];
@@ -419,12 +419,10 @@ public class GameConfig
             model.image = data["image"].ToString();
             model.sound = data["sound"].ToString();
 
-            // The cast through AttrEffectEnum and back to int keeps the raw number. Values outside
-            // the enum's named members pass through unchanged.
-            model.buff1 = (int)(AttrEffectEnum)(int)data["buff1"];
+            model.buff1 = (int)data["buff1"];
             model.value1 = float.Parse(data["value1"].ToString());
 
-            model.buff2 = (int)(AttrEffectEnum)(int)data["buff2"];
+            model.buff2 = (int)data["buff2"];
             model.value2 = float.Parse(data["value2"].ToString());
 
             dicBuff.Add(model.id, model);
@@ -432,51 +430,51 @@ public class GameConfig
 
 
         dicEquipment = new Dictionary<string, EquipmentModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/equipment");
-        ld = jsonData["list"];
-        EquipmentModel model1;
+        jsonData = JsonTools.getJsonData(dataFolder + "/equipment");
+        rows = jsonData["list"];
+        EquipmentModel equipment;
         string eKey = string.Empty;
-        for (b = 0; b < ld.Count; b++)
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
-            model1 = new EquipmentModel();
+            JsonData data = rows[row];
+            equipment = new EquipmentModel();
 
-            model1.id = (int)data["id"];
-            model1.name = (string)data["name"];
-            model1.ascription = (int)data["ascription"];
+            equipment.id = (int)data["id"];
+            equipment.name = (string)data["name"];
+            equipment.ascription = (int)data["ascription"];
             // Quality is shifted to start at 0, so a table quality of 1 is stored as 0.
-            model1.quality = (int)data["quality"] - 1;
-            model1.price = (int)data["price"];
-            model1.icon = (string)data["icon"];
+            equipment.quality = (int)data["quality"] - 1;
+            equipment.price = (int)data["price"];
+            equipment.icon = (string)data["icon"];
 
-            model1.atk = float.Parse(data["atk"].ToString());
-            model1.minA = (int)data["minA"];
-            model1.maxA = (int)data["maxA"];
-            model1.vitmin = float.Parse(data["vitmin"].ToString());
-            model1.vitmax = float.Parse(data["vitmax"].ToString());
-            model1.atkmin = float.Parse(data["atkmin"].ToString());
-            model1.atkmax = float.Parse(data["atkmax"].ToString());
-            model1.defmin = float.Parse(data["defmin"].ToString());
-            model1.defmax = float.Parse(data["defmax"].ToString());
-            model1.sprmin = float.Parse(data["sprmin"].ToString());
-            model1.sprmax = float.Parse(data["sprmax"].ToString());
-            model1.spdmin = float.Parse(data["spdmin"].ToString());
-            model1.spdmax = float.Parse(data["spdmax"].ToString());
-            model1.brkmin = float.Parse(data["brkmin"].ToString());
-            model1.brkmax = float.Parse(data["brkmax"].ToString());
+            equipment.atk = float.Parse(data["atk"].ToString());
+            equipment.minA = (int)data["minA"];
+            equipment.maxA = (int)data["maxA"];
+            equipment.vitmin = float.Parse(data["vitmin"].ToString());
+            equipment.vitmax = float.Parse(data["vitmax"].ToString());
+            equipment.atkmin = float.Parse(data["atkmin"].ToString());
+            equipment.atkmax = float.Parse(data["atkmax"].ToString());
+            equipment.defmin = float.Parse(data["defmin"].ToString());
+            equipment.defmax = float.Parse(data["defmax"].ToString());
+            equipment.sprmin = float.Parse(data["sprmin"].ToString());
+            equipment.sprmax = float.Parse(data["sprmax"].ToString());
+            equipment.spdmin = float.Parse(data["spdmin"].ToString());
+            equipment.spdmax = float.Parse(data["spdmax"].ToString());
+            equipment.brkmin = float.Parse(data["brkmin"].ToString());
+            equipment.brkmax = float.Parse(data["brkmax"].ToString());
 
             // Equipment is keyed by ascription and zero-based quality. For ascription 3 and table
             // quality 2 the key is "3_1". A second row with the same pair throws.
-            eKey = model1.ascription + "_" + model1.quality;
-            dicEquipment.Add(eKey, model1);
+            eKey = equipment.ascription + "_" + equipment.quality;
+            dicEquipment.Add(eKey, equipment);
         }
 
         dicMagic = new Dictionary<int, MagicModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/talisman");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/talisman");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             MagicModel model = new MagicModel();
             model.id = (int)data["id"];
             model.name = (string)data["name"];
@@ -498,29 +496,29 @@ public class GameConfig
         }
 
         dicDrop = new Dictionary<string, DropModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/drop");
-        ld = jsonData["list"];
-        DropModel model2;
+        jsonData = JsonTools.getJsonData(dataFolder + "/drop");
+        rows = jsonData["list"];
+        DropModel drop;
         DropRateModel rateModel;
-        string _key = string.Empty;
-        for (b = 0; b < ld.Count; b++)
+        string dropKey = string.Empty;
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             // Drop rows are grouped by monster and type. Every row with the same "monsterID_type"
             // key adds one rate entry to a single DropModel, in file order.
-            _key = data["monsterID"].ToString() + "_" + data["type"].ToString();
-            if (dicDrop.ContainsKey(_key))
+            dropKey = data["monsterID"].ToString() + "_" + data["type"].ToString();
+            if (dicDrop.ContainsKey(dropKey))
             {
-                model2 = dicDrop[_key];
+                drop = dicDrop[dropKey];
             }
             else
             {
-                model2 = new DropModel();
+                drop = new DropModel();
                 // ID and type come from the first row of a group. Later rows in the group only add
                 // rate entries.
-                model2.ID = (int)data["monsterID"];
-                model2.type = data["type"].ToString() == "0" ? false : true;
-                model2.listRate = new List<DropRateModel>();
+                drop.ID = (int)data["monsterID"];
+                drop.type = data["type"].ToString() == "0" ? false : true;
+                drop.listRate = new List<DropRateModel>();
             }
 
             rateModel = new DropRateModel();
@@ -528,29 +526,27 @@ public class GameConfig
             // Each rate entry lists four lottery pool ids, read from lotteryID1 to lotteryID4.
             rateModel.store = new int[] { (int)data["lotteryID1"], (int)data["lotteryID2"], (int)data["lotteryID3"], (int)data["lotteryID4"] };
             rateModel.times = (int)data["times"];
-            model2.listRate.Add(rateModel);
+            drop.listRate.Add(rateModel);
 
-            dicDrop[_key] = model2;
+            dicDrop[dropKey] = drop;
         }
 
         dicStore = new Dictionary<int, StoreModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/lottery");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/lottery");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
-            // This first instance only carries the id for the lookup. It is replaced either by the
-            // existing pool or by a fresh one.
-            StoreModel model = new StoreModel();
-            model.id = (int)data["lotteryID"];
-            if (dicStore.ContainsKey(model.id))
+            JsonData data = rows[row];
+            StoreModel model;
+            int id = (int)data["lotteryID"];
+            if (dicStore.ContainsKey(id))
             {
-                model = dicStore[model.id];
+                model = dicStore[id];
             }
             else
             {
                 model = new StoreModel();
-                model.id = (int)data["lotteryID"];
+                model.id = id;
                 model.listItem = new List<StoreItemModel>();
             }
 
@@ -568,11 +564,11 @@ public class GameConfig
         }
 
         dicAttPrice = new Dictionary<int, AttPriceModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/attprice");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/attprice");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             AttPriceModel model = new AttPriceModel();
             model.Attribute = (int)data["attribute"];
             model.Price = (int)data["price"];
@@ -583,11 +579,11 @@ public class GameConfig
 
         dicAchievementType = new Dictionary<int, List<AchievementModel>>();
         dicAchievementID = new Dictionary<int, AchievementModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/achievement");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/achievement");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             AchievementModel model = new AchievementModel();
             model.id = (int)data["id"];
             model.sortID = (int)data["sortID"];
@@ -600,32 +596,32 @@ public class GameConfig
             // A value with no comma becomes a one-element array. Otherwise each comma part is
             // parsed, so "1,5,10" becomes {1,5,10}. An empty or non-numeric part throws
             // FormatException.
-            string _ds = data["para"].ToString();
-            if (_ds.IndexOf(",") == -1)
+            string paraText = data["para"].ToString();
+            if (paraText.IndexOf(",") == -1)
             {
-                model.para = new int[1] { int.Parse(_ds) };
+                model.para = new int[1] { int.Parse(paraText) };
             }
             else
             {
-                string[] _as = _ds.Split(',');
-                model.para = new int[_as.Length];
-                for (int i = 0; i < _as.Length; i++)
+                string[] parts = paraText.Split(',');
+                model.para = new int[parts.Length];
+                for (int i = 0; i < parts.Length; i++)
                 {
-                    model.para[i] = int.Parse(_as[i]);
+                    model.para[i] = int.Parse(parts[i]);
                 }
             }
-            string _es = data["value"].ToString();
-            if (_es.IndexOf(",") == -1)
+            string valueText = data["value"].ToString();
+            if (valueText.IndexOf(",") == -1)
             {
-                model.value = new int[1] { int.Parse(_es) };
+                model.value = new int[1] { int.Parse(valueText) };
             }
             else
             {
-                string[] _as = _es.Split(',');
-                model.value = new int[_as.Length];
-                for (int i = 0; i < _as.Length; i++)
+                string[] parts = valueText.Split(',');
+                model.value = new int[parts.Length];
+                for (int i = 0; i < parts.Length; i++)
                 {
-                    model.value[i] = int.Parse(_as[i]);
+                    model.value[i] = int.Parse(parts[i]);
                 }
             }
             model.showProgress = data["showProgress"].ToString() == "0" ? false : true;
@@ -635,27 +631,27 @@ public class GameConfig
             // The id index keeps the last row for a repeated id. The type index keeps every row,
             // so a repeated id appears in its type list more than once.
             dicAchievementID[model.id] = model;
-            List<AchievementModel> _as1 = null;
+            List<AchievementModel> typeList = null;
             if (dicAchievementType.ContainsKey(model.type))
             {
-                _as1 = dicAchievementType[model.type];
+                typeList = dicAchievementType[model.type];
             }
             else
             {
-                _as1 = new List<AchievementModel>();
+                typeList = new List<AchievementModel>();
             }
             // Achievements of one type stay in file order. sortID is stored but not used for
             // ordering here.
-            _as1.Add(model);
-            dicAchievementType[model.type] = _as1;
+            typeList.Add(model);
+            dicAchievementType[model.type] = typeList;
         }
 
         dicStory = new Dictionary<int, Dictionary<int, StoryModel>>();
-        jsonData = JsonTools.getJsonData(leFolder + "/dialogues");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/dialogues");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             StoryModel model = new StoryModel();
             model.bossid = (int)data["bossid"];
             model.generalid = (int)data["generalid"];
@@ -678,9 +674,9 @@ public class GameConfig
             }
             else
             {
-                Dictionary<int, StoryModel> d = new Dictionary<int, StoryModel>();
-                d.Add(model.generalid, model);
-                dicStory.Add(model.bossid, d);
+                Dictionary<int, StoryModel> byGeneral = new Dictionary<int, StoryModel>();
+                byGeneral.Add(model.generalid, model);
+                dicStory.Add(model.bossid, byGeneral);
             }
         }
         // Shared fallback line list, held apart from the per-boss, per-hero dialogues.
@@ -688,11 +684,11 @@ public class GameConfig
 
 
         listBossAttrDyn = new List<BossAttrDynModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/bossFLT");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/bossFLT");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
+            JsonData data = rows[row];
             BossAttrDynModel model = new BossAttrDynModel();
             // Rows are kept in file order. Pattr and PattrNext are stored as read, with no check
             // that rows are sorted or that the ranges connect.
@@ -710,24 +706,24 @@ public class GameConfig
         }
 
         listBossRandomID = new List<BossRandomIDListModel>();
-        jsonData = JsonTools.getJsonData(leFolder + "/bossLTR");
-        ld = jsonData["list"];
-        for (b = 0; b < ld.Count; b++)
+        jsonData = JsonTools.getJsonData(dataFolder + "/bossLTR");
+        rows = jsonData["list"];
+        for (row = 0; row < rows.Count; row++)
         {
-            JsonData data = ld[b];
-            BossRandomIDListModel m = new BossRandomIDListModel();
-            m.nStartChapterID = (int)data["chapter"];
-            m.nNextChapterID = (int)data["chapterNEXT"];
-            m.listBossID = new List<int>();
+            JsonData data = rows[row];
+            BossRandomIDListModel model = new BossRandomIDListModel();
+            model.nStartChapterID = (int)data["chapter"];
+            model.nNextChapterID = (int)data["chapterNEXT"];
+            model.listBossID = new List<int>();
             // The boss ID list is split on commas, so "5" gives {5} and "5,6" gives {5,6}. An
             // empty or non-numeric entry throws FormatException and stops init.
-            string[] _as = data["bossID"].ToString().Split(',');
-            for (int i = 0; i < _as.Length; i++)
+            string[] parts = data["bossID"].ToString().Split(',');
+            for (int i = 0; i < parts.Length; i++)
             {
-                m.listBossID.Add(int.Parse(_as[i]));
+                model.listBossID.Add(int.Parse(parts[i]));
             }
 
-            listBossRandomID.Add(m);
+            listBossRandomID.Add(model);
         }
     }
     /// <summary>

@@ -31,25 +31,25 @@ public class GuiScaleControl : MonoBehaviour
 
         Rect rect = texture.pixelInset;
 
-        float widthDiv2 = rect.width * 0.6f;
-        float heightDiv2 = attr.height * 0.6f;
-        float deltaW = widthDiv2 * 0.2f;
-        float deltaH = heightDiv2 * 0.2f;
-        while (rect.width > widthDiv2)
+        float smallWidth = rect.width * 0.6f;
+        float smallHeight = attr.height * 0.6f;
+        float deltaW = smallWidth * 0.2f;
+        float deltaH = smallHeight * 0.2f;
+        while (rect.width > smallWidth)
         {
             rect.width -= deltaW;
             rect.height -= deltaH;
             texture.pixelInset = rect;
             yield return new WaitForSeconds(0.02f);
         }
-        rect.width = widthDiv2;
-        rect.height = heightDiv2;
+        rect.width = smallWidth;
+        rect.height = smallHeight;
         texture.pixelInset = rect;
 
-        Vector3 tmp = myTransform.localPosition;
-        if (tmp.x != 0) tmp.x = tmp.x * 0.6f;
-        if (tmp.y != 0) tmp.y = tmp.y * 0.6f;
-        myTransform.localPosition = tmp;
+        Vector3 position = myTransform.localPosition;
+        if (position.x != 0) position.x = position.x * 0.6f;
+        if (position.y != 0) position.y = position.y * 0.6f;
+        myTransform.localPosition = position;
     }
 
 
@@ -61,29 +61,29 @@ public class GuiScaleControl : MonoBehaviour
 
         Rect rect = texture.pixelInset;
 
-        float width2 = rect.width / 0.6f;
-        float height2 = attr.height;
+        float bigWidth = rect.width / 0.6f;
+        float bigHeight = attr.height;
         float deltaW = rect.width * 0.2f;
-        // height2 equals attr.height, so deltaH is zero. Height stays put during the loop and only
+        // bigHeight equals attr.height, so deltaH is zero. Height stays put during the loop and only
         // snaps to full at the end.
-        float deltaH = (attr.height - height2) * 0.2f;
-        while (rect.width < width2)
+        float deltaH = (attr.height - bigHeight) * 0.2f;
+        while (rect.width < bigWidth)
         {
             rect.width += deltaW;
             rect.height += deltaH;
             texture.pixelInset = rect;
             yield return new WaitForSeconds(0.02f);
         }
-        rect.width = width2;
-        rect.height = height2;
+        rect.width = bigWidth;
+        rect.height = bigHeight;
         texture.pixelInset = rect;
 
-        Vector3 tmp = myTransform.localPosition;
+        Vector3 position = myTransform.localPosition;
         // Divides by 0.6 to undo ScaleSmall's position change. Calls must alternate to keep the
         // layout.
-        if (tmp.x != 0) tmp.x = tmp.x / 0.6f;
-        if (tmp.y != 0) tmp.y = tmp.y / 0.6f;
-        myTransform.localPosition = tmp;
+        if (position.x != 0) position.x = position.x / 0.6f;
+        if (position.y != 0) position.y = position.y / 0.6f;
+        myTransform.localPosition = position;
     }
 
 
@@ -102,10 +102,10 @@ public class GuiScaleControl : MonoBehaviour
         rect.height = attr.height * 0.6f;
         texture.pixelInset = rect;
 
-        Vector3 tmp = myTransform.localPosition;
-        if (tmp.x != 0) tmp.x = tmp.x * 0.6f;
-        if (tmp.y != 0) tmp.y = tmp.y * 0.6f;
-        myTransform.localPosition = tmp;
+        Vector3 position = myTransform.localPosition;
+        if (position.x != 0) position.x = position.x * 0.6f;
+        if (position.y != 0) position.y = position.y * 0.6f;
+        myTransform.localPosition = position;
     }
 
 
@@ -121,10 +121,10 @@ public class GuiScaleControl : MonoBehaviour
         rect.height = attr.height;
         texture.pixelInset = rect;
 
-        Vector3 tmp = myTransform.localPosition;
-        if (tmp.x != 0) tmp.x = tmp.x / 0.6f;
-        if (tmp.y != 0) tmp.y = tmp.y / 0.6f;
-        myTransform.localPosition = tmp;
+        Vector3 position = myTransform.localPosition;
+        if (position.x != 0) position.x = position.x / 0.6f;
+        if (position.y != 0) position.y = position.y / 0.6f;
+        myTransform.localPosition = position;
     }
 
 

@@ -69,8 +69,8 @@ public class LevelMusicManager : MusicManager {
 		}
 
 		// These indices go through PlaySoundInstantiate; every other index goes to PlaySound on
-		// the same layer. The -1 test here never matches, since -1 already returned above.
-		if (clipIndex == 26 || clipIndex == 31 || clipIndex == -1 || clipIndex == 27 || clipIndex == 28 ) {
+		// the same layer.
+		if (clipIndex == SoundLayerIndexEnum.AboutMoney || clipIndex == SoundLayerIndexEnum.BomeMiddle || clipIndex == SoundLayerIndexEnum.GetWalin || clipIndex == SoundLayerIndexEnum.GetItem ) {
 			PlaySoundInstantiate(TAG_AMBIENT, clipIndex, layerIndex);
 		}else {
 			PlaySound(TAG_AMBIENT, clipIndex, layerIndex);

@@ -98,7 +98,7 @@ public class MonsterAttr : Attribute {
         }
         hp += add;
         if (add < 0) {//受伤
-            GameController.GetMusic().PlayLayerSound(MusicID.showSoundEffect_animation_,1);
+            GameController.GetMusic().PlayLayerSound(MusicID.SE_enemyHurt,1);
             if (showHurtEffect) {
                 Vector3 pos=transform.position;
                 pos.x++;
@@ -116,7 +116,7 @@ public class MonsterAttr : Attribute {
             }
         }
         if (hp <= 0) {
-            GameController.GetMusic().PlayLayerSound(MusicID.SE_enemyDestroyed_,1);
+            GameController.GetMusic().PlayLayerSound(MusicID.SE_enemyDestroyed,1);
             hp = 0;
             Vector3 pos = transform.position;
             pos.z = bome.transform.position.z;

@@ -3,6 +3,6 @@
 /// </summary>
 public class MusicID
 {
-	public const int showSoundEffect_animation_ = -1;
-	public const int SE_enemyDestroyed_ = -1;
+	public const int SE_enemyHurt = -1;
+	public const int SE_enemyDestroyed = -1;
 }

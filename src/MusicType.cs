@@ -3,5 +3,5 @@
 /// </summary>
 public enum MusicType
 {
-	Effect = 24,
+	Effect = SoundLayerIndexEnum.Info,
 }

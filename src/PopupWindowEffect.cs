@@ -40,7 +40,7 @@ public class PopupWindowEffect : MonoBehaviour
 
         if (changeSize)
         {
-            GameController.GetMusic().PlayLayerSound(3, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.OpenWindow, 1);
             TweenPosition.Begin(gameObject, duration, endPos);
             TweenScale.Begin(gameObject, duration, new Vector3(1,1,1));
         }
@@ -65,7 +65,7 @@ public class PopupWindowEffect : MonoBehaviour
         if (changeSize)
         {
             LevelMusicManager audioManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-            audioManager.PlayLayerSound(4, 1);
+            audioManager.PlayLayerSound(SoundLayerIndexEnum.CloseWindow, 1);
 
             TweenPosition.Begin(gameObject, duration, startPos);
             TweenScale.Begin(gameObject, duration, new Vector3(scaleRage, scaleRage, 1));

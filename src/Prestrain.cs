@@ -12,12 +12,12 @@ public class Prestrain : MonoBehaviour {
 	public ReadyToInstantiate loadingcontrol;
 	float deltaProgress;
 	public bool needDestroy=false;
-	Transform[] destoryGo=null;
+	Transform[] spawnedItems=null;
 	// Use this for initialization
 	void Start () {
 			int len=prefab.Length;
 			if(needDestroy){
-				destoryGo=new Transform[len];
+				spawnedItems=new Transform[len];
 				// With needDestroy, each prefab counts twice (spawn and despawn), so each step is
 				// half as big: percent 0.4 and 4 prefabs gives 0.05.
 				deltaProgress=percent/(len*2);
@@ -45,7 +45,7 @@ public class Prestrain : MonoBehaviour {
 		if(needDestroy){
 			// Spawned from the Container pool and kept so the same instances can be despawned
 			// below.
-			destoryGo[i]=PoolManager.Pools["Container"].Spawn(prefab[i].transform);
+			spawnedItems[i]=PoolManager.Pools["Container"].Spawn(prefab[i].transform);
 		}
 		else{
 			Instantiate(prefab[i]);
@@ -58,7 +58,7 @@ public class Prestrain : MonoBehaviour {
 		if(needDestroy){
 		for(int i=0;i<len;i++)
 		{
-			PoolManager.Pools["Container"].Despawn(destoryGo[i]);
+			PoolManager.Pools["Container"].Despawn(spawnedItems[i]);
 			loadingcontrol.curMax+=deltaProgress;
 			yield return 0;
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ti;
 using UnityEngine;
 
 /// <summary>
@@ -294,19 +293,19 @@ public class UserData
 			// tier 2 only, not tier 1 or 0. This is why the order of these checks matters.
 			if (count % 10000 == 0)
 			{
-				InformationManager.SetSoundType(24, 1);
+				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
 				InformationManager.AddComment(2, viceGeneralID);
 				InformationManager.Add(2, generalName, count.ToString());
 			}
 			else if (count % 1000 == 0)
 			{
-				InformationManager.SetSoundType(24, 1);
+				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
 				InformationManager.AddComment(1, viceGeneralID);
 				InformationManager.Add(1, generalName, count.ToString());
 			}
 			else if (count % 100 == 0)
 			{
-				InformationManager.SetSoundType(24, 1);
+				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
 				InformationManager.AddComment(0, viceGeneralID);
 				InformationManager.Add(0, generalName, count.ToString());
 			}

@@ -127,7 +127,7 @@ public class UserManager
 			
 			if (achievementID != -1) {
 				AchievementModel achievementModel = GameConfig.dicAchievementID [achievementID];
-				InformationManager.SetSoundType(24,0);
+				InformationManager.SetSoundType(SoundLayerIndexEnum.Info,0);
 				#region 通知信息管理器，有新的提醒出现
 				// RewardType -1 posts notice 7, any other reward type posts notice 8.
 				switch (achievementModel.RewardType) {
@@ -150,7 +150,7 @@ public class UserManager
 		// Needs an object tagged "AudioManager" in the scene, otherwise this throws; the sound
 		// plays for spending too.
 		LevelMusicManager manager = GameObject.FindGameObjectWithTag ("AudioManager").GetComponent<LevelMusicManager> ();
-		manager.PlayLayerSound (26, 2);
+		manager.PlayLayerSound (SoundLayerIndexEnum.AboutMoney, 2);
 		#endregion
 		// Every change is saved at once, so a crash cannot lose it.
 		SaveBaseData ();
