@@ -24,7 +24,7 @@ public class ButtonScale : MonoBehaviour
         }
         else
         {
-            transform.localScale = new Vector3(1 * defaultScale, 1 * defaultScale, 1);
+            transform.localScale = new Vector3(defaultScale, defaultScale, 1);
         }
     }
 	
