@@ -103,11 +103,11 @@ public class BossAttribute : Attribute
 		this.bossImage = bossModel.bossimage.ToLower();
 		if (Globe.gamemode == GameModeEnum.Boss)
 		{
-			this.hp = (float)this.control.bossDynModel.hp;
-			this.attack = (float)this.control.bossDynModel.atk;
-			this.defend = (float)this.control.bossDynModel.defend;
-			this.maxDB = (float)this.control.bossDynModel.maxDB;
-			this.recoverDB = (float)this.control.bossDynModel.recoverDB;
+			this.hp = control.bossDynModel.hp;
+			this.attack = control.bossDynModel.atk;
+			this.defend = control.bossDynModel.defend;
+			this.maxDB = control.bossDynModel.maxDB;
+			this.recoverDB = control.bossDynModel.recoverDB;
 			this.timeDB = this.control.bossDynModel.timeDB;
 			this.effectDB = this.control.bossDynModel.effectDB;
 		}
@@ -115,24 +115,24 @@ public class BossAttribute : Attribute
 		{
 			// Challenge stats are arrays indexed by the current chapter level, so each array needs
 			// an entry for every level that can be reached.
-			this.hp = (float)bossModel.hp[this.difficult];
-			this.attack = (float)bossModel.attack[this.difficult];
-			this.defend = (float)bossModel.defend[this.difficult];
+			this.hp = bossModel.hp[this.difficult];
+			this.attack = bossModel.attack[this.difficult];
+			this.defend = bossModel.defend[this.difficult];
 			this.movespeed = bossModel.movespeed[this.difficult];
-			this.bulletspeed = (float)bossModel.bulletspeed[this.difficult];
+			this.bulletspeed = bossModel.bulletspeed[this.difficult];
 			this.bulletrate = bossModel.bulletrate[this.difficult];
-			this.maxDB = (float)bossModel.maxDB[this.difficult];
-			this.recoverDB = (float)bossModel.recoverDB[this.difficult];
+			this.maxDB = bossModel.maxDB[this.difficult];
+			this.recoverDB = bossModel.recoverDB[this.difficult];
 			this.timeDB = bossModel.timeDB[this.difficult];
 			this.effectDB = bossModel.effectDB;
 		}
 		else if (Globe.gamemode == GameModeEnum.Defend)
 		{
-			this.hp = (float)this.control.defendControl.bossHP;
-			this.attack = (float)this.control.defendControl.bossAttack;
-			this.defend = (float)this.control.defendControl.bossDefend;
-			this.maxDB = (float)this.control.defendControl.bossMaxDB;
-			this.recoverDB = (float)this.control.defendControl.bossRecoverDB;
+			this.hp = control.defendControl.bossHP;
+			this.attack = control.defendControl.bossAttack;
+			this.defend = control.defendControl.bossDefend;
+			this.maxDB = control.defendControl.bossMaxDB;
+			this.recoverDB = control.defendControl.bossRecoverDB;
 			this.timeDB = this.control.defendControl.bossTimeDB;
 			this.effectDB = this.control.defendControl.bossEffectDB;
 			// The boss stats are read from defendControl before ChangeBossAttribute is called.
@@ -145,7 +145,7 @@ public class BossAttribute : Attribute
 		this.atkMin = 0f;
 		this.passiveReduce = 0f;
 		// Defence reduction is computed once here with a passive reduction of zero.
-		this.atkReduceByDef = Formula.CalAtkReduceByDefend((float)this.defend, this.passiveReduce);
+		this.atkReduceByDef = Formula.CalAtkReduceByDefend(defend, this.passiveReduce);
 		this.coefficient3 = 0f;
 		this.curDB = 0f;
 		this.defendBreak = false;
@@ -163,26 +163,23 @@ public class BossAttribute : Attribute
 	private void Start()
 	{
 		this.strMatColorName = "_TintColor";
-		int num = this.render.Length;
-		this.originalRenderColor = new Color[num];
-		for (int i = 0; i < num; i++)
+		int count = this.render.Length;
+		this.originalRenderColor = new Color[count];
+		for (int i = 0; i < count; i++)
 		{
 			// Every tint starts at neutral grey. These stored values are what the hit flash and
 			// death restore.
 			this.originalRenderColor[i] = new Color(0.5f, 0.5f, 0.5f, 1f);
 			this.render[i].material.SetColor(this.strMatColorName, this.originalRenderColor[i]);
 		}
-		num = this.mat.Length;
-		this.originalMatColor = new Color[num];
-		for (int j = 0; j < num; j++)
+		count = this.mat.Length;
+		this.originalMatColor = new Color[count];
+		for (int j = 0; j < count; j++)
 		{
 			this.originalMatColor[j] = new Color(0.5f, 0.5f, 0.5f, 1f);
 			this.mat[j].SetColor(this.strMatColorName, this.originalMatColor[j]);
 		}
-		this.specialEffect.TriggerPassive(null, TriggerEnum.DefendBreak, new object[]
-		{
-			this
-		});
+		this.specialEffect.TriggerPassive(null, TriggerEnum.DefendBreak, this);
 		this.isDead = false;
 		// With no look-at points set, all three slots point at the boss itself.
 		if (this.lookAtPos.Length == 0)
@@ -241,7 +238,7 @@ public class BossAttribute : Attribute
 					this.destPos = 6f;
 				}
 				// The speed is chosen so the slide takes 4 seconds; from x 14 to destPos 6 it is 2
-				// units per second. WaifForFight waits 4.5 seconds, so the boss has arrived before
+				// units per second. WaitForFight waits 4.5 seconds, so the boss has arrived before
 				// it can fight.
 				this.moveSpeed = (this.myTransform.position.x - this.destPos) / 4f;
 			}
@@ -260,29 +257,21 @@ public class BossAttribute : Attribute
 				this.initMove = true;
 				// A NoMove boss without a warning fights at once: it is marked ready and returns
 				// before the warning and slide logic.
-				iTween.MoveTo(this.BossUI, iTween.Hash(new object[]
-				{
-					"x",
-					0.06f,
-					"time",
-					0.5f,
-					"easeType",
-					iTween.EaseType.linear
-				}));
+				iTween.MoveTo(this.BossUI, iTween.Hash("x", 0.06f, "time", 0.5f, "easeType", iTween.EaseType.linear));
 				this.ready = true;
 				this.Fight();
 				return;
 			}
 			this.initMove = true;
-			base.StartCoroutine(this.WaifForFight());
+			base.StartCoroutine(this.WaitForFight());
 		}
 		else
 		{
 			this.needWarning = true;
-			WarningControl component = GameObject.FindWithTag("Warning").GetComponent<WarningControl>();
+			WarningControl warning = GameObject.FindWithTag("Warning").GetComponent<WarningControl>();
 			// With a warning, the slide and fight only start after AfterWarning's one-second
 			// delay.
-			component.reset(type, this.group, this.warningID);
+			warning.reset(type, this.group, this.warningID);
 		}
 		this.ShowUI();
 		if (this.needWarning)
@@ -291,7 +280,7 @@ public class BossAttribute : Attribute
 		}
 	}
 	
-	private IEnumerator WaifForFight()
+	private IEnumerator WaitForFight()
 	{
 		yield return new WaitForSeconds(4.5f);
 		if (Globe.gamemode == GameModeEnum.Chapter)
@@ -324,15 +313,7 @@ public class BossAttribute : Attribute
 		{
 			GameController.GetMusic().PlayRandomMusic2();
 		}
-		iTween.MoveTo(this.BossUI, iTween.Hash(new object[]
-		{
-			"x",
-			0.06f,
-			"time",
-			0.5f,
-			"easeType",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(this.BossUI, iTween.Hash("x", 0.06f, "time", 0.5f, "easeType", iTween.EaseType.linear));
 		if (Globe.curFinalBossID != -1 && Globe.curFinalBossID == this.ID)
 		{
 			List<AchievementModel> list = AchievementManager.CheckAchivement(13, Globe.curFinalBossID);
@@ -359,7 +340,6 @@ public class BossAttribute : Attribute
 			GameController.finalBoss = true;
 		}
 		this.Fight();
-		yield break;
 	}
 	
 	private IEnumerator AfterWarning()
@@ -372,7 +352,7 @@ public class BossAttribute : Attribute
 			{
 				this.destPos = 6f;
 			}
-			// After a warning the slide takes 5 seconds instead of 4, and WaifForFight adds
+			// After a warning the slide takes 5 seconds instead of 4, and WaitForFight adds
 			// another 5.5 seconds before the fight starts.
 			this.moveSpeed = (this.myTransform.position.x - this.destPos) / 5f;
 		}
@@ -390,18 +370,15 @@ public class BossAttribute : Attribute
 			this.moveType = -1;
 		}
 		this.initMove = true;
-		base.StartCoroutine(this.WaifForFight());
-		yield break;
+		base.StartCoroutine(this.WaitForFight());
 	}
 	
 	public void RemoveFun()
 	{
 		if (this.scriptT != null)
 		{
-			BossTrigger[] array = this.scriptT;
-			for (int i = 0; i < array.Length; i++)
+			foreach (BossTrigger bossTrigger in this.scriptT)
 			{
-				BossTrigger bossTrigger = array[i];
 				if (bossTrigger != null)
 				{
 					bossTrigger.enabled = false;
@@ -410,10 +387,8 @@ public class BossAttribute : Attribute
 		}
 		if (this.scriptS != null)
 		{
-			BossSkillManager[] array2 = this.scriptS;
-			for (int j = 0; j < array2.Length; j++)
+			foreach (BossSkillManager bossSkillManager in this.scriptS)
 			{
-				BossSkillManager bossSkillManager = array2[j];
 				if (bossSkillManager != null)
 				{
 					bossSkillManager.enabled = false;
@@ -426,10 +401,8 @@ public class BossAttribute : Attribute
 		}
 		if (this.scriptCollider != null)
 		{
-			BoxCollider[] array3 = this.scriptCollider;
-			for (int k = 0; k < array3.Length; k++)
+			foreach (BoxCollider boxCollider in this.scriptCollider)
 			{
-				BoxCollider boxCollider = array3[k];
 				if (boxCollider != null)
 				{
 					boxCollider.enabled = false;
@@ -442,10 +415,8 @@ public class BossAttribute : Attribute
 	{
 		if (this.scriptT != null)
 		{
-			BossTrigger[] array = this.scriptT;
-			for (int i = 0; i < array.Length; i++)
+			foreach (BossTrigger bossTrigger in this.scriptT)
 			{
-				BossTrigger bossTrigger = array[i];
 				if (bossTrigger != null)
 				{
 					bossTrigger.enabled = true;
@@ -454,10 +425,8 @@ public class BossAttribute : Attribute
 		}
 		if (this.scriptS != null)
 		{
-			BossSkillManager[] array2 = this.scriptS;
-			for (int j = 0; j < array2.Length; j++)
+			foreach (BossSkillManager bossSkillManager in this.scriptS)
 			{
-				BossSkillManager bossSkillManager = array2[j];
 				if (bossSkillManager != null)
 				{
 					bossSkillManager.enabled = true;
@@ -470,10 +439,8 @@ public class BossAttribute : Attribute
 		}
 		if (this.scriptCollider != null)
 		{
-			BoxCollider[] array3 = this.scriptCollider;
-			for (int k = 0; k < array3.Length; k++)
+			foreach (BoxCollider boxCollider in this.scriptCollider)
 			{
-				BoxCollider boxCollider = array3[k];
 				if (boxCollider != null)
 				{
 					boxCollider.enabled = true;
@@ -568,10 +535,10 @@ public class BossAttribute : Attribute
 		{
 			if (this.moveType == 0)
 			{
-				float num = this.moveSpeed * Time.deltaTime;
+				float step = this.moveSpeed * Time.deltaTime;
 				// Snaps to destPos when the next step would reach or pass it. A boss that starts
 				// at or left of destPos gets a negative speed and snaps on the first frame.
-				if (-num + this.myTransform.position.x <= this.destPos)
+				if (-step + this.myTransform.position.x <= this.destPos)
 				{
 					this.initVec = this.myTransform.position;
 					this.initVec.x = this.destPos;
@@ -580,14 +547,14 @@ public class BossAttribute : Attribute
 				}
 				else
 				{
-					this.myTransform.Translate(new Vector3(-num, 0f, 0f));
+					this.myTransform.Translate(new Vector3(-step, 0f, 0f));
 				}
 			}
 			else if (this.moveType == 1)
 			{
-				float num2 = this.moveSpeed * Time.deltaTime;
+				float step = this.moveSpeed * Time.deltaTime;
 				// Same snap rule, moving upward toward destPos.
-				if (num2 + this.myTransform.position.y >= this.destPos)
+				if (step + this.myTransform.position.y >= this.destPos)
 				{
 					this.initVec = this.myTransform.position;
 					this.initVec.y = this.destPos;
@@ -596,7 +563,7 @@ public class BossAttribute : Attribute
 				}
 				else
 				{
-					this.myTransform.Translate(new Vector3(0f, num2, 0f));
+					this.myTransform.Translate(new Vector3(0f, step, 0f));
 				}
 			}
 		}
@@ -609,29 +576,25 @@ public class BossAttribute : Attribute
 		{
 			if (!bLight)
 			{
-				Renderer[] array = this.render;
-				for (int i = 0; i < array.Length; i++)
+				foreach (Renderer renderer in this.render)
 				{
-					Renderer renderer = array[i];
 					renderer.material.SetColor(this.strMatColorName, Color.red);
 				}
-				Material[] array2 = this.mat;
-				for (int j = 0; j < array2.Length; j++)
+				foreach (Material material in this.mat)
 				{
-					Material material = array2[j];
 					material.SetColor(this.strMatColorName, Color.red);
 				}
 				bLight = true;
 			}
 			else
 			{
-				int num = this.render.Length;
-				for (int k = 0; k < num; k++)
+				int count = this.render.Length;
+				for (int k = 0; k < count; k++)
 				{
 					this.render[k].material.SetColor(this.strMatColorName, this.originalRenderColor[k]);
 				}
-				num = this.mat.Length;
-				for (int l = 0; l < num; l++)
+				count = this.mat.Length;
+				for (int l = 0; l < count; l++)
 				{
 					this.mat[l].SetColor(this.strMatColorName, this.originalMatColor[l]);
 				}
@@ -639,39 +602,33 @@ public class BossAttribute : Attribute
 			}
 			yield return new WaitForSeconds(0.1f);
 		}
-		yield break;
 	}
 	
 	private IEnumerator RecoverColor()
 	{
 		yield return new WaitForSeconds(0.1f);
-		int num = this.render.Length;
-		for (int i = 0; i < num; i++)
+		int count = this.render.Length;
+		for (int i = 0; i < count; i++)
 		{
 			this.render[i].material.SetColor(this.strMatColorName, this.originalRenderColor[i]);
 		}
-		num = this.mat.Length;
-		for (int j = 0; j < num; j++)
+		count = this.mat.Length;
+		for (int j = 0; j < count; j++)
 		{
 			this.mat[j].SetColor(this.strMatColorName, this.originalMatColor[j]);
 		}
 		this.colorChange = false;
-		yield break;
 	}
 	
 	private void ChangeColor(Color c)
 	{
 		this.colorChange = true;
-		Renderer[] array = this.render;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Renderer renderer in this.render)
 		{
-			Renderer renderer = array[i];
 			renderer.material.SetColor(this.strMatColorName, c);
 		}
-		Material[] array2 = this.mat;
-		for (int j = 0; j < array2.Length; j++)
+		foreach (Material material in this.mat)
 		{
-			Material material = array2[j];
 			material.SetColor(this.strMatColorName, c);
 		}
 		base.StartCoroutine(this.RecoverColor());
@@ -684,52 +641,52 @@ public class BossAttribute : Attribute
 		{
 			return;
 		}
-		string text = this.bossImage;
-		if (text != null)
+		string image = this.bossImage;
+		if (image != null)
 		{
-			if (text == "qianjiang")
+			if (image == "qianjiang")
 			{
-				GameController.GetMusic().PlayLayerSound(41, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.LightingBallShield, 2);
 				return;
 			}
-			if (text == "zhangjiaoda")
+			if (image == "zhangjiaoda")
 			{
-				GameController.GetMusic().PlayLayerSound(35, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossZhangjiaoLaser, 2);
 				return;
 			}
-			if (text == "lvbu")
+			if (image == "lvbu")
 			{
-				GameController.GetMusic().PlayLayerSound(36, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossLvbuLongWeapon, 2);
 				return;
 			}
-			if (text == "dongzhuo")
+			if (image == "dongzhuo")
 			{
-				GameController.GetMusic().PlayLayerSound(37, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossDongzhuoLaser, 2);
 				return;
 			}
-			if (text == "yuanshao")
+			if (image == "yuanshao")
 			{
-				GameController.GetMusic().PlayLayerSound(33, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossYuanshaoCircle, 2);
 				return;
 			}
-			if (text == "caocao")
+			if (image == "caocao")
 			{
 				if (index == 2)
 				{
-					GameController.GetMusic().PlayLayerSound(33, 2);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossYuanshaoCircle, 2);
 					return;
 				}
 			}
-			else if (text == "sunquan")
+			else if (image == "sunquan")
 			{
 				if (index == 1)
 				{
-					GameController.GetMusic().PlayLayerSound(38, 2);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossSunquanLaser, 2);
 					return;
 				}
 				if (index == 2)
 				{
-					GameController.GetMusic().PlayLayerSound(39, 2);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BossSunquanSkill, 2);
 					return;
 				}
 			}
@@ -771,7 +728,7 @@ public class BossAttribute : Attribute
 				this.curDB = this.maxDB;
 				this.defendBreak = true;
 				this.blackScreen.ShowDefendbreak();
-				GameController.GetMusic().PlayLayerSound(22, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Defendbreak, 1);
 				if (this.bigBoss)
 				{
 					GameController.GetMusic().PlayBossDefendBreak();
@@ -835,33 +792,28 @@ public class BossAttribute : Attribute
 		{
 			this.curDB = 0f;
 			this.ShowUI();
-			int num = this.render.Length;
-			for (int i = 0; i < num; i++)
+			int count = this.render.Length;
+			for (int i = 0; i < count; i++)
 			{
 				this.render[i].material.SetColor(this.strMatColorName, this.originalRenderColor[i]);
 			}
-			num = this.mat.Length;
-			for (int j = 0; j < num; j++)
+			count = this.mat.Length;
+			for (int j = 0; j < count; j++)
 			{
 				this.mat[j].SetColor(this.strMatColorName, this.originalMatColor[j]);
 			}
-			this.specialEffect.TriggerPassive(null, TriggerEnum.DestroyOne, new object[0]);
+			this.specialEffect.TriggerPassive(null, TriggerEnum.DestroyOne);
 			// Disabling a component does not stop its running coroutines, so skills and skill
 			// managers are stopped by hand before RemoveFun.
-			BossSkill[] componentsInChildren = base.GetComponentsInChildren<BossSkill>();
-			BossSkill[] array = componentsInChildren;
-			for (int k = 0; k < array.Length; k++)
+			foreach (BossSkill bossSkill in base.GetComponentsInChildren<BossSkill>())
 			{
-				BossSkill bossSkill = array[k];
 				bossSkill.StopAllCoroutines();
 			}
 			this.RemoveFun();
 			if (this.scriptS != null)
 			{
-				BossSkillManager[] array2 = this.scriptS;
-				for (int l = 0; l < array2.Length; l++)
+				foreach (BossSkillManager bossSkillManager in this.scriptS)
 				{
-					BossSkillManager bossSkillManager = array2[l];
 					if (bossSkillManager != null)
 					{
 						bossSkillManager.StopAllCoroutines();
@@ -909,7 +861,7 @@ public class BossAttribute : Attribute
 			{
 				this.strName = string.Empty;
 			}
-			InformationManager.SetSoundType(24, 1);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
 			if (this.bossType == BattleEventType.Boss)
 			{
 				InformationManager.Add(4, new string[]
@@ -955,7 +907,7 @@ public class BossAttribute : Attribute
 		}
 		GameController.finalBoss = false;
 		yield return new WaitForSeconds(0.2f);
-		GameController.GetMusic().PlayLayerSound(31, 2);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeMiddle, 2);
 		Vector3 hurtPos;
 		if (this.bomePosition == null)
 		{
@@ -972,13 +924,13 @@ public class BossAttribute : Attribute
 		CameraShake cs = GameObject.FindWithTag("Shake").GetComponent<CameraShake>();
 		cs.Shake(0.8f, 0.5f, 50f, 5, true);
 		yield return new WaitForSeconds(0.3f);
-		GameController.GetMusic().PlayLayerSound(31, 2);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeMiddle, 2);
 		cs.Shake(0.8f, 0.5f, 50f, 5, true);
 		hurtPos += UnityEngine.Random.insideUnitSphere * 3f;
 		hurtPos.z = this.bome.transform.position.z - 0.01f;
 		PoolManager.Pools["Container"].Spawn(this.bome.transform, hurtPos, this.myTransform.rotation);
 		yield return new WaitForSeconds(0.3f);
-		GameController.GetMusic().PlayLayerSound(31, 2);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeMiddle, 2);
 		cs.Shake(0.8f, 0.5f, 50f, 5, true);
 		if (this.bomePosition == null)
 		{
@@ -992,7 +944,7 @@ public class BossAttribute : Attribute
 		hurtPos.z = this.bome.transform.position.z - 0.02f;
 		PoolManager.Pools["Container"].Spawn(this.bome.transform, hurtPos, this.myTransform.rotation);
 		yield return new WaitForSeconds(0.3f);
-		GameController.GetMusic().PlayLayerSound(31, 2);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeMiddle, 2);
 		cs.Shake(0.8f, 0.5f, 50f, 5, true);
 		if (this.bomePosition == null)
 		{
@@ -1008,7 +960,7 @@ public class BossAttribute : Attribute
 		if (this.bigBoss)
 		{
 			yield return new WaitForSeconds(0.3f);
-			GameController.GetMusic().PlayLayerSound(30, 2);
+			GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeBig, 2);
 			cs.Shake(0.8f, 0.5f, 50f, 5, true);
 			if (this.bomePosition == null)
 			{
@@ -1027,7 +979,7 @@ public class BossAttribute : Attribute
 		else
 		{
 			yield return new WaitForSeconds(0.3f);
-			GameController.GetMusic().PlayLayerSound(30, 2);
+			GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BomeBig, 2);
 			cs.Shake(0.8f, 0.5f, 50f, 5, true);
 			if (this.bomePosition == null)
 			{
@@ -1058,6 +1010,5 @@ public class BossAttribute : Attribute
 			this.control.defendControl.bossing = false;
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
-		yield break;
 	}
 }

@@ -64,8 +64,7 @@ public class BossMultiPositionBullets : BossSkill
         else if (fixedAngle)
             for (int i = shootPosition.Length, j = 0; j < i; j++)
             {
-                Vector3 dir = new Vector3();
-                dir = shootPosition[j].forward;
+                Vector3 dir = shootPosition[j].forward;
                 dirs.Add(dir);
             }
         StartCoroutine(Ready());

@@ -138,19 +138,19 @@ public class DefendDataControl : MonoBehaviour
 
         if (score % 100000 == 0)
         {
-            InformationManager.SetSoundType(24, 1);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
             InformationManager.AddComment(24, viceGeneralID);
             InformationManager.Add(24, generalName, score.ToString());
         }
         else if (score % 10000 == 0)
         {
-            InformationManager.SetSoundType(24, 1);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
             InformationManager.AddComment(23, viceGeneralID);
             InformationManager.Add(23, generalName, score.ToString());
         }
         else if (score % 1000 == 0)
         {
-            InformationManager.SetSoundType(24, 1);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
             InformationManager.AddComment(22, viceGeneralID);
             InformationManager.Add(22, generalName, score.ToString());
         }

@@ -63,8 +63,7 @@ public class EnemyShoot : MonoBehaviour {
             int length = shootPosition.Length;
             for (int i = 0; i < length; i++)
             {
-                Vector3 v = new Vector3();
-                v = shootPosition[i].forward;
+                Vector3 v = shootPosition[i].forward;
                 dirs.Add(v);
             }
         }

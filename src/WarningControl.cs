@@ -45,7 +45,7 @@ public class WarningControl : MonoBehaviour {
     public void reset(BattleEventType type, int group, string  bossid)
     {
 		if (type == BattleEventType.Boss) {
-			GameController.GetMusic().PlayLayerSound(29, 2);
+			GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.WarningBig, 2);
 			UIwarningName.text = TextManager.GetText(100091);
 		}
 		else if (type == BattleEventType.MiddleBoss) {
