@@ -185,12 +185,12 @@ public class BossMultiPositionBullets : BossSkill
     {
         for (int i = 0; i < amount; i++)
         {
-            Vector3 tmp = t.position;
+            Vector3 position = t.position;
             // Bullets keep the prefab's z so they stay on the bullet layer whatever depth the
             // muzzle is at.
-            tmp.z = bullet.transform.position.z;
+            position.z = bullet.transform.position.z;
             GameObject obj =
-            (GameObject)Instantiate(bullet, tmp, bullet.transform.rotation);
+            (GameObject)Instantiate(bullet, position, bullet.transform.rotation);
 
             if (!scatter && !fixedAngle)
             {

@@ -68,10 +68,10 @@ public class DefenderManager
     }
     #endregion
 
-    public static void SaveReward(int _scroe, int _time, float _k, int _totalmoney, int mainGen, int viceGen)
+    public static void SaveReward(int score, int _time, float _k, int _totalmoney, int mainGen, int viceGen)
     {
         UserDefendReward defend = new UserDefendReward();
-        defend.score = _scroe;
+        defend.score = score;
         defend.time = _time;
         defend.k = _k;
         defend.totalmoney = _totalmoney;

@@ -202,10 +202,10 @@ public class EnemyShoot : MonoBehaviour {
         int i = 0;
         while (i < amount)
         {
-            Vector3 tmp = t.position;
-            tmp.z = bullet.transform.position.z;
+            Vector3 position = t.position;
+            position.z = bullet.transform.position.z;
 
-            GameObject obj = (GameObject)Instantiate(bullet, tmp, bullet.transform.rotation);
+            GameObject obj = (GameObject)Instantiate(bullet, position, bullet.transform.rotation);
             if (!scatter && !fixedAngle)
             {
                 obj.GetComponent<Bullet>().init(attr.atkValue, attr.coefficient3, attr.atkMin,

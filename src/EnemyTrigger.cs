@@ -71,8 +71,8 @@ public class EnemyTrigger : MonoBehaviour
             
             // Damage is attack times the defence factor plus a flat term, and never below atkMin.
             // For example 100 * 0.8 + 5 = 85.
-            float tmp = Mathf.Max(bullet.atkValue * attr.atkReduceByDef + bullet.coefficient3, bullet.atkMin);
-            attr.AddjustHP(-tmp, bullet.playerAttr, false);
+            float hurt = Mathf.Max(bullet.atkValue * attr.atkReduceByDef + bullet.coefficient3, bullet.atkMin);
+            attr.AddjustHP(-hurt, bullet.playerAttr, false);
 
             // The hit effect is skipped on the killing blow.
             if (attr.hp > 0)
@@ -111,25 +111,25 @@ public class EnemyTrigger : MonoBehaviour
         }
         if (other.tag == "Player" || other.tag == "PlayerMesh")                //玩家和怪物碰撞也会扣血
         {
-            float tmp = Mathf.Max(attr.atkValue * control.curPlayerAttr.atkReduceByDef + attr.coefficient3,
+            float hurt = Mathf.Max(attr.atkValue * control.curPlayerAttr.atkReduceByDef + attr.coefficient3,
                                 attr.atkMin);
 
             // Contact damage is scaled by fixedDeltaTime, so it acts as damage per second while
             // overlapping. Both sides take damage each step.
-            control.curPlayerAttr.AddjustHP(-tmp * Time.fixedDeltaTime);
+            control.curPlayerAttr.AddjustHP(-hurt * Time.fixedDeltaTime);
 
-            float tmp2 = Mathf.Max(control.curPlayerAttr.atkValue * attr.atkReduceByDef + control.curPlayerAttr.coefficient3,
+            float hurtToMonster = Mathf.Max(control.curPlayerAttr.atkValue * attr.atkReduceByDef + control.curPlayerAttr.coefficient3,
                                                         control.curPlayerAttr.atkMin);
-            attr.AddjustHP(-tmp2 * Time.fixedDeltaTime, control.curPlayerAttr, true);
+            attr.AddjustHP(-hurtToMonster * Time.fixedDeltaTime, control.curPlayerAttr, true);
 
         }
         else if (other.tag == "BulletNoDestory")
         {
             Bullet bullet = other.GetComponent<Bullet>();
             
-            float tmp = Mathf.Max(bullet.atkValue * attr.atkReduceByDef + bullet.coefficient3, bullet.atkMin);
+            float hurt = Mathf.Max(bullet.atkValue * attr.atkReduceByDef + bullet.coefficient3, bullet.atkMin);
             // Piercing bullets also deal their damage per second for as long as they overlap.
-            attr.AddjustHP(-tmp * Time.fixedDeltaTime, bullet.playerAttr, false);
+            attr.AddjustHP(-hurt * Time.fixedDeltaTime, bullet.playerAttr, false);
 
             if (attr.hp > 0)
             {

@@ -21,7 +21,7 @@ public class LaserBossRotation : Bullet {
 	private float curAngle;
 	
 	private Transform myTransform;
-	private Vector3 tmp;
+	private Vector3 angles;
 	
 	public float readyTime;
 	private bool rotating;
@@ -93,10 +93,10 @@ public class LaserBossRotation : Bullet {
 		// on the other side of it.
 		if(endAngle<0)
 		{
-			tmp = myTransform.localEulerAngles;
-			tmp.z -= rotationSpeed*deltaTime;
+			angles = myTransform.localEulerAngles;
+			angles.z -= rotationSpeed*deltaTime;
 			curAngle -= rotationSpeed*deltaTime;
-			myTransform.localEulerAngles = tmp;
+			myTransform.localEulerAngles = angles;
 			
 			if(curAngle <= endAngle)
 			{
@@ -106,10 +106,10 @@ public class LaserBossRotation : Bullet {
 		}
 		else
 		{
-			tmp = myTransform.localEulerAngles;;
-			tmp.z += rotationSpeed*deltaTime;
+			angles = myTransform.localEulerAngles;
+			angles.z += rotationSpeed*deltaTime;
 			curAngle += rotationSpeed*deltaTime;
-			myTransform.localEulerAngles = tmp;
+			myTransform.localEulerAngles = angles;
 			
 			if(curAngle >= endAngle)
 			{
