@@ -767,7 +767,7 @@ public class BossAttribute : Attribute
 		}
 		if (hpadd < 0f)
 		{
-			GameController.GetMusic().PlayLayerSound(-1, 1);
+			GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Hurt, 1);
 			// Lifesteal: hpadd is negative here, so the player gains magicValue times the damage
 			// dealt; 0.01 on a 500 damage hit heals 5.
 			float magicValue = UserData.GetMagicValue(MagicTypeEnum.HpRecoverByHurt);

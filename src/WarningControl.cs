@@ -49,8 +49,7 @@ public class WarningControl : MonoBehaviour {
 			UIwarningName.text = TextManager.GetText(100091);
 		}
 		else if (type == BattleEventType.MiddleBoss) {
-			// A middle boss passes -1 as the sound id, unlike the boss.
-			GameController.GetMusic().PlayLayerSound(-1, 2);
+			GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.WarningNormal, 2);
 			UIwarningName.text = TextManager.GetText(100092);
 		}
         chapterLine.localScale = originalLineScale;
