@@ -32,7 +32,7 @@ public class BreakBullet : Bullet
         curTime = 0;
         dir = new Vector3();
         // Ring spacing in radians; breakAmount 8 gives 2π/8 ≈ 0.785, which is 45°.
-        angle = (float)(2 * Mathf.PI / breakAmount);
+        angle = 2 * Mathf.PI / breakAmount;
     }
 
     public override void init(float pAtkValue, float pCoefficient3, float pAtkMin, float pspeed, float patk, float pDB, Vector3 pDir)

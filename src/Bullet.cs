@@ -41,16 +41,16 @@ public class Bullet : MonoBehaviour
         switch (type)
         {
             case EnemyBulletTypeEnum.Big:
-                GameController.GetMusic().PlayLayerSound(-1, 2);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BigBullet, 2);
                 break;
             case EnemyBulletTypeEnum.Diamond:
-                GameController.GetMusic().PlayLayerSound(-1, 2);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.DiamondBullet, 2);
                 break;
             case EnemyBulletTypeEnum.Small:
                 GameController.GetMusic().PlayLayerSound(-1, 2);
                 break;
             case EnemyBulletTypeEnum.Follow:
-                GameController.GetMusic().PlayLayerSound(-1, 2);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.FollowBullet, 2);
                 break;
             default:
                 break;

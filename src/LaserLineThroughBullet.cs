@@ -109,7 +109,7 @@ public class LaserLineThroughBullet : Bullet
 			}
 			if(!playSound)
 			{
-				GameController.GetMusic().PlayLayerSoundLoop(21,3);
+				GameController.GetMusic().PlayLayerSoundLoop(SoundLayerIndexEnum.ZhangjiaoMainBullet,3);
 				playSound=true;
 			}
 		}

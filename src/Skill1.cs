@@ -82,13 +82,13 @@ public class Skill1 : PlayerSkill{
 			}else if(other.tag=="NoDestroy"){
 				// Boss parts tagged NoDestroy lead to the nearest ancestor tagged Boss; with no
 				// such ancestor, bossAttr is left unchanged.
-				Transform tmp = other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent = other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

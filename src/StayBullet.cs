@@ -45,7 +45,7 @@ public class StayBullet : Bullet {
 			StartCoroutine(WaitToDispose());
 
 		if (bossAttr != null && bossAttr.bossImage == "lvbu" && GameController.ready)
-						GameController.GetMusic().PlayLayerSound (40, 2);
+						GameController.GetMusic().PlayLayerSound (SoundLayerIndexEnum.BossLvbuSkill, 2);
 		
 	}
 
@@ -125,8 +125,7 @@ public class StayBullet : Bullet {
 		// the times.
 		if (hpPercent > 0) {
 			Bullet b = other.GetComponent<Bullet>();
-			float buffAtk = 0;
-			buffAtk = Mathf.Max(b.atkValue * bossAttr.atkReduceByDef + b.coefficient3, b.atkMin);
+			float buffAtk = Mathf.Max(b.atkValue * bossAttr.atkReduceByDef + b.coefficient3, b.atkMin);
 			hp -= buffAtk;
 			if (hp <= 0) {
 				isDead = true;

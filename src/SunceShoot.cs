@@ -117,7 +117,7 @@ public class SunceShoot : PlayerShoot
             // frame.
             if (Time.time - lastTime >= bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(17, 0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.SunceMainBullet, 0);
                 position = shootPosition.position;
                 // Keeps bullets at the prefab's depth rather than the shooter's.
                 position.z = bullet1.transform.position.z;

@@ -29,7 +29,7 @@ public class SunceSkill : PlayerSkill{
 	
 	public override void Cast(SkillControl con){
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(10,0);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.SunceSkill,0);
 	}
 	
 	void Update(){
@@ -99,13 +99,13 @@ public class SunceSkill : PlayerSkill{
 			}else if(other.tag=="Boss"){
 				bossAttr = other.GetComponent<BossAttribute>();
 			}else if(other.tag=="NoDestroy"){
-				Transform tmp = other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent = other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

@@ -161,7 +161,7 @@ public class SunshangxiangShoot : PlayerShoot
             if (attr.isCastingSkill && !attr.canShoot) return;
             if (Time.time - lastTime >= bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(18, 0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.SunshangxiangMainBullet, 0);
                 for (int i = 0, length = offsetVec.Length; i < length; ++i)
                 {
                     // Only the first shoot point is used, so the array must hold at least one

@@ -35,7 +35,7 @@ public class SunshangxiangSkill : PlayerSkill{
 	
 	public override void Cast(SkillControl con){
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(11,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.SunshangxiangSkill,1);
 	}
 	
 	void Update(){
@@ -95,13 +95,13 @@ public class SunshangxiangSkill : PlayerSkill{
 			}else if(other.tag=="Boss"){//原本碰撞外层，被包裹内层统称为Boss血条
 				bossAttr = other.GetComponent<BossAttribute>();
 			}else if(other.tag=="NoDestroy"){
-				Transform tmp = other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent = other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

@@ -19,25 +19,25 @@ public class WingmanSunceShoot : PlayerShoot
 		if (ready)
 			return;
 		base.init ();
-		int tmpValue;
+		int level;
 		if (show)
 		{
 			GeneralsModel Ge = GameConfig.dicGeneralsConf[6];
 			bulletrate2 = Ge.bulletrate2;
 			bulletspeed2 = Ge.bulletspeed2;
-			tmpValue = 10;
+			level = 10;
 		}
 		else
 		{
 			// The last two digits of skillID2 give the skill level. A non-numeric ID throws here.
-			int tmp = int.Parse(attr.skillID2);
-			tmpValue = tmp % 100;
+			int skillID = int.Parse(attr.skillID2);
+			level = skillID % 100;
 			bulletrate2 = attr.bulletrate2;
 			bulletspeed2 = attr.bulletspeed2;
 		}
 		if (criticalMaxLevel)
 		{
-			tmpValue= 10;
+			level= 10;
 			bulletrate2 *= criticalRate;
 			bulletspeed2 *= criticalSpeed;
 		}
@@ -49,9 +49,9 @@ public class WingmanSunceShoot : PlayerShoot
 		// The shots for level+2 are split between the wingmen, with the first taking the odd one.
 		// At level 5, 7 shots split into 4 and 3. Any other index leaves amount at 0.
 		if (wingmanIndex == 0)
-			amount = Mathf.CeilToInt((tmpValue + 2)*0.5f);
+			amount = Mathf.CeilToInt((level + 2)*0.5f);
 		else if (wingmanIndex == 1)
-			amount = Mathf.FloorToInt((tmpValue + 2)*0.5f);
+			amount = Mathf.FloorToInt((level + 2)*0.5f);
 		lastTime = Time.time; //重置时间
 	}
 	void Update () 
@@ -67,7 +67,7 @@ public class WingmanSunceShoot : PlayerShoot
 				return;
 			if (Time.time - lastTime >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound (-1, 2);
+				GameController.GetMusic().PlayLayerSound (SoundLayerIndexEnum.SunceWingmanBullet, 2);
 				position = myTransform.position;
 				position.z = zPos;
 				for (int i = 0; i < amount; i++)
@@ -93,7 +93,7 @@ public class WingmanSunceShoot : PlayerShoot
 		{
 			if (Time.time - lastTime >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound (-1, 2);
+				GameController.GetMusic().PlayLayerSound (SoundLayerIndexEnum.SunceWingmanBullet, 2);
 				position = myTransform.position;
 				position.z = zPos;
 				for (int i = 0; i < amount; i++)

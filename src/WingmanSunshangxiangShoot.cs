@@ -21,24 +21,24 @@ public class WingmanSunshangxiangShoot : PlayerShoot
 		if (ready)
 			return;
 		base.init ();
-		int tmpValue;
+		int level;
 		if (show)
 		{
 			GeneralsModel Ge = GameConfig.dicGeneralsConf[8];
 			bulletrate2 = Ge.bulletrate2;
 			bulletspeed2 = Ge.bulletspeed2;
-			tmpValue = 10;
+			level = 10;
 		}
 		else
 		{
-			int tmp = int.Parse(attr.skillID2);
-			tmpValue = tmp % 100;
+			int skillID = int.Parse(attr.skillID2);
+			level = skillID % 100;
 			bulletrate2 = attr.bulletrate2;
 			bulletspeed2 = attr.bulletspeed2;
 		}
 		if (criticalMaxLevel)
 		{
-			tmpValue= 10;
+			level= 10;
 			bulletrate2 *= criticalRate;
 			bulletspeed2 *= criticalSpeed;
 		}
@@ -48,7 +48,7 @@ public class WingmanSunshangxiangShoot : PlayerShoot
 		bullet1 = (GameObject)Resources.Load("Bullet/Prefab/sunshangxiang/sunshangxiangvice"); //加载预制资源
 		// At levels 1 to 4, only wingman 0 exists and wingman 1 destroys itself. Levels outside 1
 		// to 10 leave scale at 0.
-		switch (tmpValue)
+		switch (level)
 		{
 		case 1:
 		case 2:
@@ -118,7 +118,7 @@ public class WingmanSunshangxiangShoot : PlayerShoot
 			}
 			if (Time.time - lastTime >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound (-1, 2);
+				GameController.GetMusic().PlayLayerSound (SoundLayerIndexEnum.SunshangxiangWingmanBullet, 2);
 				position = myTransform.position;
 				position.z = bullet1.transform.position.z;
 				Transform tmpObject = PoolManager.Pools["Container"].Spawn(bullet1.transform, position, bullet1.transform.rotation);

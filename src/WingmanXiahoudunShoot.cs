@@ -26,31 +26,31 @@ public class WingmanXiahoudunShoot : PlayerShoot
 		if (ready)
 			return;
 		base.init ();
-		int tmpValue;
+		int level;
 		if (show)
 		{
 			GeneralsModel Ge = GameConfig.dicGeneralsConf[3];
 			bulletrate2 = Ge.bulletrate2;
 			bulletspeed2 = Ge.bulletspeed2;
-			tmpValue = 10;
+			level = 10;
 		}
 		else
 		{
-			int tmp = int.Parse(attr.skillID2);
-			tmpValue = tmp % 100;
+			int skillID = int.Parse(attr.skillID2);
+			level = skillID % 100;
 			bulletrate2 = attr.bulletrate2;
 			bulletspeed2 = attr.bulletspeed2;
 		}
 		if (criticalMaxLevel)
 		{
-			tmpValue= 10;
+			level= 10;
 			bulletrate2 *= criticalRate;
 			bulletspeed2 *= criticalSpeed;
 		}
 		bullet1 = (GameObject)Resources.Load("Bullet/Prefab/xiahoudun/xiahoudunvice"); //加载预制资源
 		zPos = bullet1.transform.position.z;
 		// Levels outside 1 to 10 leave offsetVec null, and the next lines then throw.
-		switch (tmpValue)
+		switch (level)
 		{
 		case 1:
 		case 2:
@@ -109,7 +109,7 @@ public class WingmanXiahoudunShoot : PlayerShoot
 				return;
 			if (Time.time - lastTime >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound (-1, 2);
+				GameController.GetMusic().PlayLayerSound (SoundLayerIndexEnum.XiahoudunWingmanBullet, 2);
 				int newNum = offsetVec.Length;
 				for (int i = 0; i < newNum; i++)
 				{

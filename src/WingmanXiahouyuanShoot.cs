@@ -28,18 +28,18 @@ public class WingmanXiahouyuanShoot : PlayerShoot
 		if (ready)
 			return;
 		base.init ();
-		int tmpValue;
+		int level;
 		if (show)
 		{
 			GeneralsModel Ge = GameConfig.dicGeneralsConf[4];
 			bulletrate2 = Ge.bulletrate2;
 			bulletspeed2 = Ge.bulletspeed2;
-			tmpValue = 10;
+			level = 10;
 		}
 		else
 		{
-			int tmp = int.Parse(attr.skillID2);
-			tmpValue = tmp % 100;
+			int skillID = int.Parse(attr.skillID2);
+			level = skillID % 100;
 			// The controller is looked up only outside the preview. FindDest reads it and must not
 			// run in show mode.
 			control = GameObject.FindWithTag ("GameController").GetComponent<GameController>();
@@ -49,7 +49,7 @@ public class WingmanXiahouyuanShoot : PlayerShoot
 
 		if (criticalMaxLevel)
 		{
-			tmpValue= 10;
+			level= 10;
 			bulletrate2 *= criticalRate;
 			bulletspeed2 *= criticalSpeed;
 		}
@@ -59,7 +59,7 @@ public class WingmanXiahouyuanShoot : PlayerShoot
 		rad = deg * 0.017453292f;
 		float realx = Mathf.Cos(rad);
 		float realy = Mathf.Sin(rad);
-		switch (tmpValue)
+		switch (level)
 		{
 		case 1: case 2: case 3:offsetVec = new Vector3[1];break;
 		case 4: case 5: case 6:offsetVec = new Vector3[2];break;

@@ -206,7 +206,7 @@ public class WingmanZhangfeiShoot : PlayerShoot
 			//如果到了射击时间
 			if ((Time.time - lastTime) >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound(-1, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhangfeiWingmanBullet, 2);
 				
 				position = myTransform.position;
 				

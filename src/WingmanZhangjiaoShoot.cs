@@ -133,7 +133,7 @@ public class WingmanZhangjiaoShoot : PlayerShoot
 			//如果到了射击时间
 			if ((Time.time - lastTime) >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound(-1, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhangjiaoWingmanBullet, 1);
 				
 				position = myTransform.position;
 				//这是为了在编辑器中设置层次，里面的层次设置无效

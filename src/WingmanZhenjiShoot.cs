@@ -208,7 +208,7 @@ public class WingmanZhenjiShoot : PlayerShoot
 			//如果到了射击时间
 			if ((Time.time - lastTime) >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound(-1, 2);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhenjiWingmanBullet, 2);
 				
 				//环绕360度
 				i = 0;

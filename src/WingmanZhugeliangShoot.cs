@@ -267,7 +267,7 @@ public class WingmanZhugeliangShoot : PlayerShoot
 				//如果到了射击时间
 				if ((Time.time - shootTime) >= bulletrate2)
 				{
-					GameController.GetMusic().PlayLayerSound(-1, 1);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhugeliangWingmanBullet, 1);
 				
 					// Targets are searched again on every shot, before the lasers are attached.
 					FindDest();
@@ -307,7 +307,7 @@ public class WingmanZhugeliangShoot : PlayerShoot
 			//如果到了射击时间
 			if ((Time.time - shootTime) >= bulletrate2)
 			{
-				GameController.GetMusic().PlayLayerSound(-1, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhugeliangWingmanBullet, 1);
 				
 				this.renderHead.enabled = true;
 				

@@ -91,7 +91,7 @@ public class XiahoudunShoot : PlayerShoot
             if (attr.isCastingSkill && !attr.canShoot) return;
             if (Time.time - lastTime >= bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(19, 0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.XiahoudunMainBullet, 0);
                 position = shootPosition.position;
                 position.z = bullet1.transform.position.z;
                 Transform tmp = PathologicalGames.PoolManager.Pools["Container"].Spawn(bullet1.transform,position, bullet1.transform.rotation);

@@ -64,13 +64,13 @@ public class XiahoudunSkill : PlayerSkill{
 		}else if(other.tag=="Boss"){
 			bossAttr = other.GetComponent<BossAttribute>();
 		}else if(other.tag=="NoDestroy"){
-			Transform tmp = other.transform.parent;
-			while(tmp!=null){
-				if(tmp.tag=="Boss"){
-					bossAttr = tmp.GetComponent<BossAttribute>();
+			Transform parent = other.transform.parent;
+			while(parent!=null){
+				if(parent.tag=="Boss"){
+					bossAttr = parent.GetComponent<BossAttribute>();
 					break;
 				}
-				tmp = tmp.parent;
+				parent = parent.parent;
 			}
 		}
 	}

@@ -21,7 +21,7 @@ public class XiahouyuanSkill : PlayerSkill{
 	
 	public override void Cast(SkillControl con){
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(-1,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.XiahouyuanSkill,1);
 		// Cast may run before Start, so the controller is looked up here if it is still missing.
 		if(gc==null){
 			gc=GameObject.FindWithTag("GameController").GetComponent<GameController>();
@@ -92,13 +92,13 @@ public class XiahouyuanSkill : PlayerSkill{
 			}else if(other.tag=="Boss"){//原本碰撞外层，被包裹内层统称为Boss血条
 				bossAttr = other.GetComponent<BossAttribute>();
 			}else if(other.tag=="NoDestroy"){
-				Transform tmp = other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent = other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

@@ -111,7 +111,7 @@ public class ZhangfeiShoot : PlayerShoot
             if (attr.isCastingSkill && !attr.canShoot) return;
             if (Time.time - lastTime >= bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(16, 0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhangfeiMainBullet, 0);
                 for (int i = 0, length = offsetVec.Length; i < length; ++i)
                 {
                     // The offset is one unit along the bullet's direction; z is then reset to the

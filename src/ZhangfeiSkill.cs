@@ -22,7 +22,7 @@ public class ZhangfeiSkill : PlayerSkill{
 	
 	public override void Cast(SkillControl con){
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(9,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhangfeiSkill,1);
 	}
 	
 	void Update(){
@@ -80,13 +80,13 @@ public class ZhangfeiSkill : PlayerSkill{
 			}else if(other.tag=="Boss"){
 				bossAttr = other.GetComponent<BossAttribute>();
 			}else if(other.tag=="NoDestroy"){
-				Transform tmp=other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent=other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

@@ -44,7 +44,7 @@ public class ZhangjiaoSkill : PlayerSkill{
 	
 	public override void Cast(SkillControl con){
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(14,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhangjiaoSkill,1);
 		if(gc==null){
 			gc=GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		}
@@ -160,13 +160,13 @@ public class ZhangjiaoSkill : PlayerSkill{
 			}else if(other.tag=="Boss"){//原本碰撞外层，被包裹内层统称为Boss血条
 				bossAttr = other.GetComponent<BossAttribute>();
 			}else if(other.tag=="NoDestroy"){
-				Transform tmp = other.transform.parent;
-				while(tmp!=null){
-					if(tmp.tag=="Boss"){
-						bossAttr = tmp.GetComponent<BossAttribute>();
+				Transform parent = other.transform.parent;
+				while(parent!=null){
+					if(parent.tag=="Boss"){
+						bossAttr = parent.GetComponent<BossAttribute>();
 						break;
 					}
-					tmp = tmp.parent;
+					parent = parent.parent;
 				}
 			}
 		}

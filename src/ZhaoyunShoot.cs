@@ -111,17 +111,17 @@ public class ZhaoyunShoot : PlayerShoot
         }
         int offsetLen = this.offsetVec.Length;
         this.scale = new float[offsetLen];
-        // len is the middle index of the fan. With 5 bullets len = 2, startY = 1, so y offsets are
-        // 1, 0.5, 0, -0.5, -1 before shootPosition[0]'s local y is subtracted.
-        float len = (offsetLen - 1) * 0.5f;
-        float startY = len * this.yOffset;
+        // middle is the middle index of the fan. With 5 bullets middle = 2, startY = 1, so y
+        // offsets are 1, 0.5, 0, -0.5, -1 before shootPosition[0]'s local y is subtracted.
+        float middle = (offsetLen - 1) * 0.5f;
+        float startY = middle * this.yOffset;
         for (int i = 0; i < offsetLen; i++)
         {
             this.offsetVec[i].y = startY - i * this.yOffset - this.shootPosition[0].localPosition.y;
             this.offsetSpeed[i] = new Vector3(1, 0, 0);
-            // The cast truncates the distance from the middle, so for 4 bullets (len 1.5) the
+            // The cast truncates the distance from the middle, so for 4 bullets (middle 1.5) the
             // scales are 0.9, 1, 1, 0.9, and for 5 they are 0.8, 0.9, 1, 0.9, 0.8.
-            this.scale[i] = 1f - ((int)Mathf.Abs(i - len) * 0.1f);
+            this.scale[i] = 1f - ((int)Mathf.Abs(i - middle) * 0.1f);
         }
         if (this.offsetRad != null)
         {
@@ -177,7 +177,7 @@ public class ZhaoyunShoot : PlayerShoot
             // volley is fired.
             if (Time.time - this.lastTime >= this.bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(15, 0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhaoyunMainBullet, 0);
                 Transform go;
                 int len = this.offsetVec.Length;
                 Bullet b;

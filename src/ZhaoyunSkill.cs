@@ -22,7 +22,7 @@ public class ZhaoyunSkill:PlayerSkill{
 	public override void Cast(SkillControl con)
 	{
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(8,0);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhaoyunSkill,0);
 		if(gc==null){
 			gc=GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		}

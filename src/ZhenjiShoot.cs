@@ -160,7 +160,7 @@ public class ZhenjiShoot : PlayerShoot
 
             if (Time.time - this.lastTime >= this.bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(20,0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhenjiMainBullet,0);
                 Transform go;
                 int len = this.offsetVec.Length;
                 Bullet b;

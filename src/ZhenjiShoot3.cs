@@ -173,7 +173,7 @@ public class ZhenjiShoot3 : PlayerShoot
 
             if (Time.time - this.lastTime >= this.bulletrate)
             {
-                GameController.GetMusic().PlayLayerSound(20,0);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhenjiMainBullet,0);
                 Transform go;
                 Bullet b;
                 // Draws a lane that has not yet fired in this cycle and removes it, so no lane

@@ -30,7 +30,7 @@ public class ZhenjiSkill:PlayerSkill{
 	public override void Cast(SkillControl con)
 	{
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(13,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhenjiSkill,1);
 		if(gc==null){
 			gc=GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		}

@@ -202,7 +202,7 @@ public class ZhouyuShoot : PlayerShoot {
 		    // bullets hurt nothing.
 		    if (Time.time - lastTime >= bulletrate)
 		    {
-				GameController.GetMusic().PlayLayerSound(-1, 0);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhouyuMainBullet, 0);
 			    for (int i = 0; i < len; ++i)
 			    {
 				    if (i % 2 == 0)

@@ -50,7 +50,7 @@ public class ZhouyuSkill:PlayerSkill{
 	public override void Cast(SkillControl con)
 	{
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(40,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhouyuSkill,1);
 	}
 	float time=0;
 	// Update is called once per frame

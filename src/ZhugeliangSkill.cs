@@ -27,7 +27,7 @@ public class ZhugeliangSkill:PlayerSkill{
 	public override void Cast(SkillControl con)
 	{
 		base.Cast(con);
-		GameController.GetMusic().PlayLayerSound(-1,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhugeliangSkill,1);
 	}
 	float time=0;
 	// Update is called once per frame

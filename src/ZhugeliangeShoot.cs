@@ -205,7 +205,7 @@ public class ZhugeliangeShoot : PlayerShoot
 		{
 			if (Time.time - lastTime >= bulletrate)
 			{
-				GameController.GetMusic().PlayLayerSound(-1, 0);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ZhugeliangMainBullet, 0);
 				offsetVec.x = 1;
 				offsetVec.y = 0;
 				position = shootPosition[0].position;
