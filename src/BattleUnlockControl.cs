@@ -76,7 +76,7 @@ public class BattleUnlockControl : MonoBehaviour
     {
         // The hint is delayed three seconds after init, and a disable before then drops it.
         yield return new WaitForSeconds(3f);
-        InformationManager.SetSoundType(23, 1);
+        InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
         InformationManager.Add(InformationEnum.Other,
                        new string[]{TextManager.GetText(textCode, new string[0])});
     }

@@ -62,7 +62,7 @@ public class CommentControl : MonoBehaviour
                     lblName.text = "[ffb800]" + split[2] + "[-]";
                     myTransform.localPosition = playerPos;
                 }
-                GameController.GetMusic().PlayLayerSound(23, 1);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
 
                 TweenAlpha.Begin(lblComment.gameObject, 0.2f, 1f);
                 TweenAlpha.Begin(lblName.gameObject, 0.2f, 1f);

@@ -385,15 +385,15 @@ public class GameController : MonoBehaviour
 		
 		// Entrance slide: speed starts at 17 and drops by 25 per second, so the hero slows, turns
 		// back and stops once the velocity reaches -7, after about 0.96 s.
-		float co = 17;
-		float tmp = Time.time;
+		float speed = 17;
+		float lastTime = Time.time;
 		while (true) {
 			// If the hero is destroyed mid-entrance the loop ends without clearing
 			// StoryControl.dialoguing.
 			if (curPlayerTransform != null) {
-				curPlayerTransform.rigidbody.velocity = new Vector3 (co, 0f, 0f);
-				co -= 25 * (Time.time - tmp);
-				tmp = Time.time;
+				curPlayerTransform.rigidbody.velocity = new Vector3 (speed, 0f, 0f);
+				speed -= 25 * (Time.time - lastTime);
+				lastTime = Time.time;
 				if (curPlayerTransform.rigidbody.velocity.x <= -7) {
 					curPlayerTransform.rigidbody.velocity = Vector3.zero;
 					StoryControl.dialoguing = false;
@@ -622,7 +622,7 @@ public class GameController : MonoBehaviour
 			// With no partner left the death falls through to GameOver(false), which offers
 			// revival or ends the battle.
 			if (playerAmount - 1 > 0) {
-				InformationManager.SetSoundType (23, 1);
+				InformationManager.SetSoundType (SoundLayerIndexEnum.InfoNormal, 1);
 				InformationManager.Add (6, curPlayerAttr.strName);
 				float valueMagicDeadOne = UserData.GetMagicValue (MagicTypeEnum.DeadOneFullState);
 				// curPosition and isMouseDown are static and must already hold the fallen hero's
@@ -920,13 +920,13 @@ public class GameController : MonoBehaviour
 			//报告战斗通关
 			TalkingGameSDK.getInstance ().MissionCompleted (chapterControl.strChapterName);
 			StoryControl.dialoguing = true;
-			int co = 1;
+			int step = 1;
 			// Victory exit: the hero is pushed right with a force growing by 3 every 0.02 s until
 			// past x = 15.
 			while (true) {
 				yield return new WaitForSeconds (0.02f);
-				curPlayerTransform.rigidbody.AddForce (new Vector3 (3 * co, 0f, 0f));
-				co++;
+				curPlayerTransform.rigidbody.AddForce (new Vector3 (3 * step, 0f, 0f));
+				step++;
 				if (curPlayerTransform.position.x > 15) {
 					StoryControl.dialoguing = false;
 					break;

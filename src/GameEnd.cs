@@ -20,7 +20,7 @@ using UnityEngine;
         /// </summary>
         public void Show()
         {
-            GameController.GetMusic().PlayLayerSound(24,2);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Info,2);
             base.gameObject.SetActive(true);
             if (Globe.Pass60GeneralID == 0)
             {

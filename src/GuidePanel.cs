@@ -147,7 +147,7 @@ public class GuidePanel : MonoBehaviour
         }
         Show(showType, showIndex);
         LevelMusicManager audioManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        audioManager.PlayLayerSound(5, 2);
+        audioManager.PlayLayerSound(SoundLayerIndexEnum.Scroll, 2);
     }
 
     /// <summary>

@@ -30,14 +30,14 @@ public class MagicPromptPanel : MonoBehaviour
 
     void OnCloseClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(2, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         PopupWindowEffect windowEffect = gameObject.GetComponent<PopupWindowEffect>();
         windowEffect.Close();
     }
 
     void OnChangeClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(2, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         PopupWindowEffect windowEffect = gameObject.GetComponent<PopupWindowEffect>();
         windowEffect.Close();
         // Stores the current scene so the Magic scene can return to it.

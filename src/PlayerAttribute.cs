@@ -306,8 +306,8 @@ public class PlayerAttribute : Attribute {
 		// In Boss mode, the controller keeps the highest half-sum of base HP and attack across
 		// heroes.
 		if (Globe.gamemode == GameModeEnum.Boss) {
-			float temp = (generals.hp * (1 + HPMagicValue) + hp + generals.attack * (1 + atkMagicValue) + atk) * 0.5f;
-			control.playerAttrAvr = temp > control.playerAttrAvr ? temp : control.playerAttrAvr;
+			float attrAverage = (generals.hp * (1 + HPMagicValue) + hp + generals.attack * (1 + atkMagicValue) + atk) * 0.5f;
+			control.playerAttrAvr = attrAverage > control.playerAttrAvr ? attrAverage : control.playerAttrAvr;
 		}
 	}
 	

@@ -51,13 +51,13 @@ public class ReadyToInstantiate :MonoBehaviour
         MapControl mapcontrol = GameObject.FindWithTag("MapManager").GetComponent<MapControl>();
 
         //游戏控制器
-        GameController c = GameObject.FindWithTag("GameController").GetComponent<GameController>();
+        GameController control = GameObject.FindWithTag("GameController").GetComponent<GameController>();
         int mapIndex = 0;
         
         //Boss挑战初始化
         if (Globe.gamemode == GameModeEnum.Boss)
         {
-            #region 1
+            #region Boss mode
             Globe.CurChooseChapter = 0;
             bool hasGanning = false;
 
@@ -114,7 +114,7 @@ public class ReadyToInstantiate :MonoBehaviour
                 }
             }
 
-            c.init();
+            control.init();
             // A Ganning boss forces map 0.
             if (hasGanning)
             {
@@ -227,7 +227,7 @@ public class ReadyToInstantiate :MonoBehaviour
         //普通闯关初始化
         else if (Globe.gamemode == GameModeEnum.Chapter)
         {
-        	c.init ();
+        	control.init ();
        		string chapterID = Globe.CurChooseChapter.ToString();
         	// Pads to two digits, so chapter 7 loads Chapters/Event07.
         	chapterID = chapterID.Length == 1 ? "0"+chapterID : chapterID;
@@ -284,7 +284,7 @@ public class ReadyToInstantiate :MonoBehaviour
 		}
 		else if (Globe.gamemode == GameModeEnum.Defend)
 		{
-            #region 00
+            #region Defend mode
 
             // Defend score, time and coefficient restart at zero each run.
             UserData.DefendScore = 0;
@@ -292,7 +292,7 @@ public class ReadyToInstantiate :MonoBehaviour
             UserData.DefendCoefficient = 0;
 
 			Globe.CurChooseChapter = 0;
-			c.init();
+			control.init();
 
             //随机地图
             mapIndex = Random.Range(0, mapcontrol.maps.Length);

@@ -131,10 +131,10 @@ public class TriggerPlayer : MonoBehaviour {
 		}
 		if (other.tag == "EnemyBullet" || other.tag == "FollowBullet")
 		{
-			Bullet tmp = other.gameObject.GetComponent<Bullet>();
+			Bullet bullet = other.gameObject.GetComponent<Bullet>();
 			// Damage is attack times the reduction plus a flat coefficient, never below atkMin;
 			// e.g. 100*0.5+10 = 60, or atkMin if that is higher.
-			float value = Mathf.Max(tmp.atkValue * attr.atkReduceByDef + tmp.coefficient3, tmp.atkMin);
+			float value = Mathf.Max(bullet.atkValue * attr.atkReduceByDef + bullet.coefficient3, bullet.atkMin);
 			attr.AddjustHP(-value);
 			Destroy(other.gameObject);
 		}

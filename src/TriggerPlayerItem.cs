@@ -181,7 +181,7 @@ public class TriggerPlayerItem : MonoBehaviour {
 			}
 			else if (eType == ItemIDType.WakanValue)  //回气效果
             {
-				GameController.GetMusic().PlayLayerSound(27, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetWalin, 1);
 				// Restores 20% of max energy scaled by the card bonus. With max 100 and a bonus of
 				// 0.5, that is 100*0.2*1.5 = 30.
 				wakanC.AddjustWakan(wakanC.maxWakan*0.2f*(1+ mValueWakanGetUp));
@@ -192,13 +192,13 @@ public class TriggerPlayerItem : MonoBehaviour {
 			}
 			else if ( eType == ItemIDType.WakanSmall )		// 特效为气枪
             {
-				GameController.GetMusic().PlayLayerSound(27, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetWalin, 1);
 				wakanC.AddjustWakan(bTmp.quality*(1+ mValueWakanGetUp));
                 ChangeColor( Color.blue );		//蓝
 			}
 			else if (eType == ItemIDType.HpBuff)		//血瓶
             {
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
 				control.playerAttr.AddjustHP(	control.playerAttr.maxHP*0.2f);
 				control.viceplayerAttr.AddjustHP(control.viceplayerAttr.maxHP*0.2f);
                 ChangeColor( Color.green );		//绿
@@ -208,7 +208,7 @@ public class TriggerPlayerItem : MonoBehaviour {
 			}
 			else if (eType == ItemIDType.HPWakanFull)	//物品——满血满气
             {
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
 				//恢复所有Hp血量和气
 				control.playerAttr.AddjustHP(control.playerAttr.maxHP);
 				control.viceplayerAttr.AddjustHP(control.viceplayerAttr.maxHP);
@@ -221,7 +221,7 @@ public class TriggerPlayerItem : MonoBehaviour {
 			else if (eType == ItemIDType.AtkBuff)
             {
                 InformationManager.Add (30);
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
                 // Stat boosts apply only on the first pickup. Repeat pickups just restart the
                 // timer, so stacking never compounds the 1.5 multiplier.
                 if (!control.atkBuff)
@@ -245,7 +245,7 @@ public class TriggerPlayerItem : MonoBehaviour {
             }
 			else if (eType == ItemIDType.DefBuff)
             {
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
                 if (!control.defBuff)
                 {
                     control.defBuff = true;
@@ -256,7 +256,7 @@ public class TriggerPlayerItem : MonoBehaviour {
             }
 			else if (eType == ItemIDType.SpeedBuff)
             {
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
                 if (!control.speedBuff)
                 {
                     control.speedBuff = true;
@@ -268,9 +268,9 @@ public class TriggerPlayerItem : MonoBehaviour {
 			else if (eType == ItemIDType.Money || (bTmp.itemID >= 100 && bTmp.itemID <= 999))   //100-999道具都是特效道具
             {
 				if (eType == ItemIDType.Money)
-					GameController.GetMusic().PlayLayerSound(25, 1);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.BattleMoney, 1);
 				else
-					GameController.GetMusic().PlayLayerSound(28, 1);
+					GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
                 if (UserData.dicResultCommon.ContainsKey(bTmp.itemID))
                 {
                     UserData.dicResultCommon[bTmp.itemID] += bTmp.quality;
@@ -287,7 +287,7 @@ public class TriggerPlayerItem : MonoBehaviour {
 			}
 			else if (eType == ItemIDType.Weapon || bTmp.itemID >= 4 && bTmp.itemID <= 27)   //4-27卡牌武器,当为卡牌效果才记录
             {
-				GameController.GetMusic().PlayLayerSound(28, 1);
+				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
 				if (attr.isPrimary)
                 {
                     if (UserData.dicResultGeneral.ContainsKey(bTmp.itemID))

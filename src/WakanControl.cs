@@ -289,7 +289,7 @@ public class WakanControl : MonoBehaviour {
 				glow.enabled = true;
 			    goCriticalEffect.SetActive(true);
 			    goNuDi.SetActive(true);
-			    GameController.GetMusic().PlayLayerSound(1, 0);
+			    GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Selected, 0);
 			}
 			
 			criticalReady = true;
