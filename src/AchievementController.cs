@@ -42,7 +42,7 @@ public class AchievementController : MonoBehaviour {
 
         // Unclaimed-reward achievements count as done. For example, 3 completed plus 2 unclaimed
         // out of 10 shows "5/10".
-        lblTotalProgress.text = TextManager.GetText(100035) + (  (int) ( AchievementManager.showCompletedList.Count +AchievementManager.showNoGetRewardList.Count ) )+"/"+ ( (int)GameConfig.dicAchievementID.Count );
+        lblTotalProgress.text = TextManager.GetText(100035) + (AchievementManager.showCompletedList.Count + AchievementManager.showNoGetRewardList.Count) +"/"+ GameConfig.dicAchievementID.Count;
 
         //填充Item
         foreach (int id in AchievementManager.showNoGetRewardList) {
@@ -95,7 +95,7 @@ public class AchievementController : MonoBehaviour {
 
     void OnReturnClick(GameObject obj) {
         LevelMusicManager mm = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        mm.PlayLayerSound(2, 1);
+        mm.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         UIEffect.Callback callback = new UIEffect.Callback(()=>{ 
             if(Globe.lastScene!=string.Empty)
             {

@@ -27,9 +27,9 @@ public class AchievementManager
 		initData();
 	
 		
-		// flag is never reset between types, so once one type had a group it stays true; the
+		// hasGroup is never reset between types, so once one type had a group it stays true; the
 		// sortID and id checks below still keep group-less types from adding anything.
-		bool flag = false;
+		bool hasGroup = false;
 		foreach (KeyValuePair<int,List<AchievementModel>> item in GameConfig.dicAchievementType)
 		{
 			int sortID = 9999;
@@ -53,7 +53,7 @@ public class AchievementManager
 				}
 				else
 				{//如果是组，标记有组，将组编号sortID最小的并且没有完成的ID放到正在完成的组中（效果如一般游戏中的正在完成中的成就，只有完成前面一个的成就后面一个的成就才会显示）
-					flag = true;
+					hasGroup = true;
 					if( sortID > model.sortID)
 					{
 						sortID = model.sortID;
@@ -64,7 +64,7 @@ public class AchievementManager
 			}
 
 			// 组里面 正在完成的ID添加到正在完成ID列表中（组内只有一个显示要求）
-			if (flag && sortID !=9999 && id !=-1)
+			if (hasGroup && sortID !=9999 && id !=-1)
 			{
 				showDoingList.Add(id);
 			}
@@ -86,10 +86,10 @@ public class AchievementManager
 		List<AchievementModel> ret = new List<AchievementModel>();
 		List<AchievementModel> achievementList = GameConfig.dicAchievementType[type];
 		int count;
-		bool flag = false;
+		bool matches = false;
 		foreach (AchievementModel model in achievementList )
 		{
-			flag = false;
+			matches = false;
 			if(UserData.AchievementCompletedList.IndexOf(model.id) == -1 && UserData.AchievementGotRewardList.IndexOf(model.id) == -1)
 			{
 				count = model.para.Length;
@@ -97,12 +97,12 @@ public class AchievementManager
 				{
 					if (model.para[i] == para)
 					{
-						flag = true;
+						matches = true;
 						break;
 					}
 				}
 			}
-			if (flag)
+			if (matches)
 			{
 				ret.Add(model);
 			}
@@ -304,7 +304,7 @@ public class AchievementManager
 					{
 						// This type only counts on exact equality, so overshooting the target
 						// level does not complete it.
-						if (type == (int)AchievementTypeEnum.ACHIEVEMENT_ITEM_STRONG_LE_GEN_LEVEL)
+						if (type == AchievementTypeEnum.ACHIEVEMENT_ITEM_STRONG_LE_GEN_LEVEL)
 						{
 							if (achievementData[model.para[i]] == model.value[i])
 							{

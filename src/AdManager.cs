@@ -71,8 +71,7 @@ public class AdManager
 		List<UserGeneralData> avaliableGenerals = GeneralManager.GetGeneralList().FindAll(
 			(t) =>
 			{
-				bool flag = true;
-				return t.canUse == flag;
+				return t.canUse;
 			}
 		);
 		int[] generalIDs = new int[avaliableGenerals.Count];

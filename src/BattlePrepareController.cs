@@ -45,7 +45,7 @@ public class BattlePrepareController : MonoBehaviour {
 
 	void OnAttackClick(GameObject obj) {
 		LevelMusicManager musicMgr = GameObject.FindGameObjectWithTag ("AudioManager").GetComponent<LevelMusicManager> ();
-		musicMgr.PlayLayerSound(0, 0);
+		musicMgr.PlayLayerSound(SoundLayerIndexEnum.ToFight, 0);
 		UIEffect.Callback callback = delegate() {
 			// 在这里开始战斗
 			string battleID = ChapterManager.GetChapterBattleID(Globe.CurChooseChapter, Globe.CurrentGroup);
@@ -61,7 +61,7 @@ public class BattlePrepareController : MonoBehaviour {
 
 	void OnReturnClick(GameObject obj) {
 		LevelMusicManager musicMgr = GameObject.FindGameObjectWithTag ("AudioManager").GetComponent<LevelMusicManager> ();
-		musicMgr.PlayLayerSound(2, 1);
+		musicMgr.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
 		UIEffect.Callback callback = delegate() {
 			Globe.loadName = "Chapter";
 			Application.LoadLevel("Loading");

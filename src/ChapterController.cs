@@ -80,52 +80,52 @@ public class ChapterController : MonoBehaviour
             if (UserData.maxPassChapterID == 1)
             {
                 masterString = TextManager.GetText(100039);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 4)
             {
                 masterString = TextManager.GetText(100040);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 3)
             {
                 masterString = TextManager.GetText(100041);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 6)
             {
                 masterString = TextManager.GetText(100042);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 9)
             {
                 masterString = TextManager.GetText(100043);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 999)
             {
                 masterString = TextManager.GetText(100044);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 7)
             {
                 masterString = TextManager.GetText(100045);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 13)
             {
                 masterString = TextManager.GetText(100046);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 11)
             {
                 masterString = TextManager.GetText(110047);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
             else if (UserData.maxPassChapterID == 5)
             {
                 masterString = TextManager.GetText(110048);
-                gameMusic.PlayLayerSound(24, 1);
+                gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
 
             if (masterString != string.Empty)
@@ -237,7 +237,7 @@ public class ChapterController : MonoBehaviour
         {
             //播放滑动框显示效果
             LevelMusicManager gameMusic = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-            gameMusic.PlayLayerSound(5, 1 );
+            gameMusic.PlayLayerSound(SoundLayerIndexEnum.Scroll, 1 );
         }
         lastCenterObj = centerObj ;
 
@@ -355,7 +355,7 @@ public class ChapterController : MonoBehaviour
 
     void OnReturnClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(2, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         // Every exit works the same way: the out effect plays, then the callback sets
         // Globe.loadName and loads the Loading scene.
         UIEffect.Callback callBack = delegate
@@ -368,7 +368,7 @@ public class ChapterController : MonoBehaviour
 
     void OnAchieveClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(2, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         UIEffect.Callback callBack = delegate
         {
             Globe.lastScene = "Chapter";
@@ -380,7 +380,7 @@ public class ChapterController : MonoBehaviour
 
     void OnMagicClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(2, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         // While any magic is in use, the prompt panel opens instead of the Magic scene.
         if (UserData.dicUseMagicByType.Count > 0)
         {
@@ -420,7 +420,7 @@ public class ChapterController : MonoBehaviour
             if (ucd.isLock)
             {
                 InformationManager.AddImediatly(18);
-                GameController.GetMusic().PlayLayerSound(23, 1);
+                GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                 return;
             }
         }
@@ -428,11 +428,11 @@ public class ChapterController : MonoBehaviour
         // below.
         if (UserData.maxPassChapterID < 999 )
         {
-            GameController.GetMusic().PlayLayerSound(0, 0);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ToFight, 0);
         }
         else
         {
-            GameController.GetMusic().PlayLayerSound(2, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         }
         UIEffect.Callback callBack = delegate
         {
@@ -459,10 +459,10 @@ public class ChapterController : MonoBehaviour
         if (UserData.maxPassChapterID < 11)
         {
             InformationManager.AddImediatly(19);
-            GameController.GetMusic().PlayLayerSound(23, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
             return;
         }
-        GameController.GetMusic().PlayLayerSound(1, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Selected, 1);
         UIEffect.Callback callBack = delegate
         {
             // "Chapter_Banner" marks entry from these banners, as opposed to "Chapter".
@@ -479,10 +479,10 @@ public class ChapterController : MonoBehaviour
         if (UserData.maxPassChapterID < 5 )
         {
             InformationManager.AddImediatly(20);
-            GameController.GetMusic().PlayLayerSound(23, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
             return;
         }
-        GameController.GetMusic().PlayLayerSound(1, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Selected, 1);
         UIEffect.Callback callBack = delegate
         {
             Globe.lastScene = "Chapter_Banner";
@@ -498,7 +498,7 @@ public class ChapterController : MonoBehaviour
     }
     void OnWebAwardObjClick(GameObject obj)
     {
-        GameController.GetMusic().PlayLayerSound(1, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Selected, 1);
         // Without the web award flag, the guide panel shows instead of the lottery.
         if (chapterInfo.isWebAward)
         {

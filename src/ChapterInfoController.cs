@@ -75,7 +75,7 @@ using Object = UnityEngine.Object;
             this.lblBossName.text = GetBossName(data.model.bossID);
 
             //武器掉落
-            spriteWuqi.SetActive((int)data.model.wDrop == 1);
+            spriteWuqi.SetActive(data.model.wDrop == 1);
             // Checked from the highest section down, so an ID past several thresholds gets the
             // highest tier. An ID below Chapter_Level_Section[0] keeps the previous chapter's icon
             // and colour, because Reset does not touch them.

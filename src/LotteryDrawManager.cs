@@ -35,7 +35,7 @@ public class LotteryDrawManager {
 
     public static List<string> GetRecord()
     {
-        List<string> tmp = new List<string>();
+        List<string> records = new List<string>();
         string storage = DataManager.GetString("User_Lottery_Draw");
         if(storage != null)
         {
@@ -44,10 +44,10 @@ public class LotteryDrawManager {
             string[] contents= storage.Split(';');
             for(int i=0;i < contents.Length;i++)
             {
-                tmp.Add(contents[i]);
+                records.Add(contents[i]);
             }
         }
-        return tmp;
+        return records;
     }
 
     private static void SetRecord(string lotterydrawKey)

@@ -139,7 +139,7 @@ public class MainMenuItem : MonoBehaviour
                 else
                 {
                     InformationManager.AddImediatly(20);
-                    GameController.GetMusic().PlayLayerSound(23, 1);
+                    GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                     return false;
                 }
                 break;
@@ -153,7 +153,7 @@ public class MainMenuItem : MonoBehaviour
                 else
                 {
                     InformationManager.AddImediatly(19);
-                    GameController.GetMusic().PlayLayerSound(23, 1);
+                    GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                     return false;
                 }
                 break;

@@ -125,7 +125,7 @@ public class MenuController : MonoBehaviour
         // No swipe sound on the first pass, when nothing was centred yet.
         if (centerItem != null)
         {
-            GameController.GetMusic().PlayLayerSound(5, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Scroll, 1);
         }
 
         centerItem = item_obj;
@@ -227,7 +227,7 @@ public class MenuController : MonoBehaviour
                 }
             }
 
-            GameController.GetMusic().PlayLayerSound(1, 1);
+            GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Selected, 1);
         }
     }
 

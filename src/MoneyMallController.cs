@@ -96,7 +96,7 @@ public class MoneyMallController : MonoBehaviour
 
         UserData.uniqueRechargeDone = 1;
         UserManager.SaveMoney(500000);
-        InformationManager.SetSoundType(24, 0);
+        InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
         InformationManager.AddImediatly(9, "500000");
     }
 

@@ -94,13 +94,13 @@ public class OptionController : MonoBehaviour
 	//-滑动结束
 	private void OnSoundDragFinished()
 	{
-		GameController.GetMusic().PlayLayerSound(2,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1);
 	}
 	
 	//技能时候显示
 	private void OnSkillPrevOptionClick(GameObject obj)
 	{
-		GameController.GetMusic().PlayLayerSound(2,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1);
 	
 		// Only the clicked option stays selected, and only its value is saved.
 		foreach(LabelOption option in optionSkillPrev)
@@ -125,7 +125,7 @@ public class OptionController : MonoBehaviour
 	//鼠标灵敏度设置
 	private void OnMouseSensClick(GameObject obj)
 	{
-		GameController.GetMusic().PlayLayerSound(2,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1);
 	
 		foreach(LabelOption option in optionMouseSens)
 		{
@@ -146,7 +146,7 @@ public class OptionController : MonoBehaviour
 	
 	private void OnReturnClick(GameObject obj)
 	{
-		GameController.GetMusic().PlayLayerSound(2,1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1);
 		//执行退出效果
 		UIEffect.Callback callback = ()=>{
 			Globe.loadName = "Menu";

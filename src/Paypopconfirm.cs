@@ -67,7 +67,7 @@ public class Paypopconfirm : MonoBehaviour
     void OnBtnClick(GameObject btn)
     {
         LevelMusicManager audioManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        audioManager.PlayLayerSound(2, 1);
+        audioManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
 
         // Charge first, then hide this window and restore hideGO.
         chargeControl.DoCharge(curPrice, curChargeType);

@@ -339,7 +339,7 @@ public class RewardWinController : MonoBehaviour {
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	void OnContinueClick(GameObject obj) {
-		GameController.GetMusic().PlayLayerSound(2, 1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
 		switch(Globe.gamemode) {
 			case GameModeEnum.Chapter:
 				// In normal mode the equip window is shown only when gear is waiting; otherwise
@@ -388,7 +388,7 @@ public class RewardWinController : MonoBehaviour {
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	void OnPieceSellClick(GameObject obj) {
-		GameController.GetMusic().PlayLayerSound(2, 1);
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
 		// Only reached while the sell button is shown, so at least one piece is queued.
 		UserMaigcData umd = BattleRewardManager.gettedMagics[0];
 		int sellMoney = MagicManager.SellMagicPiece(umd.type);

@@ -107,7 +107,7 @@ public class SignRewardItem : MonoBehaviour {
     private void OnRewardClick(GameObject obj) 
     {
         SignReward reward = obj.GetComponent<SignReward>();
-        GameController.GetMusic().PlayLayerSound(2,1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1);
 
         // A type outside the switch keeps 0 as the text ID.
         int stId = 0;
