@@ -188,7 +188,7 @@ public class EquipManager
         if (index != -1)
         {
             AchievementModel achModel = GameConfig.dicAchievementID[index];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             // RewardType -1 means there is no reward, so notice 7 omits the hint to claim it;
             // notice 8 includes that hint.
             if (achModel.RewardType == -1)

@@ -139,7 +139,7 @@ public class EquipWindow : MonoBehaviour {
     void OnIconClick(GameObject iconObj)
     { 
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(2, 1);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         ClickNotify(iconObj.GetComponent<EquipIcon>());
     }
 
@@ -155,7 +155,7 @@ public class EquipWindow : MonoBehaviour {
     void OnBtnEquipClick(GameObject obj)
     { 
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(2, 1);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         if (selectIcon == null || selectIcon.equipData == null) return;
 
         // The in-use lookup uses the item's own general ID, while equip and unequip below use the
@@ -164,12 +164,12 @@ public class EquipWindow : MonoBehaviour {
         if (equipModel == selectIcon.equipData)
         {
             EquipManager.EquipDown(general, selectIcon.equipData);                        
-            musicManager.PlayLayerSound(6, 2);
+            musicManager.PlayLayerSound(SoundLayerIndexEnum.AboutWeapon, 2);
         }
         else
         {
             EquipManager.EquipOn(general, selectIcon.equipData);            
-            musicManager.PlayLayerSound(6, 2);
+            musicManager.PlayLayerSound(SoundLayerIndexEnum.AboutWeapon, 2);
         }
         // Re-reading the gear list updates icons and buttons to match the new equip state.
         SetGeneral(general);        
@@ -179,7 +179,7 @@ public class EquipWindow : MonoBehaviour {
     void OnSellClick(GameObject obj)
     {
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(2, 1);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         if (selectIcon == null || selectIcon.equipData == null) return;
         // Status 1 items are refused with a warning instead of being sold.
         if (selectIcon.equipData.status == 1)

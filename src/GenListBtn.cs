@@ -14,7 +14,7 @@ public class GenListBtn : MonoBehaviour
         {
             // Needs an object tagged AudioManager in the scene, or this throws before the move.
             LevelMusicManager lmm = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-            lmm.PlayLayerSound(2, 2);
+            lmm.PlayLayerSound(SoundLayerIndexEnum.Clicked, 2);
 
             genController.LoadNextCenterGen(direction);
         }

@@ -53,7 +53,7 @@ public class GeneralAttContent : MonoBehaviour
         // is neither usable nor unlocked by achievement.
         if (ugd == null || (!ugd.canUse && !GeneralManager.IsGeneralUnlockAchiev(Globe.CurShowGeneralID)))
         {
-            InformationManager.SetSoundType(23, 1);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
             return;
         }
         attShopWindow.Show(2);

@@ -138,7 +138,7 @@ public class GeneralManager
         if (achievementId != -1)
         {
             AchievementModel achModel = GameConfig.dicAchievementID[achievementId];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
             if (achModel.RewardType == -1)
             {
@@ -180,7 +180,7 @@ public class GeneralManager
         if (achievementId != -1)
         {
             AchievementModel achModel = GameConfig.dicAchievementID[achievementId];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
             if (achModel.RewardType == -1)
             {
@@ -202,7 +202,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -225,7 +225,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -244,7 +244,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -259,7 +259,7 @@ public class GeneralManager
         // Needs a scene object tagged "AudioManager" that carries a LevelMusicManager; without it
         // this line throws.
         LevelMusicManager lm1 = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        lm1.PlayLayerSound(24, 0);
+        lm1.PlayLayerSound(SoundLayerIndexEnum.Info, 0);
         //播放音效
         SaveGeneralData();
         return totalLevel;
@@ -280,7 +280,7 @@ public class GeneralManager
         if (achievementId != -1)
         {
             AchievementModel achModel = GameConfig.dicAchievementID[achievementId];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
             if (achModel.RewardType == -1)
             {
@@ -302,7 +302,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -323,7 +323,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -342,7 +342,7 @@ public class GeneralManager
             if (achievementIdTopAtt != -1)
             {
                 AchievementModel achModel = GameConfig.dicAchievementID[achievementIdTopAtt];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
 
                 if (achModel.RewardType == -1)
                 {
@@ -355,7 +355,7 @@ public class GeneralManager
             }
         }
         LevelMusicManager lm1 = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        lm1.PlayLayerSound(24, 0);
+        lm1.PlayLayerSound(SoundLayerIndexEnum.Info, 0);
         //播放音效
         SaveGeneralData();
         attrWindowScript.BuyAllback();

@@ -28,7 +28,7 @@ public class GeneralSkillContent : MonoBehaviour
 		// sound; the window stays closed.
 		if(!gdata.canUse && !GeneralManager.IsGeneralUnlockAchiev(Globe.CurShowGeneralID))
 		{
-			InformationManager.SetSoundType(23,1);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal,1);
 			return;
 		}
 		

@@ -60,20 +60,20 @@ public class MagicManager
         {
             // Six slots are created, all locked (-1) except slot 0, which starts open (status 0).
             string[] sStrUMSD = new string[6];
-            UserMagicSlotData temp = null;
+            UserMagicSlotData slotData = null;
             for (int i = 0; i < 6; i++)
             {
-                temp = new UserMagicSlotData();
-                temp.slot = i;
-                temp.status = -1;
-                sStrUMSD[i] = temp.GetString();
-                dicMagicSlot.Add(i, temp);
+                slotData = new UserMagicSlotData();
+                slotData.slot = i;
+                slotData.status = -1;
+                sStrUMSD[i] = slotData.GetString();
+                dicMagicSlot.Add(i, slotData);
             }
 
-            temp = dicMagicSlot[0];
-            temp.status = 0;
-            sStrUMSD[0] = temp.GetString();
-            dicMagicSlot[0] = temp;
+            slotData = dicMagicSlot[0];
+            slotData.status = 0;
+            sStrUMSD[0] = slotData.GetString();
+            dicMagicSlot[0] = slotData;
 
             DataManager.SetString("User_Magic_Slot_Data", string.Join("*", sStrUMSD));
         }
@@ -225,10 +225,10 @@ public class MagicManager
 
         // Throws KeyNotFoundException for a slot number that was never created (0 to 5 by
         // default).
-        UserMagicSlotData umd = dicMagicSlot[slot];
-        umd.status = 0;
+        UserMagicSlotData umsd = dicMagicSlot[slot];
+        umsd.status = 0;
 
-        dicMagicSlot[slot] = umd;
+        dicMagicSlot[slot] = umsd;
 
         SaveMagicSlotData();
     }

@@ -61,7 +61,7 @@ public class ServiceItem : MonoBehaviour {
 		int needPrice = model.price;
 		
 		if (UserData.Money < needPrice) {
-			InformationManager.SetSoundType(23, 1);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
 			InformationManager.Add(16);
 			return;
 		}

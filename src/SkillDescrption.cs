@@ -132,7 +132,7 @@ public class SkillDescrption : MonoBehaviour {
 			popWindow.SetUpgradeSkill(skillData);
 			popWindow.gameObject.SetActive(true);
 		} else {
-			InformationManager.SetSoundType(23, 1);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
 			InformationManager.AddImediatly(16, new string[]{});
 		}
 	}
@@ -140,7 +140,7 @@ public class SkillDescrption : MonoBehaviour {
 	//升满按钮
 	private void OnLevelUpFullClick(GameObject obj) {
 		LevelMusicManager levelMusicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-		levelMusicManager.PlayLayerSound (2, 1);
+		levelMusicManager.PlayLayerSound (SoundLayerIndexEnum.Clicked, 1);
 		UserSkillList curGeneralSkillList = SkillManager.dicSkillList[Globe.CurShowGeneralID];
 		if(curGeneralSkillList.SkillSumLevel>=40){
 			InformationManager.AddImediatly(15, new string[]{ "该武将的技能等级都已满级！" });

@@ -32,20 +32,20 @@ public class SkillLevelupPopup : MonoBehaviour {
 
     void OnEnable()
     {
-        GameController.GetMusic().PlayLayerSound(3, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.OpenWindow, 1);
         skillCamera.gameObject.SetActive(false);
     }
 
     void OnDisable()
     {
-        GameController.GetMusic().PlayLayerSound(4, 1);
+        GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.CloseWindow, 1);
         skillCamera.gameObject.SetActive(true);
     }
 
     void OnBtnClick(GameObject btn)
     {
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(2, 1);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         // The manager returns the upgraded skill data, so the result message shows the new level.
         upgradeSkill = SkillManager.DoUpgrade(Globe.CurShowGeneralID, upgradeSkill.skillID, upgradeSkill.Type);
         popWindow.SetActive(false);

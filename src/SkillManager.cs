@@ -118,7 +118,7 @@ public class SkillManager
         if (skillLevel != -1)
         {
             AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             // A RewardType of -1 selects notification kind 7; any other reward type selects kind
             // 8.
             if (model.RewardType == -1)
@@ -153,7 +153,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -170,7 +170,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -207,7 +207,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -225,7 +225,7 @@ public class SkillManager
 
 
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(24, 0);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Info, 0);
 
 
         return upSkill;
@@ -265,7 +265,7 @@ public class SkillManager
         if (skillLevel != -1)
         {
             AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-            InformationManager.SetSoundType(24, 0);
+            InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             if (model.RewardType == -1)
             {
                 InformationManager.AddImediatly(7, model.name);
@@ -296,7 +296,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -313,7 +313,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -347,7 +347,7 @@ public class SkillManager
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
-                InformationManager.SetSoundType(24, 0);
+                InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
                     InformationManager.AddImediatly(7, model.name);
@@ -360,7 +360,7 @@ public class SkillManager
         }
 
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(24, 0);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Info, 0);
         // Only refreshed when a description panel has registered itself.
         if (skilldesScript != null)
         {

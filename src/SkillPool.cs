@@ -7,7 +7,7 @@ using PathologicalGames;
 /// </summary>
 public class SkillPool : MonoBehaviour {
     SpawnPool spawnPool;
-    PrefabPool refabPool;
+    PrefabPool prefabPool;
     Transform lastSkill;
     public int GeneralID = -1;
 
@@ -49,11 +49,11 @@ public class SkillPool : MonoBehaviour {
     {
         // The spawn is delayed by half a second; a later call stops an earlier one still waiting.
         yield return new WaitForSeconds(0.5f);
-        Transform sourceTrans = refabPool.prefab;
-        Vector3 tmp = sourceTrans.position;
+        Transform sourceTrans = prefabPool.prefab;
+        Vector3 position = sourceTrans.position;
         // z = -1 places the preview in front of the other content at that spot.
-        tmp.z = -1;
-        Transform tTransform = spawnPool.Spawn(GetPrefabName(type), tmp, Quaternion.identity);
+        position.z = -1;
+        Transform tTransform = spawnPool.Spawn(GetPrefabName(type), position, Quaternion.identity);
         tTransform.parent = this.transform;
         lastSkill = tTransform;    
     }
@@ -70,24 +70,24 @@ public class SkillPool : MonoBehaviour {
     {        
         string asset = GeneralManager.GetGeneralModel(GeneralID).asset;
         string pName = "ShowGeneral/" + asset + "/" + GetPrefabName(type);
-        refabPool = new PrefabPool(Resources.Load<Transform>(pName));
+        prefabPool = new PrefabPool(Resources.Load<Transform>(pName));
         // Skips pool setup if the options already hold a pool of this prefab. Otherwise it is
         // recreated with limits: 5 instances, and despawned instances above 10 culled.
-        if (spawnPool._perPrefabPoolOptions.Exists(p => p.prefab == refabPool.prefab))
+        if (spawnPool._perPrefabPoolOptions.Exists(p => p.prefab == prefabPool.prefab))
         {
             return;
         }
-        refabPool = new PrefabPool(Resources.Load<Transform>(pName));
-        refabPool.preloadAmount = 1;
-        refabPool.limitInstances = true;
-        refabPool.limitFIFO = false;
-        refabPool.limitAmount = 5;
-        refabPool.cullDespawned = true;
-        refabPool.cullAbove = 10;
-        refabPool.cullDelay = 5;
-        refabPool.cullMaxPerPass = 5;
-        spawnPool._perPrefabPoolOptions.Add(refabPool);
-        spawnPool.CreatePrefabPool(refabPool);
+        prefabPool = new PrefabPool(Resources.Load<Transform>(pName));
+        prefabPool.preloadAmount = 1;
+        prefabPool.limitInstances = true;
+        prefabPool.limitFIFO = false;
+        prefabPool.limitAmount = 5;
+        prefabPool.cullDespawned = true;
+        prefabPool.cullAbove = 10;
+        prefabPool.cullDelay = 5;
+        prefabPool.cullMaxPerPass = 5;
+        spawnPool._perPrefabPoolOptions.Add(prefabPool);
+        spawnPool.CreatePrefabPool(prefabPool);
     }
 
     private string GetPrefabName(int type) { 

@@ -59,7 +59,7 @@ public class SkillTitleController : MonoBehaviour {
         // already reset every tab.
         if (clickBar != null) clickBar.SetClicked(false);
         LevelMusicManager musicManager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-        musicManager.PlayLayerSound(2, 1);
+        musicManager.PlayLayerSound(SoundLayerIndexEnum.Clicked, 1);
         SetClickData(bar);
     }
 

@@ -55,7 +55,7 @@ public class TitleBarList : MonoBehaviour
 	void OnBarClick(GameObject barObj)
 	{		
 		LevelMusicManager st = GameObject.FindGameObjectWithTag ("AudioManager").GetComponent<LevelMusicManager>();
-		st.PlayLayerSound(2,1); // button click sound
+		st.PlayLayerSound(SoundLayerIndexEnum.Clicked,1); // button click sound
 		
 		TitleBar bar = barObj.GetComponent<TitleBar>();
 		SetClickBar(bar);

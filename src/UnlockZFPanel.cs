@@ -18,14 +18,14 @@ public class UnlockZFPanel : MonoBehaviour
 	
 	void OnCloseClick(GameObject obj)
 	{
-		GameController.GetMusic().PlayLayerSound(2,1); // button click sound
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1); // button click sound
 		
 		gameObject.SetActive(false);
 	}
 	
 	void OnConfirmClick(GameObject obj)
 	{
-		GameController.GetMusic().PlayLayerSound(2,1); // button click sound
+		GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.Clicked,1); // button click sound
 		
 		// Money is checked before it is deducted, so the balance never goes negative here.
 		if(UserData.Money >= 100000)
@@ -40,7 +40,7 @@ public class UnlockZFPanel : MonoBehaviour
 		}
 		else
 		{
-			InformationManager.SetSoundType(23,1);
+			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal,1);
 			// 屏幕下提示银币不足。
 			InformationManager.AddImediatly(16, new string[0]);
 		}

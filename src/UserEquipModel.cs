@@ -139,19 +139,19 @@ public class UserEquipModel
                 case 1:
                     // Bounds are fractions of the min-to-max span. For example, atkmin 10, atkmax
                     // 30, attrMin 0.5 and attrMax 1 roll between 20 and 30.
-                    val = (int)MathHelper.GetRandom((int)(em.atkmin + (em.atkmax - em.atkmin) * attrMin), (int)(em.atkmin + (em.atkmax - em.atkmin) * attrMax));
+                    val = MathHelper.GetRandom((int)(em.atkmin + (em.atkmax - em.atkmin) * attrMin), (int)(em.atkmin + (em.atkmax - em.atkmin) * attrMax));
                     break;
                 case 2:
-                    val = (int)MathHelper.GetRandom((int)(em.defmin + (em.defmax - em.defmin) * attrMin), (int)(em.defmin + (em.defmax - em.defmin) * attrMax));
+                    val = MathHelper.GetRandom((int)(em.defmin + (em.defmax - em.defmin) * attrMin), (int)(em.defmin + (em.defmax - em.defmin) * attrMax));
                     break;
                 case 3:
-                    val = (int)MathHelper.GetRandom((int)(em.sprmin + (em.sprmax - em.sprmin) * attrMin), (int)(em.sprmin + (em.sprmax - em.sprmin) * attrMax));
+                    val = MathHelper.GetRandom((int)(em.sprmin + (em.sprmax - em.sprmin) * attrMin), (int)(em.sprmin + (em.sprmax - em.sprmin) * attrMax));
                     break;
                 case 4:
-                    val = (int)MathHelper.GetRandom((int)(em.vitmin + (em.vitmax - em.vitmin) * attrMin), (int)(em.vitmin + (em.vitmax - em.vitmin) * attrMax));
+                    val = MathHelper.GetRandom((int)(em.vitmin + (em.vitmax - em.vitmin) * attrMin), (int)(em.vitmin + (em.vitmax - em.vitmin) * attrMax));
                     break;
                 case 5:
-                    val = (int)MathHelper.GetRandom((int)(em.brkmin + (em.brkmax - em.brkmin) * attrMin), (int)(em.brkmin + (em.brkmax - em.brkmin) * attrMax));
+                    val = MathHelper.GetRandom((int)(em.brkmin + (em.brkmax - em.brkmin) * attrMin), (int)(em.brkmin + (em.brkmax - em.brkmin) * attrMax));
                     break;
             }
 

@@ -53,11 +53,11 @@ public class UserMaigcData
             value = MathHelper.GetRandom((int)model.min, (int)model.max);
         else
         {
-            float Powfactor = (float)UnityEngine.Mathf.Pow(10, model.accuracy );
-            float Testfactormin = (float)model.min * Powfactor;
-            float Testfactormax = (float)model.max * Powfactor;
-            int result = MathHelper.GetRandom((int)Testfactormin, (int)Testfactormax);
-            string str = ((float)result / Powfactor).ToString();
+            float powFactor = UnityEngine.Mathf.Pow(10, model.accuracy);
+            float scaledMin = model.min * powFactor;
+            float scaledMax = model.max * powFactor;
+            int result = MathHelper.GetRandom((int)scaledMin, (int)scaledMax);
+            string str = (result / powFactor).ToString();
             // Rounds through decimal to drop float noise from the division.
             value = (float)decimal.Round(decimal.Parse(str), model.accuracy);
         }
