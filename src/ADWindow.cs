@@ -62,7 +62,7 @@ public class ADWindow : MonoBehaviour
             UserSkillList skill = SkillManager.dicSkillList[AdManager.RandomGeneral];
             if (skill.SkillSumLevel >= 40)
             {
-                InformationManager.AddImediatly(15, new string[] { "该武将的技能等级都已满级！" });
+                InformationManager.AddImediatly(InformationEnum.Other, new string[] { "该武将的技能等级都已满级！" });
                 return;
             }
         }

@@ -864,7 +864,7 @@ public class BossAttribute : Attribute
 			InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
 			if (this.bossType == BattleEventType.Boss)
 			{
-				InformationManager.Add(4, new string[]
+				InformationManager.Add(InformationEnum.DefeatBoss, new string[]
 				{
 					generalName,
 					this.strName
@@ -872,14 +872,14 @@ public class BossAttribute : Attribute
 			}
 			else
 			{
-				InformationManager.Add(3, new string[]
+				InformationManager.Add(InformationEnum.DefeatMiddleBoss, new string[]
 				{
 					generalName,
 					this.strName
 				});
 				if (Globe.curFinalBossID != -1)
 				{
-					InformationManager.AddComment(3, Globe.curFinalBossID);
+					InformationManager.AddComment(InformationEnum.DefeatMiddleBoss, Globe.curFinalBossID);
 				}
 			}
 			// viceID is the partner who is not currently controlled.

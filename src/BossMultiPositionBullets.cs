@@ -180,7 +180,7 @@ public class BossMultiPositionBullets : BossSkill
         Finish();
     }
 
-    #region coroutine2
+    #region coroutine
     private IEnumerator ShotAmountWait(Transform t, int index)
     {
         for (int i = 0; i < amount; i++)

@@ -131,7 +131,7 @@ public class ChapterController : MonoBehaviour
             if (masterString != string.Empty)
             {
                 InformationManager.SetInfoHoldOnTime(6);
-                InformationManager.AddImediatly(15, new string[] { masterString });
+                InformationManager.AddImediatly(InformationEnum.Other, new string[] { masterString });
             }
         }
         // Cleared so the milestone check above fires only once; later visits from other scenes do
@@ -419,7 +419,7 @@ public class ChapterController : MonoBehaviour
             UserChapterData ucd = ChapterManager.GetChapterDataById(centerChapter);
             if (ucd.isLock)
             {
-                InformationManager.AddImediatly(18);
+                InformationManager.AddImediatly(InformationEnum.ChooseChapter);
                 GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                 return;
             }
@@ -458,7 +458,7 @@ public class ChapterController : MonoBehaviour
         // Treasure hunting unlocks at the same chapter 11 threshold as the magic button.
         if (UserData.maxPassChapterID < 11)
         {
-            InformationManager.AddImediatly(19);
+            InformationManager.AddImediatly(InformationEnum.LockedHuntMode);
             GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
             return;
         }
@@ -478,7 +478,7 @@ public class ChapterController : MonoBehaviour
         // Rankings unlock once chapter 5 is passed.
         if (UserData.maxPassChapterID < 5 )
         {
-            InformationManager.AddImediatly(20);
+            InformationManager.AddImediatly(InformationEnum.LockedDefendMode);
             GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
             return;
         }

@@ -139,20 +139,20 @@ public class DefendDataControl : MonoBehaviour
         if (score % 100000 == 0)
         {
             InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-            InformationManager.AddComment(24, viceGeneralID);
-            InformationManager.Add(24, generalName, score.ToString());
+            InformationManager.AddComment(InformationEnum.ScoreHundredThousand, viceGeneralID);
+            InformationManager.Add(InformationEnum.ScoreHundredThousand, generalName, score.ToString());
         }
         else if (score % 10000 == 0)
         {
             InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-            InformationManager.AddComment(23, viceGeneralID);
-            InformationManager.Add(23, generalName, score.ToString());
+            InformationManager.AddComment(InformationEnum.ScoreTenThousand, viceGeneralID);
+            InformationManager.Add(InformationEnum.ScoreTenThousand, generalName, score.ToString());
         }
         else if (score % 1000 == 0)
         {
             InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-            InformationManager.AddComment(22, viceGeneralID);
-            InformationManager.Add(22, generalName, score.ToString());
+            InformationManager.AddComment(InformationEnum.ScoreThousand, viceGeneralID);
+            InformationManager.Add(InformationEnum.ScoreThousand, generalName, score.ToString());
         }
 
     }

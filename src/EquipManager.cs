@@ -193,11 +193,11 @@ public class EquipManager
             // notice 8 includes that hint.
             if (achModel.RewardType == -1)
             {
-                InformationManager.AddImediatly(7, achModel.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, achModel.name);
             }
             else
             {
-                InformationManager.AddImediatly(8, achModel.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, achModel.name);
             }
         }
 

@@ -411,11 +411,11 @@ public class GameController : MonoBehaviour
 			state = 1;
 		} else {
 			if (Globe.gamemode == GameModeEnum.Defend) {
-				InformationManager.Add (21);
-				InformationManager.Add (25);
-				InformationManager.Add (26);
-				InformationManager.Add (27);
-				InformationManager.Add (28);
+				InformationManager.Add (InformationEnum.EnterDefendMode1);
+				InformationManager.Add (InformationEnum.EnterDefendMode2);
+				InformationManager.Add (InformationEnum.EnterDefendMode3);
+				InformationManager.Add (InformationEnum.EnterDefendMode4);
+				InformationManager.Add (InformationEnum.EnterDefendMode5);
 			}
 		}
 	}
@@ -623,7 +623,7 @@ public class GameController : MonoBehaviour
 			// revival or ends the battle.
 			if (playerAmount - 1 > 0) {
 				InformationManager.SetSoundType (SoundLayerIndexEnum.InfoNormal, 1);
-				InformationManager.Add (6, curPlayerAttr.strName);
+				InformationManager.Add (InformationEnum.GeneralDie, curPlayerAttr.strName);
 				float valueMagicDeadOne = UserData.GetMagicValue (MagicTypeEnum.DeadOneFullState);
 				// curPosition and isMouseDown are static and must already hold the fallen hero's
 				// last position and input, because the survivor is placed there.

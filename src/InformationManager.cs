@@ -190,7 +190,7 @@ public class InformationManager
             case 6003:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]主副将均存活[-][e5ddbf]的情况下通关可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]主副将均存活[-][e5ddbf]的情况下通关可获得成就！[-]");
                 break;
             }
             case 101:
@@ -202,13 +202,13 @@ public class InformationManager
             case 5804:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]主副将生命值高于30%[-][e5ddbf]的情况下通关可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]主副将生命值高于30%[-][e5ddbf]的情况下通关可获得成就！[-]");
                 break;
             }
             case 2904:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]主副将生命值满[-][e5ddbf]的情况下通关可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]主副将生命值满[-][e5ddbf]的情况下通关可获得成就！[-]");
                 break;
             }
             default:
@@ -225,79 +225,79 @@ public class InformationManager
             case 602:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]至少使用1次绝技[-][e5ddbf]的情况下击败张角可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]至少使用1次绝技[-][e5ddbf]的情况下击败张角可获得成就！[-]");
                 break;
             }
             case 701:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]10秒内[-][e5ddbf]击败张角可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]10秒内[-][e5ddbf]击败张角可获得成就！[-]");
                 break;
             }
             case 2103:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败吕布可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败吕布可获得成就！[-]");
                 break;
             }
             case 2403:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败曹操可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败曹操可获得成就！[-]");
                 break;
             }
             case 2603:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]至少使用3次绝技[-][e5ddbf]的情况下击败刘备可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]至少使用3次绝技[-][e5ddbf]的情况下击败刘备可获得成就！[-]");
                 break;
             }
             case 3203:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败吕布可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败吕布可获得成就！[-]");
                 break;
             }
             case 3604:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]至少使用3次绝技[-][e5ddbf]的情况下击败张郃可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]至少使用3次绝技[-][e5ddbf]的情况下击败张郃可获得成就！[-]");
                 break;
             }
             case 3803:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败刘备可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败刘备可获得成就！[-]");
                 break;
             }
             // This case queues its hint without setting the InfoNormal sound.
             case 4904:
             {
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]至少造成3次破防[-][e5ddbf]的情况下击败吕布可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]至少造成3次破防[-][e5ddbf]的情况下击败吕布可获得成就！[-]");
                 break;
             }
             case 5304:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败甘宁可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败甘宁可获得成就！[-]");
                 break;
             }
             case 5404:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败张郃可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败张郃可获得成就！[-]");
                 break;
             }
             case 5703:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败曹操可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]30秒内[-][e5ddbf]击败曹操可获得成就！[-]");
                 break;
             }
             case 5904:
             {
                 InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-                InformationManager.Add(15, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败孙权可获得成就！[-]");
+                InformationManager.Add(InformationEnum.Other, "[e5ddbf]在[-][67f45f]不使用怒气爆发[-][e5ddbf]的情况下击败孙权可获得成就！[-]");
                 break;
             }
             default:

@@ -138,7 +138,7 @@ public class MainMenuItem : MonoBehaviour
                 }
                 else
                 {
-                    InformationManager.AddImediatly(20);
+                    InformationManager.AddImediatly(InformationEnum.LockedDefendMode);
                     GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                     return false;
                 }
@@ -152,7 +152,7 @@ public class MainMenuItem : MonoBehaviour
                 }
                 else
                 {
-                    InformationManager.AddImediatly(19);
+                    InformationManager.AddImediatly(InformationEnum.LockedHuntMode);
                     GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
                     return false;
                 }

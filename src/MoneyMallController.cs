@@ -97,7 +97,7 @@ public class MoneyMallController : MonoBehaviour
         UserData.uniqueRechargeDone = 1;
         UserManager.SaveMoney(500000);
         InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
-        InformationManager.AddImediatly(9, "500000");
+        InformationManager.AddImediatly(InformationEnum.GetMoney, "500000");
     }
 
     void OnBtn1Click(GameObject obj)

@@ -62,7 +62,7 @@ public class ServiceItem : MonoBehaviour {
 		
 		if (UserData.Money < needPrice) {
 			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-			InformationManager.Add(16);
+			InformationManager.Add(InformationEnum.NoMoney);
 			return;
 		}
 		

@@ -77,19 +77,19 @@ public class SignRewardItem : MonoBehaviour {
                     break;
                 case SignRewardType.General:
                     GeneralManager.DoUnlockGeneral(item.Value);
-                    InformationManager.Add(10, new string[] { GeneralManager.GetGeneralModel(item.Value).name });
+                    InformationManager.Add(InformationEnum.UnlockGeneral, new string[] { GeneralManager.GetGeneralModel(item.Value).name });
                     break;
                 case SignRewardType.MagicPiece:
                     MagicManager.SaveMagicPiece(MagicManager.GetMagicPieceData(115, item.Value));
-                    InformationManager.Add(15, new string[] { TextManager.GetText(200110).Replace("{0}", item.Value.ToString()) });
+                    InformationManager.Add(InformationEnum.Other, new string[] { TextManager.GetText(200110).Replace("{0}", item.Value.ToString()) });
                     break;
                 case SignRewardType.Skill:
                     UserManager.SaveSkillAmount(item.Value);
-                    InformationManager.Add(12, new string[] { item.Value.ToString() });
+                    InformationManager.Add(InformationEnum.GetSkillByAchievement, new string[] { item.Value.ToString() });
                     break;
                 case SignRewardType.Attribute:
                     GeneralManager.SaveGeneralGettedAllAtt(item.Value);
-                    InformationManager.Add(14, new string[] { TextManager.GetText(200109), item.Value.ToString() });
+                    InformationManager.Add(InformationEnum.BuyAttribute, new string[] { TextManager.GetText(200109), item.Value.ToString() });
                     break;
                 default:
                     break;
@@ -132,7 +132,7 @@ public class SignRewardItem : MonoBehaviour {
                 break;
         }
 
-        InformationManager.AddImediatly(15, new string[]{TextManager.GetText(stId)});
+        InformationManager.AddImediatly(InformationEnum.Other, new string[]{TextManager.GetText(stId)});
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ public class SkillDescrption : MonoBehaviour {
 			popWindow.gameObject.SetActive(true);
 		} else {
 			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal, 1);
-			InformationManager.AddImediatly(16, new string[]{});
+			InformationManager.AddImediatly(InformationEnum.NoMoney, new string[]{});
 		}
 	}
 
@@ -143,7 +143,7 @@ public class SkillDescrption : MonoBehaviour {
 		levelMusicManager.PlayLayerSound (SoundLayerIndexEnum.Clicked, 1);
 		UserSkillList curGeneralSkillList = SkillManager.dicSkillList[Globe.CurShowGeneralID];
 		if(curGeneralSkillList.SkillSumLevel>=40){
-			InformationManager.AddImediatly(15, new string[]{ "该武将的技能等级都已满级！" });
+			InformationManager.AddImediatly(InformationEnum.Other, new string[]{ "该武将的技能等级都已满级！" });
 			return ;
 		}
 		SkillManager.skilldesScript = this;
@@ -161,7 +161,7 @@ public class SkillDescrption : MonoBehaviour {
 		if(skillContent != null){
 			skillContent.SetGeneral(Globe.CurShowGeneralID);
 		}
-		InformationManager.AddImediatly(15, new string[]{ "购买成功" });
+		InformationManager.AddImediatly(InformationEnum.Other, new string[]{ "购买成功" });
 	}
 
 	private void RefreshSkillNum() {

@@ -123,11 +123,11 @@ public class SkillManager
             // 8.
             if (model.RewardType == -1)
             {
-                InformationManager.AddImediatly(7, model.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
             }
             else
             {
-                InformationManager.AddImediatly(8, model.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
             }
         }
         //achievements of skills upgraded to max level
@@ -156,11 +156,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }
@@ -173,11 +173,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }
@@ -210,11 +210,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }
@@ -268,11 +268,11 @@ public class SkillManager
             InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
             if (model.RewardType == -1)
             {
-                InformationManager.AddImediatly(7, model.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
             }
             else
             {
-                InformationManager.AddImediatly(8, model.name);
+                InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
             }
         }
         //achievements of skills upgraded to max level
@@ -299,11 +299,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }
@@ -316,11 +316,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }
@@ -350,11 +350,11 @@ public class SkillManager
                 InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);
                 if (model.RewardType == -1)
                 {
-                    InformationManager.AddImediatly(7, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievement, model.name);
                 }
                 else
                 {
-                    InformationManager.AddImediatly(8, model.name);
+                    InformationManager.AddImediatly(InformationEnum.GetAchievementReward, model.name);
                 }
             }
         }

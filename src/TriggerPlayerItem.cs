@@ -220,7 +220,7 @@ public class TriggerPlayerItem : MonoBehaviour {
 			}
 			else if (eType == ItemIDType.AtkBuff)
             {
-                InformationManager.Add (30);
+                InformationManager.Add (InformationEnum.DefendAttactkUp);
 				GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.GetItem, 1);
                 // Stat boosts apply only on the first pickup. Repeat pickups just restart the
                 // timer, so stacking never compounds the 1.5 multiplier.

@@ -32,7 +32,7 @@ public class UnlockZFPanel : MonoBehaviour
 		{
 			UserManager.SaveMoney(-100000);
 			GeneralManager.DoUnlockGeneral(1);
-			InformationManager.AddImediatly(10, new string[]{GeneralManager.GetGeneralModel(1).name});
+			InformationManager.AddImediatly(InformationEnum.UnlockGeneral, new string[]{GeneralManager.GetGeneralModel(1).name});
 			
 			gameObject.SetActive(false);
 			// Hides the dialog first, then reloads the hero list so hero 1 shows as unlocked.
@@ -42,7 +42,7 @@ public class UnlockZFPanel : MonoBehaviour
 		{
 			InformationManager.SetSoundType(SoundLayerIndexEnum.InfoNormal,1);
 			// 屏幕下提示银币不足。
-			InformationManager.AddImediatly(16, new string[0]);
+			InformationManager.AddImediatly(InformationEnum.NoMoney, new string[0]);
 		}
 	}
 }

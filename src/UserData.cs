@@ -294,20 +294,20 @@ public class UserData
 			if (count % 10000 == 0)
 			{
 				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-				InformationManager.AddComment(2, viceGeneralID);
-				InformationManager.Add(2, generalName, count.ToString());
+				InformationManager.AddComment(InformationEnum.KillTenThousand, viceGeneralID);
+				InformationManager.Add(InformationEnum.KillTenThousand, generalName, count.ToString());
 			}
 			else if (count % 1000 == 0)
 			{
 				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-				InformationManager.AddComment(1, viceGeneralID);
-				InformationManager.Add(1, generalName, count.ToString());
+				InformationManager.AddComment(InformationEnum.KillKilo, viceGeneralID);
+				InformationManager.Add(InformationEnum.KillKilo, generalName, count.ToString());
 			}
 			else if (count % 100 == 0)
 			{
 				InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 1);
-				InformationManager.AddComment(0, viceGeneralID);
-				InformationManager.Add(0, generalName, count.ToString());
+				InformationManager.AddComment(InformationEnum.KillHundred, viceGeneralID);
+				InformationManager.Add(InformationEnum.KillHundred, generalName, count.ToString());
 			}
 		}
 

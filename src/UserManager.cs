@@ -132,12 +132,12 @@ public class UserManager
 				// RewardType -1 posts notice 7, any other reward type posts notice 8.
 				switch (achievementModel.RewardType) {
 				case -1:
-					InformationManager.Add (7, new string[]{
+					InformationManager.Add (InformationEnum.GetAchievement, new string[]{
 						achievementModel.name
 					});
 					break;
 				default:
-					InformationManager.Add (8, new string[]{
+					InformationManager.Add (InformationEnum.GetAchievementReward, new string[]{
 						achievementModel.name
 					});
 					break;
@@ -146,12 +146,10 @@ public class UserManager
 				
 			}
 		}
-		#region
 		// Needs an object tagged "AudioManager" in the scene, otherwise this throws; the sound
 		// plays for spending too.
 		LevelMusicManager manager = GameObject.FindGameObjectWithTag ("AudioManager").GetComponent<LevelMusicManager> ();
 		manager.PlayLayerSound (SoundLayerIndexEnum.AboutMoney, 2);
-		#endregion
 		// Every change is saved at once, so a crash cannot lose it.
 		SaveBaseData ();
 	}

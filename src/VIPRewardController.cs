@@ -32,7 +32,7 @@ public class VIPRewardController : MonoBehaviour {
         {
             if (VIPRewardManager.CheckHasGotReward())
             {
-                InformationManager.Add(15, new string[] { "[1aa800]今天[-]已经领取，[1aa800]明天[-]继续" });
+                InformationManager.Add(InformationEnum.Other, new string[] { "[1aa800]今天[-]已经领取，[1aa800]明天[-]继续" });
             }
             else
             {
@@ -40,12 +40,12 @@ public class VIPRewardController : MonoBehaviour {
                 UserManager.SaveMoney(50000);
                 UserManager.SaveSkillAmount(2);
                 VIPRewardManager.GetVIPReward();
-                InformationManager.Add(15, new string[] { "领取到[1aa800]50000[-]铜钱和[1aa800]2[-]次绝技使用次数" });
+                InformationManager.Add(InformationEnum.Other, new string[] { "领取到[1aa800]50000[-]铜钱和[1aa800]2[-]次绝技使用次数" });
             }
         }
         else
         {
-            InformationManager.Add(15, new string[] { "充值[1aa800]1[-]元即可成为[1aa800]VIP[-]，领取丰厚奖励。" });
+            InformationManager.Add(InformationEnum.Other, new string[] { "充值[1aa800]1[-]元即可成为[1aa800]VIP[-]，领取丰厚奖励。" });
         }
         // Type 1 delays leaving by one second so the message can be seen.
         DoReturnEvent(1);
