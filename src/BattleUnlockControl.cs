@@ -15,7 +15,7 @@ public class BattleUnlockControl : MonoBehaviour
     public void init()
     {
         // 暴击
-        if (UserData.maxPassChapterID < 4)
+        if (UserData.maxPassChapterID < LockFunctionEnum.Critical)
         {
             for (int i = criticalUI.Length - 1; i >= 0; i--)
             {
@@ -23,7 +23,7 @@ public class BattleUnlockControl : MonoBehaviour
             }
             criticalBG.SetActive(true);
         }
-        else if (UserData.maxPassChapterID == 4 && Globe.CurChooseChapter == 5)
+        else if (UserData.maxPassChapterID == LockFunctionEnum.Critical && Globe.CurChooseChapter == 5)
         {
             StartCoroutine(ShowInfo(100037));
             for (int i = criticalUI.Length - 1; i >= 0; i--)
@@ -43,11 +43,11 @@ public class BattleUnlockControl : MonoBehaviour
         }
         
         // 变身
-        if (UserData.maxPassChapterID < 3)
+        if (UserData.maxPassChapterID < LockFunctionEnum.GeneralChange)
         {
             changeUI.SetActive(false);
         }
-        else if (UserData.maxPassChapterID == 3 && Globe.CurChooseChapter == 4)
+        else if (UserData.maxPassChapterID == LockFunctionEnum.GeneralChange && Globe.CurChooseChapter == 4)
         {
             StartCoroutine(ShowInfo(100038));
             changeUI.SetActive(true);

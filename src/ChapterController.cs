@@ -77,52 +77,52 @@ public class ChapterController : MonoBehaviour
         {
             string masterString = string.Empty;
             LevelMusicManager gameMusic = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<LevelMusicManager>();
-            if (UserData.maxPassChapterID == 1)
+            if (UserData.maxPassChapterID == LockFunctionEnum.UpgradeBullet)
             {
                 masterString = TextManager.GetText(100039);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 4)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.Critical)
             {
                 masterString = TextManager.GetText(100040);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 3)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.GeneralChange)
             {
                 masterString = TextManager.GetText(100041);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 6)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.BuyAttribute)
             {
                 masterString = TextManager.GetText(100042);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 9)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.UpgradeSkill)
             {
                 masterString = TextManager.GetText(100043);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 999)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.BattleSever)
             {
                 masterString = TextManager.GetText(100044);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 7)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.Weapon)
             {
                 masterString = TextManager.GetText(100045);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 13)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.UpgradePassive)
             {
                 masterString = TextManager.GetText(100046);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 11)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.HuntBossMode)
             {
                 masterString = TextManager.GetText(110047);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
             }
-            else if (UserData.maxPassChapterID == 5)
+            else if (UserData.maxPassChapterID == LockFunctionEnum.DefendMode)
             {
                 masterString = TextManager.GetText(110048);
                 gameMusic.PlayLayerSound(SoundLayerIndexEnum.Info, 1);
@@ -140,7 +140,7 @@ public class ChapterController : MonoBehaviour
 
         // Below chapter 11 the magic button is hidden and achievements take its place; otherwise
         // achievements move to a fixed spot.
-        if (UserData.maxPassChapterID < 11)
+        if (UserData.maxPassChapterID < LockFunctionEnum.HuntBossMode)
         {
             btnMagic.SetActive(false);
             btnAchievement.transform.localPosition = btnMagic.transform.localPosition;
@@ -424,9 +424,9 @@ public class ChapterController : MonoBehaviour
                 return;
             }
         }
-        // The same 999 threshold picks both the sound here and the target scene in the callback
-        // below.
-        if (UserData.maxPassChapterID < 999 )
+        // The same BattleSever threshold picks both the sound here and the target scene in the
+        // callback below.
+        if (UserData.maxPassChapterID < LockFunctionEnum.BattleSever)
         {
             GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.ToFight, 0);
         }
@@ -439,7 +439,7 @@ public class ChapterController : MonoBehaviour
             // At or above the threshold the game goes to BattlePrepare without setting
             // CurBattleID. Below it, the battle ID is resolved from the chapter and
             // Globe.CurrentGroup.
-            if (UserData.maxPassChapterID >= 999 )
+            if (UserData.maxPassChapterID >= LockFunctionEnum.BattleSever)
             {
                 Globe.loadName = "BattlePrepare";
             }
@@ -456,7 +456,7 @@ public class ChapterController : MonoBehaviour
     void OnXunBaoClick(GameObject obj)
     {
         // Treasure hunting unlocks at the same chapter 11 threshold as the magic button.
-        if (UserData.maxPassChapterID < 11)
+        if (UserData.maxPassChapterID < LockFunctionEnum.HuntBossMode)
         {
             InformationManager.AddImediatly(InformationEnum.LockedHuntMode);
             GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);
@@ -476,7 +476,7 @@ public class ChapterController : MonoBehaviour
     void OnShangjinClick(GameObject obj)
     {
         // Rankings unlock once chapter 5 is passed.
-        if (UserData.maxPassChapterID < 5 )
+        if (UserData.maxPassChapterID < LockFunctionEnum.DefendMode)
         {
             InformationManager.AddImediatly(InformationEnum.LockedDefendMode);
             GameController.GetMusic().PlayLayerSound(SoundLayerIndexEnum.InfoNormal, 1);

@@ -41,7 +41,7 @@ public class GenAttIcon : MonoBehaviour
 	void Start ()
 	{
 		// The number sprite stays hidden until chapter 6 has been passed.
-		if(UserData.maxPassChapterID < 6)
+		if(UserData.maxPassChapterID < LockFunctionEnum.BuyAttribute)
 		{
 			spriteNum.SetActive(false);
 		}

@@ -36,7 +36,7 @@ public class GeneralAttContent : MonoBehaviour
         items[4].SetValue(ugd.model.defendbreak);
 
         // The upgrade button shows only once chapter 6 has been passed; before that it is hidden.
-        if (UserData.maxPassChapterID >= 6)
+        if (UserData.maxPassChapterID >= LockFunctionEnum.BuyAttribute)
         {
             this.btnAddAtt.SetActive(true);
             this.spriteBG.spriteName = "xrjm-tongyongkuang";

@@ -56,7 +56,7 @@ public class GeneralSkillContent : MonoBehaviour
 			item.SetData(skillData);
 		}
 		
-		if(UserData.maxPassChapterID>=1)
+		if(UserData.maxPassChapterID>=LockFunctionEnum.UpgradeBullet)
 		{
 			spriteBG.spriteName = "xrjm-tongyongkuang";
 		}

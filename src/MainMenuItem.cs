@@ -131,7 +131,7 @@ public class MainMenuItem : MonoBehaviour
             case 1:
                 // Locked until chapter 5 is passed (11 for Boss). A locked tap shows a message and
                 // returns false, so there is no fade and the other items stay.
-                if (UserData.maxPassChapterID >= 5)
+                if (UserData.maxPassChapterID >= LockFunctionEnum.DefendMode)
                 {
                     Globe.gamemode = GameModeEnum.Defend;
                     Globe.loadName = "Character";
@@ -144,7 +144,7 @@ public class MainMenuItem : MonoBehaviour
                 }
                 break;
             case 2:
-                if (UserData.maxPassChapterID >= 11)
+                if (UserData.maxPassChapterID >= LockFunctionEnum.HuntBossMode)
                 {
 
                     Globe.gamemode = GameModeEnum.Boss;

@@ -74,15 +74,15 @@ public class SkillDescrption : MonoBehaviour {
 		btnLevelup.gameObject.SetActive(false);
 		btnLevelupFull.SetActive(false);
 		nextDescContent.SetActive(false);
-		if ((type == 1 || type == 2) && UserData.maxPassChapterID >= 1) { //类型 1:当前武将增加多 2:当前武将增加 15% 2:当前武将[+多*]
+		if ((type == 1 || type == 2) && UserData.maxPassChapterID >= LockFunctionEnum.UpgradeBullet) { //类型 1:当前武将增加多 2:当前武将增加 15% 2:当前武将[+多*]
 				btnLevelup.gameObject.SetActive (true);
 				btnLevelupFull.SetActive (true);
 				nextDescContent.SetActive (true);
-		} else if (type == 3 && UserData.maxPassChapterID >= 9) {
+		} else if (type == 3 && UserData.maxPassChapterID >= LockFunctionEnum.UpgradeSkill) {
 				btnLevelup.gameObject.SetActive (true);
 				btnLevelupFull.SetActive (true);
 				nextDescContent.SetActive (true);
-		} else if (type == 4 && UserData.maxPassChapterID >= 13) {
+		} else if (type == 4 && UserData.maxPassChapterID >= LockFunctionEnum.UpgradePassive) {
 				btnLevelup.gameObject.SetActive (true);
 				btnLevelupFull.SetActive (true);
 				nextDescContent.SetActive (true);

@@ -28,7 +28,7 @@ public class TitleBarList : MonoBehaviour
 	{
 		// Players below chapter 7 get the three-tab shadow, because SetActivityStaus hides the
 		// equipment tab for them.
-		if(UserData.maxPassChapterID < 7)
+		if(UserData.maxPassChapterID < LockFunctionEnum.Weapon)
 		{
 			shadowSprite.spriteName = "in-banner-shadow-3";
 			
@@ -84,7 +84,7 @@ public class TitleBarList : MonoBehaviour
 	
 	void SetActivityStaus()
 	{
-		if(UserData.maxPassChapterID < 7)
+		if(UserData.maxPassChapterID < LockFunctionEnum.Weapon)
 		{
 		    // barList[2] is the equipment tab, which stays hidden until chapter 7.
 		    barList[2].gameObject.SetActive(false);
