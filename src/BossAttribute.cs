@@ -316,7 +316,7 @@ public class BossAttribute : Attribute
 		iTween.MoveTo(this.BossUI, iTween.Hash("x", 0.06f, "time", 0.5f, "easeType", iTween.EaseType.linear));
 		if (Globe.curFinalBossID != -1 && Globe.curFinalBossID == this.ID)
 		{
-			List<AchievementModel> list = AchievementManager.CheckAchivement(13, Globe.curFinalBossID);
+			List<AchievementModel> list = AchievementManager.CheckAchivement(AchievementTypeEnum.DefeatBossIf, Globe.curFinalBossID);
 			if (list != null)
 			{
 				int count = list.Count;

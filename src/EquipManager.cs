@@ -184,7 +184,7 @@ public class EquipManager
 
         // Achievement 11 counts one pickup. A result other than -1 is a key into dicAchievementID;
         // sound 24 is set before the notice so that Add attaches it.
-        int index = AchievementManager.Do(11, 1, false, equipData.equipID);
+        int index = AchievementManager.Do(AchievementTypeEnum.GetWeapon, 1, false, equipData.equipID);
         if (index != -1)
         {
             AchievementModel achModel = GameConfig.dicAchievementID[index];

@@ -145,7 +145,7 @@ public class RewardWinController : MonoBehaviour {
 	}
 
 	void SetChapterReward() {
-		int achieveID = AchievementManager.Do(5, 1, false, Globe.CurChooseChapter);
+		int achieveID = AchievementManager.Do(AchievementTypeEnum.ChapterCompleted, 1, false, Globe.CurChooseChapter);
 		if(achieveID != -1) {
 			AchievementModel am = GameConfig.dicAchievementID[achieveID];
 			InformationManager.SetSoundType(SoundLayerIndexEnum.Info, 0);

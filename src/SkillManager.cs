@@ -114,7 +114,7 @@ public class SkillManager
         SetUserSkillData(generalID, list.listSkill);
 
         //achievement of upgrade skill one times
-        int skillLevel = AchievementManager.Do(7, 1, true);
+        int skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeSkill, 1, true);
         if (skillLevel != -1)
         {
             AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -149,7 +149,7 @@ public class SkillManager
         }
         if (isUp10)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 0);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 0);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -166,7 +166,7 @@ public class SkillManager
         }
         if (isAllUp)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 1);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 1);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -203,7 +203,7 @@ public class SkillManager
         }
         if (isAllUpmaxlevel)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 2);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 2);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -261,7 +261,7 @@ public class SkillManager
         SaveSkillData();
         SetUserSkillData(generalID, list.listSkill);
 
-        int skillLevel = AchievementManager.Do(7, 1, true);
+        int skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeSkill, 1, true);
         if (skillLevel != -1)
         {
             AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -292,7 +292,7 @@ public class SkillManager
         }
         if (isUp10)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 0);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 0);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -309,7 +309,7 @@ public class SkillManager
         }
         if (isAllUp)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 1);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 1);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];
@@ -343,7 +343,7 @@ public class SkillManager
         }
         if (isAllUpmaxlevel)
         {
-            skillLevel = AchievementManager.Do(8, 1, false, 2);
+            skillLevel = AchievementManager.Do(AchievementTypeEnum.UpgradeGeneralSkill, 1, false, 2);
             if (skillLevel != -1)
             {
                 AchievementModel model = GameConfig.dicAchievementID[skillLevel];

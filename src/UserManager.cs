@@ -122,7 +122,7 @@ public class UserManager
         MoneyNotifyManager.RefreshMoneySprite();
 		if (money > 0) {
             // -1 means no achievement was completed by this amount.
-            int achievementID = AchievementManager.Do(0, money, true, -1);
+            int achievementID = AchievementManager.Do(AchievementTypeEnum.Money, money, true, -1);
 			
 			
 			if (achievementID != -1) {
