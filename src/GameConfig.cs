@@ -66,9 +66,8 @@ public class GameConfig
         listWu = new List<GeneralsAssetModel>();
         listOther = new List<GeneralsAssetModel>();
         JsonData jsonData = JsonTools.getJsonData(dataFolder + "/character");
-        int row = 0;
         JsonData rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             GeneralsModel model = new GeneralsModel();
@@ -149,7 +148,7 @@ public class GameConfig
         listChapterLotteryDraw = new List<ChapterModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/mission");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             ChapterModel model = new ChapterModel();
@@ -281,7 +280,7 @@ public class GameConfig
         dicMonster = new Dictionary<int, MonsterModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/monster");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             MonsterModel model = new MonsterModel();
@@ -309,7 +308,7 @@ public class GameConfig
         dicBoss = new Dictionary<int, BossModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/boss");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             BossModel model = new BossModel();
@@ -348,7 +347,7 @@ public class GameConfig
         dicSkill = new Dictionary<string, SkillModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/skill");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             SkillModel model = new SkillModel();
@@ -381,7 +380,7 @@ public class GameConfig
         dicPassive = new Dictionary<string, PassiveSkillModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/pskill");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             PassiveSkillModel model = new PassiveSkillModel();
@@ -407,7 +406,7 @@ public class GameConfig
         dicBuff = new Dictionary<int, BuffModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/buff");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             BuffModel model = new BuffModel();
@@ -432,12 +431,10 @@ public class GameConfig
         dicEquipment = new Dictionary<string, EquipmentModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/equipment");
         rows = jsonData["list"];
-        EquipmentModel equipment;
-        string eKey = string.Empty;
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
-            equipment = new EquipmentModel();
+            EquipmentModel equipment = new EquipmentModel();
 
             equipment.id = (int)data["id"];
             equipment.name = (string)data["name"];
@@ -465,14 +462,14 @@ public class GameConfig
 
             // Equipment is keyed by ascription and zero-based quality. For ascription 3 and table
             // quality 2 the key is "3_1". A second row with the same pair throws.
-            eKey = equipment.ascription + "_" + equipment.quality;
+            string eKey = equipment.ascription + "_" + equipment.quality;
             dicEquipment.Add(eKey, equipment);
         }
 
         dicMagic = new Dictionary<int, MagicModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/talisman");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             MagicModel model = new MagicModel();
@@ -498,15 +495,13 @@ public class GameConfig
         dicDrop = new Dictionary<string, DropModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/drop");
         rows = jsonData["list"];
-        DropModel drop;
-        DropRateModel rateModel;
-        string dropKey = string.Empty;
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             // Drop rows are grouped by monster and type. Every row with the same "monsterID_type"
             // key adds one rate entry to a single DropModel, in file order.
-            dropKey = data["monsterID"].ToString() + "_" + data["type"].ToString();
+            string dropKey = data["monsterID"].ToString() + "_" + data["type"].ToString();
+            DropModel drop;
             if (dicDrop.ContainsKey(dropKey))
             {
                 drop = dicDrop[dropKey];
@@ -521,7 +516,7 @@ public class GameConfig
                 drop.listRate = new List<DropRateModel>();
             }
 
-            rateModel = new DropRateModel();
+            DropRateModel rateModel = new DropRateModel();
             rateModel.droprate = (int)data["droprate"];
             // Each rate entry lists four lottery pool ids, read from lotteryID1 to lotteryID4.
             rateModel.store = new int[] { (int)data["lotteryID1"], (int)data["lotteryID2"], (int)data["lotteryID3"], (int)data["lotteryID4"] };
@@ -534,7 +529,7 @@ public class GameConfig
         dicStore = new Dictionary<int, StoreModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/lottery");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             StoreModel model;
@@ -566,7 +561,7 @@ public class GameConfig
         dicAttPrice = new Dictionary<int, AttPriceModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/attprice");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             AttPriceModel model = new AttPriceModel();
@@ -581,7 +576,7 @@ public class GameConfig
         dicAchievementID = new Dictionary<int, AchievementModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/achievement");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             AchievementModel model = new AchievementModel();
@@ -649,7 +644,7 @@ public class GameConfig
         dicStory = new Dictionary<int, Dictionary<int, StoryModel>>();
         jsonData = JsonTools.getJsonData(dataFolder + "/dialogues");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             StoryModel model = new StoryModel();
@@ -686,7 +681,7 @@ public class GameConfig
         listBossAttrDyn = new List<BossAttrDynModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/bossFLT");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             BossAttrDynModel model = new BossAttrDynModel();
@@ -708,7 +703,7 @@ public class GameConfig
         listBossRandomID = new List<BossRandomIDListModel>();
         jsonData = JsonTools.getJsonData(dataFolder + "/bossLTR");
         rows = jsonData["list"];
-        for (row = 0; row < rows.Count; row++)
+        for (int row = 0; row < rows.Count; row++)
         {
             JsonData data = rows[row];
             BossRandomIDListModel model = new BossRandomIDListModel();
